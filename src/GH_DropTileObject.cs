@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class GH_DropTileObject : MonoBehaviour
+{
+	void Start ()
+	{
+        
+	}
+
+}

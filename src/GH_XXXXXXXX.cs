@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class GH_XXXXXXXX {
+
+    private static long mLoadingTime = 0;
+    private static long mMainSceneTime = 0;
+
+	/// <summary>
+	/// Does nothing.
+	/// </summary>
+	public static void Post(string openid, emXXXType type) {
+	}
+
+	public static void PostErrBoxLog(string playerid, string openid, int nDeltaTime,
+                                    int protocol, int type) {
+	}
+}

@@ -1,0 +1,103 @@
+using UnityEngine;
+
+/// <summary>
+/// Shop grid cell; only items 8000, 8010 and 8013 have limit checks against the player's counts.
+/// </summary>
+public class GameShopItem1 : GH_GridItem
+{
+	public tk2dSprite icon;
+	public tk2dSprite iconLable;
+	public tk2dTextMesh originalNum;
+	public tk2dTextMesh blueNum;
+	public tk2dUIItem buyBtn;
+	public tk2dTextMesh nameText;
+    public tk2dSprite xianliang;
+    public tk2dTextMesh num;
+	private int buyId;
+	private int original;
+	private int blue;
+    private bool isBuy = true;
+
+    public override object Data
+    {
+        get
+        {
+            return base.Data;
+        }
+        set
+        {
+            base.Data = value;
+            // Setting Data redraws the cell immediately.
+            ShowShopItem();
+        }
+    }
+
+    public void ShowShopItem()
+    {
+        GameShopData data = (GameShopData)Data;
+        icon.SetSprite(data.icon);
+        iconLable.gameObject.SetActive(data.isDaze);
+        originalNum.Text = data.originalPrice.ToString();
+        blueNum.Text = data.bluePrice.ToString();
+        nameText.Text = data.name;
+        buyId = data.buyid;
+        original = data.originalPrice;
+        blue = data.bluePrice;
+        num.Text = "x" + data.num.ToString();
+        // isXian must be numeric; a value above 0 means a purchase limit of that many.
+        int isLimit = int.Parse(data.isXian);
+        bool hasLimit = isLimit > 0 ? true : false;
+        xianliang.gameObject.SetActive(hasLimit);
+        if (hasLimit)
+        {
+            switch (buyId)
+            {
+                case 8000:
+                    if (GH_LocalPlayer.mDeleteFruit >= isLimit)
+                    {
+                        // Once false, isBuy is never reset by this cell, even if the cell is given
+                        // new data.
+                        isBuy = false;
+                        xianliang.SetSprite("shop_限量灰");
+                    }
+                    break;
+                case 8010:
+                    if (GH_LocalPlayer.mLevelGoOn >= isLimit)
+                    {
+                        isBuy = false;
+                        xianliang.SetSprite("shop_限量灰");
+                    }
+                    break;
+                case 8013:
+                    if (GH_LocalPlayer.mSmallLifeBag >= isLimit)
+                    {
+                        isBuy = false;
+                        xianliang.SetSprite("shop_限量灰");
+                    }
+                    break;
+            }
+        }
+    }
+	void Start () 
+	{
+		buyBtn.OnClick += new System.Action(BuyOnMsg);
+	}
+	
+	void BuyOnMsg()
+	{
+        if (isBuy)
+        {
+            GameObject uiObj = null;
+            if (GH_UIManager.Show("_PanelItemBuy", ref uiObj))
+            {
+                GH_PanelItemBuy item = null;
+                item = uiObj.GetComponent<GH_PanelItemBuy>();
+                item.Show(buyId, original, blue, false);
+            }
+        }
+        else
+        {
+            GH_PopTips.Show("已到上限，请明天再购买",0.75f);
+        }
+	}
+}
