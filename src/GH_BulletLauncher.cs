@@ -8,7 +8,7 @@ public class GH_BulletLauncher {
 	{
 		GH_GameObjectAllocater allocater = null;
 		// Without the bullet pool nothing is launched.
-		if(!GH_GameObjectManager.Instance().GetAllocater(GH_AllocaterName.DropBulletObject, out allocater))
+		if(!GH_GameObjectManager.Instance().GetAllocater(GH_AllocaterName.DropBulletObject, ref allocater))
 		{
 			return;
 		}

@@ -94,7 +94,7 @@ public class GH_BulletObject : MonoBehaviour {
 		GameObject objFocus = null;
 		Vector3 v = transform.position;
 		// The score popup appears where the bullet landed.
-		GH_NoticeTextLuancher.instance.LuanchScore(new Vector2(v.x,v.y),"" + addScore, out objFocus, Color.yellow, true);
+		GH_NoticeTextLuancher.instance.LuanchScore(new Vector2(v.x,v.y),"" + addScore, ref objFocus, Color.yellow, true);
 	}
 	
 	private void OnTargetTest()
@@ -115,7 +115,7 @@ public class GH_BulletObject : MonoBehaviour {
 		int addScore = GH_DropScoreInfo.mTimeStepScore;		
 		GH_DropScore.instance.AddScore(addScore);
 		GameObject objFocus = null;
-		GH_NoticeTextLuancher.instance.LuanchScore(new Vector2(vtilepos.x,vtilepos.y),"" + addScore, out objFocus, mTargetTile.GetTileColor());
+		GH_NoticeTextLuancher.instance.LuanchScore(new Vector2(vtilepos.x,vtilepos.y),"" + addScore, ref objFocus, mTargetTile.GetTileColor());
 		
 		
 		this.gameObject.SetActive(false);

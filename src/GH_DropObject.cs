@@ -345,7 +345,7 @@ public class GH_DropObject : UnityEngine.MonoBehaviour
 		}
 	}
 	
-	public bool SetInfo(emDropObjecType type, emSkillType sType, int protectLayer, bool resetColor = true)
+	public bool SetInfo(emDropObjecType type, emSkillType sType, int protectLayer = 0, bool resetColor = true)
 	{
 		if(mIcon == null)
 		{

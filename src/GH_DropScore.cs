@@ -134,9 +134,9 @@ public class GH_DropScore : MonoBehaviour
         tk2dSpriteAnimator anim = null;
 
         if (mAllocater == null)
-            GH_GameObjectManager.Instance().GetAllocater(GH_AllocaterName.Tk2dSpriteAnimation, out mAllocater);
+            GH_GameObjectManager.Instance().GetAllocater(GH_AllocaterName.Tk2dSpriteAnimation, ref mAllocater);
 
-        if (mAllocater.GetFree(out obj))
+        if (mAllocater.GetFree(ref obj))
         {
             obj.SetActive(true);
             // Fixed z so the burst draws in front of the score panel.

@@ -308,7 +308,7 @@ public class GH_DropTile
         return (mTileType == emTileType.tt_null || mTileType == emTileType.tt_topend);
     }
 
-    public void DoMark(int serialNumber, bool firstDrop)
+    public void DoMark(int serialNumber, bool firstDrop = true)
     {
         if (IsMarkAble() == false)
         {

@@ -545,7 +545,7 @@ public class GH_GameStageDropDriver
 
         dropObject = mNextDrop.GetComponent<GH_DropObject>();
 
-        tile = mBox.FillColumnTop(mLastTipIndex, dropObject, mNextType,mNextSkillType);
+        tile = mBox.FillColumnTop(mLastTipIndex, dropObject, mNextType,mNextSkillType,0);
 
         if (tile != null)
         {
@@ -1913,7 +1913,7 @@ public class GH_GameStageDropDriver
     /// Does nothing while there is no piece or tip, in the bonus phase, after the level ends, or
     /// after a failure. Resets the hover state and repositions the tip when showing.
     /// </summary>
-    public void ShowNext(bool show)
+    public void ShowNext(bool show = true)
     {
         if (mNextDrop == null || mDropTip == null || mClearTime || mLevelEnd || mOnFailedFlag)
         {

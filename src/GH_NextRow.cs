@@ -35,7 +35,7 @@ public class GH_NextRow : MonoBehaviour
 	{
 		GH_DropTilesBox box = GH_DropTilesBox.Instance();
 		int count = box.mNextBottomInfo.Length;
-		DropObjectInfo objInfo = null;
+		GH_NextBottomInfo objInfo = null;
 		for (int i = 0; i < count; i++) {
 			objInfo = box.mNextBottomInfo[i];
 			if (objInfo != null) {

@@ -34,11 +34,11 @@ public class GH_NoticeTextLuancher
 	{
 		GH_Tweener[] tweeners;
 		EasyFontTextMesh textMesh;
-		if (mNoticeScoreAllocater == null && !GH_GameObjectManager.Instance().GetAllocater(GH_AllocaterName.NoticeScore, out mNoticeScoreAllocater)) {
+		if (mNoticeScoreAllocater == null && !GH_GameObjectManager.Instance().GetAllocater(GH_AllocaterName.NoticeScore, ref mNoticeScoreAllocater)) {
 			return false;
 		}
 		
-		if (!mNoticeScoreAllocater.GetFree(out text)) {
+		if (!mNoticeScoreAllocater.GetFree(ref text)) {
 			return false;
 		}
 

@@ -48,7 +48,7 @@ public class GH_PanelLowerRight : MonoBehaviour
             // 90000 is found.
             GH_UIManager.Show("_PanelCustom", ref GO, emUIArea.mid_center);
             GH_ObjDefine define = null;
-            if (GH_ObjDefineManager.instance.Get(90000, out define))
+            if (GH_ObjDefineManager.instance.Get(90000, ref define))
             {
                 GO.GetComponent<GH_PanelCustom>().SetIDInfo(GH_Application.mOpenID, define.mDesc);
             }

@@ -129,6 +129,17 @@ public class GH_PanelScore : MonoBehaviour {
 	}	
 
 	/// <summary>
+	/// World position of the shown item at index, where the flying numbers land.
+	/// </summary>
+	public bool GetItemPos(int index, ref Vector2 pos)
+	{
+		if(index < 0 || index >= mScoreItems.Count) return false;
+		pos = mScoreItems[index].transform.position;
+		
+		return true;
+	}
+
+	/// <summary>
 	/// True only when the item with that icon has reached exactly its target.
 	/// </summary>
 	public bool GetIsFinish ( int iocnId)

@@ -81,7 +81,7 @@ public class GH_PanelSignin : MonoBehaviour
 		FriendInfo info = null;
 		GH_LocalPlayer pMe = GH_LocalPlayer.Instance();
 		int uin = pMe.GetProperty(emPP.pp_id);
-		if (pMe.GetFriend(uin, out info)) {
+		if (pMe.GetFriend(uin, ref info)) {
 			SetMineInfo(MapPortrait.GetLanZuanType(info.bIsVip, info.bIsVipYear, info.bIsVipLuxury), info.btVipLevel,
 			            uin.ToString(), info.strHeadIconUrl, info.strName);
 		}

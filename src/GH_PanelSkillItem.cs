@@ -148,7 +148,7 @@ public class GH_PanelSkillItem : MonoBehaviour {
 			for(int i = 0; i < ids.Length; ++i)
 			{
 				GH_ObjDefine localOBJDefine = null;
-				if(GH_ObjDefineManager.instance.Get(ids[i], out localOBJDefine))
+				if(GH_ObjDefineManager.instance.Get(ids[i], ref localOBJDefine))
 				{	
 					// Finished targets add no hint.
 					bool isFinish = GH_PanelScore.instance.GetIsFinish(ids[i]);

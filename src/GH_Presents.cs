@@ -37,7 +37,7 @@ public class GH_Presents : MonoBehaviour
                 GH_SP_ItemInfo info = null;
                 // Items the simulated server player lacks are not added there, but the local map
                 // below adds them anyway.
-                if (serverP.GetItemInfo(mID, out info))
+                if (serverP.GetItemInfo(mID, ref info))
                 {
                     serverP.SetItemCount(mID, info.mItemCount + mCount);
                 }
@@ -87,7 +87,7 @@ public class GH_Presents : MonoBehaviour
                 }
             default:
                 {
-                    GH_ObjDefineManager.instance.Get(id, out obj);
+                    GH_ObjDefineManager.instance.Get(id, ref obj);
                     itemIcon.SetSprite(obj.mIcon);
                     break;
                 }

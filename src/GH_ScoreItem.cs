@@ -127,7 +127,7 @@ public class GH_ScoreItem : MonoBehaviour {
 	public void SetIcon(int iconID)
 	{
 		GH_ObjDefine objDef = null;
-		if(GH_ObjDefineManager.instance.Get(iconID, out objDef))
+		if(GH_ObjDefineManager.instance.Get(iconID, ref objDef))
 		{	
 			mSprite.SetSprite(objDef.mIcon);			
 			mId = iconID;

@@ -130,7 +130,7 @@ public class Mobile_Response
                 mlevelid = reader.readInt(asc);
                 mscore = reader.readInt(asc);
                 mstarcount = reader.readInt(asc);
-                if (player.mLocalLevel.GetLocalLevelData(mlevelid, out templevel))
+                if (player.mLocalLevel.GetLocalLevelData(mlevelid, ref templevel))
                 {
                     if (mscore != templevel.mScore
                         || mstarcount != templevel.mStarCount)
@@ -208,7 +208,7 @@ public class Mobile_Response
             GameObject ref_obj_error = null;
             if(wheelSpinResult == -1)
             {
-                GH_NoticeTextLuancher.instance.Luanch(Vector2.zero, "Invalid apply!", out ref_obj_error);
+                GH_NoticeTextLuancher.instance.Luanch(Vector2.zero, "Invalid apply!", ref ref_obj_error);
             }
             else if (wheelSpinResult == -2)
             {
@@ -259,12 +259,12 @@ public class Mobile_Response
                 if (awardDaibi >= 8000)
                 {
                     GH_ObjDefine define = null;
-                    if (GH_ObjDefineManager.instance.Get(awardDaibi, out define))
+                    if (GH_ObjDefineManager.instance.Get(awardDaibi, ref define))
                     {
                         GH_PopTips.Show(define.mBaseRes + " +1", 0.75f);
                     }
                     GH_SP_ItemInfo itm = null;
-                    if (GH_ServerPlayer.Instance().GetItemInfo(awardDaibi, out itm))
+                    if (GH_ServerPlayer.Instance().GetItemInfo(awardDaibi, ref itm))
                     {
                         GH_ServerPlayer.Instance().SetItemCount(itm.mItemId, itm.mItemCount + 1);
                     }
@@ -354,12 +354,12 @@ public class Mobile_Response
 
                 if (i_error == -1)
                 {
-                    GH_NoticeTextLuancher.instance.Luanch(Vector2.zero, "Not engough times!", out ref_obj1);
+                    GH_NoticeTextLuancher.instance.Luanch(Vector2.zero, "Not engough times!", ref ref_obj1);
                     return false;
                 }
                 else if(i_error == -2)
                 {
-                    GH_NoticeTextLuancher.instance.Luanch(Vector2.zero, "Not engough money!", out ref_obj1);
+                    GH_NoticeTextLuancher.instance.Luanch(Vector2.zero, "Not engough money!", ref ref_obj1);
                     return false;
                 }
                 else
@@ -472,7 +472,7 @@ public class Mobile_Response
                 // On failure the remaining fields are not read.
                 if (i_error < 0)
                 {
-                    GH_NoticeTextLuancher.instance.Luanch(Vector2.zero, "Receive failed!", out ref_obj1);
+                    GH_NoticeTextLuancher.instance.Luanch(Vector2.zero, "Receive failed!", ref ref_obj1);
                     return true;
                 }
 

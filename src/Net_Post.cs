@@ -22,6 +22,14 @@ public class Net_Post
             // 进行消息拦截，服务器本地模拟测试
             GH_LocalServerSimulate.InterceptMessage(byteStream);
         }
+        else if (UnityEngine.Application.loadedLevelName.Equals("enterMap"))
+        {
+            GH_EnterScene.instance.StartCoroutine(GH_Application.mHttpClient.POST(byteStream, protocol));
+        }
+        else if (UnityEngine.Application.loadedLevelName.Equals("main"))
+        {
+            GH_Main.instance.StartCoroutine(GH_Application.mHttpClient.POST(byteStream, protocol));
+        }
         // 默认都是成功
 		return true;
 	}

@@ -22,6 +22,14 @@ public class Platform_Post
             return false;
         }
 
+        if (UnityEngine.Application.loadedLevelName.Equals("enterMap"))
+        {
+            GH_EnterScene.instance.StartCoroutine(GH_Application.mHttpClientToPlatform.POST(byteStream));
+        }
+        else if (UnityEngine.Application.loadedLevelName.Equals("main"))
+        {
+            GH_Main.instance.StartCoroutine(GH_Application.mHttpClientToPlatform.POST(byteStream));
+        }
         return true;
     }
 

@@ -206,6 +206,11 @@ namespace ZenleDor
 			binary[count++] = data;
 		}
 
+		public void writeByte(sbyte data)
+		{
+			binary[count++] = (byte)data;
+		}
+
 		/// <summary>
 		/// Zeroes the whole buffer, not only the used part, so the writer can be reused.
 		/// </summary>

@@ -1,0 +1,4 @@
+// Where a ResourceLoader's resource comes from; no value is used yet.
+public enum ResourceFrom
+{
+}

@@ -1,0 +1,21 @@
+// Stand-in for UnityEngine.Bounds (outside code, not in the repository).
+namespace UnityEngine
+{
+    public struct Bounds
+    {
+        public Vector3 center;
+        public Vector3 size;
+
+        public Bounds(Vector3 center, Vector3 size)
+        {
+            this.center = center;
+            this.size = size;
+        }
+
+        public Vector3 extents
+        {
+            get { return size * 0.5f; }
+            set { size = value * 2f; }
+        }
+    }
+}

@@ -1,0 +1,61 @@
+// Stand-in for UnityEngine.Color (outside code, not in the repository).
+namespace UnityEngine
+{
+    public struct Color
+    {
+        public float r;
+        public float g;
+        public float b;
+        public float a;
+
+        public Color(float r, float g, float b, float a)
+        {
+            this.r = r;
+            this.g = g;
+            this.b = b;
+            this.a = a;
+        }
+
+        public Color(float r, float g, float b)
+        {
+            this.r = r;
+            this.g = g;
+            this.b = b;
+            this.a = 1f;
+        }
+
+        public static Color white { get { return new Color(1f, 1f, 1f, 1f); } }
+        public static Color black { get { return new Color(0f, 0f, 0f, 1f); } }
+        public static Color yellow { get { return new Color(1f, 0.921568632f, 0.0156862754f, 1f); } }
+        public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
+        public static Color grey { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
+
+        // Equal when closer than Unity's tolerance.
+        public static bool operator ==(Color lhs, Color rhs)
+        {
+            float dr = lhs.r - rhs.r;
+            float dg = lhs.g - rhs.g;
+            float db = lhs.b - rhs.b;
+            float da = lhs.a - rhs.a;
+            return dr * dr + dg * dg + db * db + da * da < 9.99999944E-11f;
+        }
+
+        public static bool operator !=(Color lhs, Color rhs)
+        {
+            return !(lhs == rhs);
+        }
+
+        public override bool Equals(object other)
+        {
+            if (!(other is Color))
+                return false;
+            Color c = (Color)other;
+            return r.Equals(c.r) && g.Equals(c.g) && b.Equals(c.b) && a.Equals(c.a);
+        }
+
+        public override int GetHashCode()
+        {
+            return r.GetHashCode() ^ (g.GetHashCode() << 2) ^ (b.GetHashCode() >> 2) ^ (a.GetHashCode() >> 1);
+        }
+    }
+}

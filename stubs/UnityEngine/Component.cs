@@ -1,0 +1,93 @@
+// Stand-in for UnityEngine.Component (outside code, not in the repository).
+// A part of a GameObject, with the GameObject's lookups and messages as shortcuts.
+using System;
+
+namespace UnityEngine
+{
+    public class Component : Object
+    {
+        internal GameObject mGameObject;
+
+        public GameObject gameObject
+        {
+            get { return mGameObject; }
+        }
+
+        public Transform transform
+        {
+            get { return mGameObject.transform; }
+        }
+
+        // A component has its object's name.
+        public override string name
+        {
+            get { return mGameObject.name; }
+            set { mGameObject.name = value; }
+        }
+
+        public Renderer renderer
+        {
+            get { return mGameObject.GetComponent<Renderer>(); }
+        }
+
+        public Collider collider
+        {
+            get { return mGameObject.GetComponent<Collider>(); }
+        }
+
+        public T GetComponent<T>()
+        {
+            return mGameObject.GetComponent<T>();
+        }
+
+        public Component GetComponent(Type type)
+        {
+            return mGameObject.GetComponent(type);
+        }
+
+        public T[] GetComponents<T>()
+        {
+            return mGameObject.GetComponents<T>();
+        }
+
+        public T GetComponentInChildren<T>()
+        {
+            return mGameObject.GetComponentInChildren<T>();
+        }
+
+        public T[] GetComponentsInChildren<T>(bool includeInactive)
+        {
+            return mGameObject.GetComponentsInChildren<T>(includeInactive);
+        }
+
+        public void SendMessage(string methodName)
+        {
+            mGameObject.SendMessage(methodName);
+        }
+
+        public void SendMessage(string methodName, object value)
+        {
+            mGameObject.SendMessage(methodName, value);
+        }
+
+        public void SendMessage(string methodName, object value, SendMessageOptions options)
+        {
+            mGameObject.SendMessage(methodName, value, options);
+        }
+
+        public void BroadcastMessage(string methodName)
+        {
+            mGameObject.BroadcastMessage(methodName);
+        }
+
+        public void BroadcastMessage(string methodName, object parameter)
+        {
+            mGameObject.BroadcastMessage(methodName, parameter);
+        }
+
+        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
+        {
+            mGameObject.BroadcastMessage(methodName, parameter, options);
+        }
+    }
+}

@@ -1,0 +1,9 @@
+// Stand-in for UnityEngine.Screen (outside code, not in the repository). The host may set the size.
+namespace UnityEngine
+{
+    public static class Screen
+    {
+        public static int width = 960;
+        public static int height = 640;
+    }
+}
