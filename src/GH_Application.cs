@@ -33,6 +33,7 @@ public class GH_Application
     public static string mPROCPARA = string.Empty;
 
     public static string mServerIP = string.Empty;
+    public static string mMobileServerURL = string.Empty;   // from the system table
 
     static public HttpClient mHttpClient;
     static public HttpClient mHttpClientToPlatform;
@@ -374,7 +375,7 @@ public class GH_Application
         // standalone build. Otherwise it stays null.
         if (mEnableMobileNet && Application.platform != RuntimePlatform.WindowsPlayer)
         {
-            mMobileHttpClient = new HttpClient("http://mobile.game.example/td/do");
+            mMobileHttpClient = new HttpClient(mMobileServerURL);
             mMobileHttpClient.onResponesDelegate += new HttpClient.OnResponesDelegate(Mobile_Response.OnResponse);
         }
 

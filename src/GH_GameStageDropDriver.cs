@@ -1792,6 +1792,7 @@ public class GH_GameStageDropDriver
             {
                 GH_Application.mEnableMobileNet = true;
             }
+            GH_Application.mMobileServerURL = dataPerTile[7];
 
             if (GH_Application.mServerIP.Equals("-"))
             {
