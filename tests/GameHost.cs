@@ -1,14 +1,42 @@
-// Boots the engine stand-in on the game's shipped Resources in a fresh data folder, as the example host does.
+// Boots the engine stand-in on the game's shipped Resources in a fresh data folder, as the example host does;
+// Play runs the example host itself in its own process on a script of its commands and returns what it printed.
 using System;
+using System.Diagnostics;
 using System.IO;
 using UnityEngine;
 
 static class GameHost
 {
-    public static string Boot()
+    public static string NewDataFolder()
     {
         string data = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(data);
+        return data;
+    }
+
+    public static string Boot()
+    {
+        string data = NewDataFolder();
         Engine.Boot(Path.Combine(AppContext.BaseDirectory, "Resources"), data);
         return data;
+    }
+
+    public static string Play(string script, string data = null)
+    {
+        ProcessStartInfo start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Host.dll"));
+        start.RedirectStandardInput = true;
+        start.RedirectStandardOutput = true;
+        start.RedirectStandardError = true;
+        start.Environment["GAME_DATA_PATH"] = data ?? NewDataFolder();
+        using (Process p = Process.Start(start))
+        {
+            p.ErrorDataReceived += (s, e) => { };
+            p.BeginErrorReadLine();
+            p.StandardInput.Write(script.Replace("\r", "") + "\nquit\n");
+            p.StandardInput.Close();
+            string output = p.StandardOutput.ReadToEnd();
+            p.WaitForExit();
+            return output;
+        }
     }
 }
