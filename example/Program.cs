@@ -17,22 +17,57 @@ static class Host
             save = Path.Combine(Path.GetTempPath(), "puzzle-game-data");
         Directory.CreateDirectory(save);
         Engine.Boot(Path.Combine(AppContext.BaseDirectory, "Resources"), save);
-        Application.LoadLevel(FirstScene);
-        Engine.Run(1f);
-        string line;
-        while (!Engine.HasQuit && (line = Console.ReadLine()) != null)
+        StandIns.MobileServer mobile = StartMobileServer();
+        try
         {
-            line = line.Trim();
-            if (line.Length == 0 || line.StartsWith("#"))
-                continue;
-            Console.WriteLine("> " + line);
-            int space = line.IndexOf(' ');
-            string cmd = space < 0 ? line : line.Substring(0, space);
-            string arg = space < 0 ? "" : line.Substring(space + 1).Trim();
-            if (!Run(cmd, arg))
-                break;
+            Application.LoadLevel(FirstScene);
+            Engine.Run(1f);
+            string line;
+            while (!Engine.HasQuit && (line = Console.ReadLine()) != null)
+            {
+                line = line.Trim();
+                if (line.Length == 0 || line.StartsWith("#"))
+                    continue;
+                Console.WriteLine("> " + line);
+                int space = line.IndexOf(' ');
+                string cmd = space < 0 ? line : line.Substring(0, space);
+                string arg = space < 0 ? "" : line.Substring(space + 1).Trim();
+                if (!Run(cmd, arg))
+                    break;
+            }
+        }
+        finally
+        {
+            if (mobile != null)
+                mobile.Dispose();
         }
         return 0;
+    }
+
+    // The mobile server stand-in, beside the program, on the address that the game's `system` table names (its
+    // last row's mobileserver column, read through the game's own table loader). When that address is taken (a
+    // stand-in already runs there, e.g. a test's), the game talks to that one.
+    static StandIns.MobileServer StartMobileServer()
+    {
+        string url = "";
+        string[] rows = GH_Application.LoadTXTFile(GH_URL.ConfigFilePath, "system").Split("\r\n".ToCharArray());
+        for (int i = 4; i < rows.Length; i++)
+        {
+            string[] cells = rows[i].Split('\t');
+            if (cells.Length > 7)
+                url = cells[7];
+        }
+        if (!url.StartsWith("http://"))
+            return null;
+        try
+        {
+            return StandIns.MobileServer.Start(url);
+        }
+        catch (Exception e)
+        {
+            Console.Error.WriteLine("mobile server stand-in not started on " + url + ": " + e.Message);
+            return null;
+        }
     }
 
     static bool Run(string cmd, string arg)

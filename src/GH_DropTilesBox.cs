@@ -194,7 +194,7 @@ public class GH_DropTilesBox {
     }
     /// <summary>
     /// Fills the grid from level data. Data row 0 is the top of the board, so it maps to tile index
-    /// BOX_HEIGHT - 1. Tile codes: "-1" is a playable cell, "x", "-", "o" and "!" are top-end
+    /// BOX_HEIGHT - 1. Tile codes: "-1" is a hole (no cell), "x", "-", "o" and "!" are top-end
     /// cells, and "1" to "5" set the ice count.
     /// </summary>
     private void InitScene() {
@@ -456,7 +456,7 @@ public class GH_DropTilesBox {
         return false;
     }
     /// <summary>
-    /// Counts upward from the bottom until it reaches an empty tt_null cell. Hitting an empty
+    /// Counts upward from the bottom until it reaches an empty playable (tt_normal) cell. Hitting an empty
     /// top-end cell forces the result to 7, which is the index of the top row.
     /// </summary>
     public int GetColumnTopIndexY(int columnIndex) {
@@ -467,7 +467,7 @@ public class GH_DropTilesBox {
         int topIndex = 0;
         for (int i = 0; i < BOX_HEIGHT; i++) {
             if (dropTiles[i].IsEmpty()) {
-                if (dropTiles[i].TileType == emTileType.tt_null) {
+                if (dropTiles[i].TileType == emTileType.tt_normal) {
                     break;
                 } else if (dropTiles[i].TileType == emTileType.tt_topend) {
                     topIndex = 7;
@@ -481,7 +481,7 @@ public class GH_DropTilesBox {
 
     /// <summary>
     /// Returns the world position of the first cell, counting from the bottom, that is empty and
-    /// either tt_null or tt_topend. That is the point where the column's stack ends.
+    /// either tt_normal or tt_topend. That is the point where the column's stack ends.
     /// </summary>
     public UnityEngine.Vector3 GetColumnTopPoint(int columnIndex) {
         GH_DropTile[] dropTiles = null;
@@ -489,7 +489,7 @@ public class GH_DropTilesBox {
         dropTiles = mTileColumns[columnIndex];
         int topPoint = 0;
         for (int i = 0; i < BOX_HEIGHT; i++) {
-            if (dropTiles[i].IsEmpty() && (dropTiles[i].TileType == emTileType.tt_null || dropTiles[i].TileType == emTileType.tt_topend)) {
+            if (dropTiles[i].IsEmpty() && (dropTiles[i].TileType == emTileType.tt_normal || dropTiles[i].TileType == emTileType.tt_topend)) {
                 break;
             }
             topPoint++;
@@ -548,7 +548,7 @@ public class GH_DropTilesBox {
 
         dropTiles = mTileColumns[columnIndex];
         for (int i = 0; i < BOX_HEIGHT; i++) {
-            if (dropTiles[i].TileType == emTileType.tt_null) {
+            if (dropTiles[i].TileType == emTileType.tt_normal) {
                 return false;
             }
             if (!weedrockNull) {
@@ -568,7 +568,7 @@ public class GH_DropTilesBox {
 
         dropTiles = mTileColumns[columnIndex];
         for (int i = 0; i < BOX_HEIGHT; i++) {
-            if (dropTiles[i].TileType == emTileType.tt_null || dropTiles[i].TileType == emTileType.tt_topend) {
+            if (dropTiles[i].TileType == emTileType.tt_normal || dropTiles[i].TileType == emTileType.tt_topend) {
                 if (dropTiles[i].IsEmpty()) {
                     return dropTiles[i];
                 }
@@ -590,7 +590,7 @@ public class GH_DropTilesBox {
         GH_DropObject dropObj = dropObject.GetComponent<GH_DropObject>();
         dropObj.SetInfo(type, sType, protectLayer, true);
         for (int i = 0; i < BOX_HEIGHT; i++) {
-            if (dropTiles[i].IsEmpty() && dropTiles[i].TileType == emTileType.tt_null) {
+            if (dropTiles[i].IsEmpty() && dropTiles[i].TileType == emTileType.tt_normal) {
                 dropTiles[i].SetDropObject(dropObject);
                 return dropTiles[i];
             }
@@ -632,9 +632,9 @@ public class GH_DropTilesBox {
             tiles = mTileColumns[i];
             for (int j = 0; j < BOX_HEIGHT; j++) {
                 tile = tiles[j];
-                // Despite the name, this returns only the playable (tt_null) cells, whether or not
+                // Despite the name, this returns only the playable (tt_normal) cells, whether or not
                 // they are occupied.
-                if (tile.TileType == emTileType.tt_null) {
+                if (tile.TileType == emTileType.tt_normal) {
                     list.Add(tile);
                 }
             }
@@ -683,7 +683,7 @@ public class GH_DropTilesBox {
         for (int i = 0; i < BOX_WIDTH; i++) {
             dropTiles = mTileColumns[i];
             for (int j = 0; j < BOX_HEIGHT; j++) {
-                if (dropTiles[j].IsEmpty() && dropTiles[j].TileType == emTileType.tt_null) {
+                if (dropTiles[j].IsEmpty() && dropTiles[j].TileType == emTileType.tt_normal) {
                     hasDrop = true;
                 }
                 if (hasDrop && !dropTiles[j].IsEmpty()) {
@@ -703,7 +703,7 @@ public class GH_DropTilesBox {
         for (int i = 0; i < BOX_WIDTH; i++) {
             dropTiles = mTileColumns[i];
             for (int j = 0; j < BOX_HEIGHT; j++) {
-                if (dropTiles[j].IsEmpty() && dropTiles[j].TileType == emTileType.tt_null) {
+                if (dropTiles[j].IsEmpty() && dropTiles[j].TileType == emTileType.tt_normal) {
                     hasDrop = true;
                 }
                 if (hasDrop && !dropTiles[j].IsEmpty()) {
@@ -763,7 +763,7 @@ public class GH_DropTilesBox {
             for (int j = BOX_HEIGHT - 1; j >= 0; j--) {
                 dt = dropTiles[j];
                 if (dt != null) {
-                    if (dt.TileType == emTileType.tt_null || dt.TileType == emTileType.tt_topend) {
+                    if (dt.TileType == emTileType.tt_normal || dt.TileType == emTileType.tt_topend) {
                         hasTop = true;
                         if (dt.IsEmpty()) {
                             tile = dt;
@@ -772,7 +772,7 @@ public class GH_DropTilesBox {
                     }
                 }
 
-                if (tile != null && dt != null && !dt.IsEmpty() && dt.TileType == emTileType.tt_null) {
+                if (tile != null && dt != null && !dt.IsEmpty() && dt.TileType == emTileType.tt_normal) {
 
                     if (tile.TileType == emTileType.tt_topend) {
                         // In a marked column (start or end), tiles stop at the top-end boundary
@@ -905,7 +905,7 @@ public class GH_DropTilesBox {
         for (int i = 0; i < BOX_WIDTH; i++) {
             tiles = mTileColumns[i];
             for (int j = 0; j < BOX_HEIGHT; j++) {
-                if (tiles[j].IsEmpty() && tiles[j].TileType == emTileType.tt_null) {
+                if (tiles[j].IsEmpty() && tiles[j].TileType == emTileType.tt_normal) {
                     return false;
                 }
             }
@@ -917,7 +917,7 @@ public class GH_DropTilesBox {
         GH_DropTile tile = null;
         for (int i = 0, iMax = mListDropTopTiles.Count; i < iMax; i++) {
             tile = mListDropTopTiles[i];
-            if (!tile.IsEmpty() && tile.TileType == emTileType.tt_null) {
+            if (!tile.IsEmpty() && tile.TileType == emTileType.tt_normal) {
                 list.Add(tile.dropObject);
             }
         }
@@ -954,7 +954,7 @@ public class GH_DropTilesBox {
                 if (tile == null) {
                     break;
                 }
-                if (tile.TileType != emTileType.tt_null) {
+                if (tile.TileType != emTileType.tt_normal) {
                     tile = tile.mNearby[5];
                     continue;
                 } else {

@@ -1159,7 +1159,8 @@ public class GH_LocalServerSimulateProcess
 		            
 		            sw.writeInt(type, result); 
 		            sw.writeInt(nextShowLevel, result); 
-		            sw.writeInt(unLockType, result); 
+		            // A refusal carries the token cost, which the reply reader takes as the tokens needed.
+		            sw.writeInt(nextShowLevel > 0 ? unLockType : li.costToken, result); 
 		            sw.writeInt(needToken, result); 
 		            sw.writeInt(needCount, result); 
 	            }
@@ -1167,6 +1168,7 @@ public class GH_LocalServerSimulateProcess
 	            {
 		            sw.writeInt(type, result); 
 		            sw.writeInt(nextShowLevel, result); 
+		            sw.writeInt(0, result); 
 	            }
 
 	            var buff = sw.getBuffer();

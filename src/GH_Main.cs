@@ -12,6 +12,11 @@ public class GH_Main : MonoBehaviour {
 	/// </summary>
 	public GameObject mDropRoot;
 
+	/// <summary>
+	/// The remote's area over the board (GH_MiControlInput): left and right aim, confirm drops.
+	/// </summary>
+	public GH_MiControlArea mMiArea;
+
 	public static GH_Main instance = null;
 
 	void Awake () {
@@ -70,6 +75,25 @@ public class GH_Main : MonoBehaviour {
 		}
 
 		GH_GameStageDropDriver.instance.ReInit();
+
+		mMiArea.mOnDownLeft = OnMiLeft;
+		mMiArea.mOnPressedLeft = OnMiLeft;
+		mMiArea.mOnDownRight = OnMiRight;
+		mMiArea.mOnPressedRight = OnMiRight;
+		mMiArea.mOnConfirm = GH_GameStageDropDriver.instance.OnMiConfirm;
+	}
+
+	/// <summary>
+	/// A key of the remote moves the aim from the pointer to the column it picks, from then on.
+	/// </summary>
+	void OnMiLeft () {
+		GH_Application.MIState = true;
+		GH_GameStageDropDriver.instance.OnMiLeft();
+	}
+
+	void OnMiRight () {
+		GH_Application.MIState = true;
+		GH_GameStageDropDriver.instance.OnMiRight();
 	}
 
 	void FixedUpdate () {

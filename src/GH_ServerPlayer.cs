@@ -421,6 +421,7 @@ public class GH_ServerPlayer
 			}
 			else
 			{
+				GH_PlayerPrefs.SetInt("life", mLife);
 				lastRefreshTime = utime - (udelta % mLifeRecoverDelta);
 			}
 		}

@@ -235,7 +235,7 @@ public class Mobile_Response
                 // effect stops.
                 if (signCount == signTotal)
                 {
-                    GH_ServerPlayer.Instance().loginStatus = 1;
+                    GH_ServerPlayer.Instance().awardStatus = 1;
 
                     if(GH_ButtonSigninEnter.instance != null)
                         GH_ButtonSigninEnter.instance.mBumpEffect.enableEffect = false;
@@ -287,7 +287,7 @@ public class Mobile_Response
                     ref_obj.GetComponent<GH_PanelSignin>().SetContent(signContent, signCount, signTotal, signParam);
                 }
 
-                GH_ServerPlayer.Instance().loginStatus = 1;
+                GH_ServerPlayer.Instance().awardStatus = 1;
                 if (GH_ButtonSigninEnter.instance != null)
                     GH_ButtonSigninEnter.instance.mBumpEffect.enableEffect = false;
                 break;
@@ -412,7 +412,7 @@ public class Mobile_Response
                 // A loginStatus of 1 means today's reward is already claimed.
                 if (loginStatus == 1)
                 {
-                    GH_ServerPlayer.Instance().awardStatus = 1;
+                    GH_ServerPlayer.Instance().loginStatus = 1;
                     if (GH_ButtonLoginEnter.instance != null )
                         GH_ButtonLoginEnter.instance.mBump.enableEffect = false;
                 }
@@ -497,7 +497,7 @@ public class Mobile_Response
                         GH_PopTips.Show("金豆  +" + i_ctn, 0.75f);
                         break;
                     case 3:
-                        GH_ServerPlayer.Instance().daibi += i_ctn;
+                        GH_ServerPlayer.Instance().life += i_ctn;
                         GH_LocalPlayer.Instance().IncreaseTiLi(i_ctn);
                         GH_PopTips.Show("生命  +" + i_ctn, 0.75f);
                         break;
@@ -506,7 +506,7 @@ public class Mobile_Response
                 }
                 GH_GamePanelEnter.Instance().UpdateText();
 
-                GH_ServerPlayer.Instance().awardStatus = 1;
+                GH_ServerPlayer.Instance().loginStatus = 1;
 
                 if (GH_ButtonLoginEnter.instance != null)
                     GH_ButtonLoginEnter.instance.mBump.enableEffect = false;

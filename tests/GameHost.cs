@@ -11,6 +11,15 @@ static class GameHost
     {
         string data = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(data);
+        // The host starts the mobile server stand-in on the address of the system table; each data folder gets a
+        // copy naming a free loopback port, so that hosts run side by side do not share one server.
+        System.Net.Sockets.TcpListener free = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+        free.Start();
+        int port = ((System.Net.IPEndPoint)free.LocalEndpoint).Port;
+        free.Stop();
+        Directory.CreateDirectory(Path.Combine(data, "1.1.x"));
+        string table = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "system.txt"));
+        File.WriteAllText(Path.Combine(data, "1.1.x", "system.txt"), table.Replace("127.0.0.1:8090", "127.0.0.1:" + port));
         return data;
     }
 

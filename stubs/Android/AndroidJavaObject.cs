@@ -5,7 +5,8 @@ namespace UnityEngine
     // There is no Java: the stand-in answers the two plugin calls the game makes on the activity, as the plugin does,
     // by sending the answer to the game object that carries the MobilePay component (as UnitySendMessage would),
     // at once, inside the call.
-    // - PayMethod(payIndex) answers HandleResult(PayAnswer): "0" is unpaid, and only a test may set "1" (paid).
+    // - PayMethod(payIndex) answers HandleResult(PayAnswer): "0" is unpaid, and only a test may set "1" (paid). It prints
+    //   "PayMethod <payIndex>: <answer>", as a player would see the pay dialog and its outcome.
     // - GetMobileInfo("") answers GetMobileInfo("0"), the default carrier (emMobileType.mt_default).
     // Any other call does nothing.
     public class AndroidJavaObject
@@ -27,6 +28,7 @@ namespace UnityEngine
         {
             if (methodName == "PayMethod")
             {
+                System.Console.WriteLine("PayMethod " + args[0] + ": " + PayAnswer);
                 SendToGame("HandleResult", PayAnswer);
             }
             else if (methodName == "GetMobileInfo")

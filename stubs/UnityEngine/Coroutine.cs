@@ -30,8 +30,9 @@ namespace UnityEngine
             if (op != null)
                 return op.isDone;
             WWW www = mWait as WWW;
+            // Frames run faster than real time: a request waited on finishes within the frame (up to 5 s).
             if (www != null)
-                return www.isDone;
+                return System.Threading.SpinWait.SpinUntil(() => www.isDone, 5000);
             Coroutine other = mWait as Coroutine;
             if (other != null)
                 return other.mDone;

@@ -368,8 +368,12 @@ namespace UnityEngine
                 if (mb.mLive && !mb.mDestroyed)
                     Messages.Call(mb, "OnApplicationQuit");
             }
+            // As Unity's player does, the preferences are written when it quits.
             if (!sQuitCancelled)
+            {
+                PlayerPrefs.Save();
                 sHasQuit = true;
+            }
         }
 
         private static void DestroyNow(Object obj)

@@ -41,9 +41,17 @@ public class tk2dUIItem : MonoBehaviour
         DoSendMessage(SendMessageOnClickMethodName);
     }
 
+    // The item the pointer is over: moving onto another item leaves this one first.
+    private static tk2dUIItem sHovered;
+
     // Host: the pointer enters the item.
     public void SimulateHoverOver()
     {
+        if (sHovered != null && sHovered != this)
+        {
+            sHovered.SimulateHoverOut();
+        }
+        sHovered = this;
         if (OnHoverOver != null)
         {
             OnHoverOver();
@@ -53,6 +61,10 @@ public class tk2dUIItem : MonoBehaviour
     // Host: the pointer leaves the item.
     public void SimulateHoverOut()
     {
+        if (sHovered == this)
+        {
+            sHovered = null;
+        }
         if (OnHoverOut != null)
         {
             OnHoverOut();
