@@ -75,7 +75,7 @@ public class MapTests
     public void BelowTheMaximumTheTimerCountsDownAndTheServerAddsALife()
     {
         string output = GameHost.Play("wait 3\nshow UIRoot/UpperLeft/GameEnter\nwait 1\nshow UIRoot/UpperLeft/GameEnter/LifeTime\n" +
-            "wait 10000\nshow UIRoot/UpperLeft/GameEnter", SavedPlayer(592));
+            "wait 10000\nshow UIRoot/UpperLeft/GameEnter", SavedPlayer(595));
         string first = Part(output, "show UIRoot/UpperLeft/GameEnter", 5);
         Assert.Contains("Life \"29/30\"", first);
         System.Text.RegularExpressions.Match m = System.Text.RegularExpressions.Regex.Match(first, "Text \"00:([0-9][0-9])\"");
