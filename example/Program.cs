@@ -84,7 +84,7 @@ static class Host
                 if (go == null) { Console.WriteLine("no object " + arg); return true; }
                 tk2dUIItem item = go.GetComponent<tk2dUIItem>();
                 if (item == null) { Console.WriteLine("nothing to " + cmd + " on " + arg); return true; }
-                if (cmd == "click") item.SimulateClick(); else item.SimulateHoverOver();
+                if (cmd == "click") { Input.ClickMouse(0); item.SimulateClick(); } else item.SimulateHoverOver();
                 Engine.Step();
                 return true;
             }

@@ -14,7 +14,7 @@ public class GH_AudioControl : MonoBehaviour
 
 	public AudioSource mSoundSource;
 	public AudioSource mMusicSource;
-	public string mMusicName = "music";
+	protected string mMusicName = "music";
 
 	protected Dictionary<string, AudioClip> mClips = new Dictionary<string, AudioClip>();
 

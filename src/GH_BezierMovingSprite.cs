@@ -2,7 +2,7 @@
 using UnityEngine;
 
 /// <summary>
-/// A pooled sprite (pool "BezierSprite"): enable is true while it flies, and the pool takes it as
+/// A pooled sprite (pool GH_AllocaterName.BezierSprite): enable is true while it flies, and the pool takes it as
 /// free when enable is false. On landing it hides, clears enable and calls mMovingEndDelegate with
 /// the index and value it was given.
 /// </summary>

@@ -1,16 +1,17 @@
-// The game's launcher of flying sprites: takes a sprite from the "BezierSprite" pool and sends it along a curve.
+// The game's launcher of flying sprites: takes a sprite from the GH_AllocaterName.BezierSprite pool and sends it along a curve.
 using UnityEngine;
 
 public class GH_BezierSpriteEffect
 {
 	/// <summary>
 	/// Flies a sprite from "from" to "to" (world positions) in duration seconds. The curve bends to a
-	/// random side, its control point set off from the middle by curveOffset times the distance.
+	/// random side, its control point set off from the middle by curveOffset times the distance
+	/// (the callers scale the offset with the distance or pick it at random).
 	/// An empty spriteName keeps the sprite the pooled object has. On landing
 	/// GH_BezierMovingSprite.mMovingEndDelegate gets index and value. Nothing flies, and nothing is
 	/// reported, when the pool is missing or has no free sprite.
 	/// </summary>
-	public static void LuanchRandom(int index, int value, Vector3 from, Vector3 to, float duration, Color color, string spriteName, float curveOffset)
+	public static void LuanchRandom(int index, int value, Vector3 from, Vector3 to, float curveOffset, Color color, string spriteName, float duration)
 	{
 		GH_GameObjectAllocater allocater = null;
 		if (!GH_GameObjectManager.Instance().GetAllocater(GH_AllocaterName.BezierSprite, ref allocater))
@@ -47,11 +48,11 @@ public class GH_BezierSpriteEffect
 	}
 
 	/// <summary>
-	/// Flies a reward icon (spriteName) from a finished star to the reward counter; it reports
-	/// index -2, which adds nothing.
+	/// Flies a reward icon (spriteName) from a finished star to the reward counter in one second; it
+	/// reports index -2, which adds nothing.
 	/// </summary>
-	public static void LuanchStarReward(Vector2 from, Vector3 to, float duration, string spriteName)
+	public static void LuanchStarReward(Vector2 from, Vector3 to, float curveOffset, string spriteName)
 	{
-		LuanchRandom(-2, 0, from, to, duration, Color.white, spriteName, 0.5f);
+		LuanchRandom(-2, 0, from, to, curveOffset, Color.white, spriteName, 1.0f);
 	}
 }

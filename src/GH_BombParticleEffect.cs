@@ -2,7 +2,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Sits on the pooled explosion object (pool "BombExplode") beside its tk2dSpriteAnimator. The
+/// Sits on the pooled explosion object (pool GH_AllocaterName.BombExplode) beside its tk2dSpriteAnimator. The
 /// stage plays the animation and hooks AnimationCompleteDelegate, which hides the object and so
 /// frees it for the pool.
 /// </summary>

@@ -11,7 +11,7 @@ public class GH_MiControlLayer : MonoBehaviour
 {
 	public List<GH_MiControlArea> mListAreas = new List<GH_MiControlArea>();
 	public GH_MiControlArea mActiveArea = null;
-	public int mAreaIndex = -1;
+	protected int mAreaIndex = -1;
 
 	public void PreArea()
 	{

@@ -64,7 +64,7 @@ public class ComponentTests
         List<string> landed = new List<string>();
         GH_BezierMovingSprite.mMovingEndDelegate = (index, value) => landed.Add(index + ":" + value);
 
-        GH_BezierSpriteEffect.LuanchRandom(2, 30, new Vector3(0, 0, 0), new Vector3(200, 100, 0), 0.5f, Color.white, "star", 0.3f);
+        GH_BezierSpriteEffect.LuanchRandom(2, 30, new Vector3(0, 0, 0), new Vector3(200, 100, 0), 0.3f, Color.white, "star", 0.5f);
         Engine.Run(0.4f);
         Assert.Empty(landed);
         Engine.Run(0.2f);

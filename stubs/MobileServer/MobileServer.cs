@@ -22,15 +22,15 @@ namespace StandIns
     {
         // Today's date for the daily rules; tests may move it.
         public Func<DateTime> Clock = delegate { return DateTime.Now; };
-        public int SpinsPerDay = 2;
+        private int SpinsPerDay = 2;
 
         // Sign-in reward by the number of days signed this month (1st, 2nd, ...; then round again): below 8000 a
         // token amount, from 8000 one item of that id.
-        public static readonly int[] SignRewards = { 10, 10, 20, 10, 10, 20, 8000 };
+        private static readonly int[] SignRewards = { 10, 10, 20, 10, 10, 20, 8000 };
         // Login reward by day of the run of consecutive logins: (type, count), type 2 tokens, 3 lives.
-        public static readonly int[,] LoginRewards = { { 2, 10 }, { 3, 2 }, { 2, 20 }, { 3, 3 }, { 2, 30 }, { 3, 5 }, { 2, 50 } };
+        private static readonly int[,] LoginRewards = { { 2, 10 }, { 3, 2 }, { 2, 20 }, { 3, 3 }, { 2, 30 }, { 3, 5 }, { 2, 50 } };
         // The wheel's twelve slots, clockwise from slot 1: (id, count), id 2 tokens, 3 lives, 8000+ an item.
-        public static readonly int[,] WheelPrizes = { { 2, 10 }, { 3, 1 }, { 8000, 1 }, { 2, 20 }, { 8003, 1 }, { 3, 2 },
+        private static readonly int[,] WheelPrizes = { { 2, 10 }, { 3, 1 }, { 8000, 1 }, { 2, 20 }, { 8003, 1 }, { 3, 2 },
             { 2, 5 }, { 8013, 1 }, { 2, 50 }, { 8004, 1 }, { 3, 1 }, { 2, 30 } };
 
         private sealed class Player

@@ -6,8 +6,6 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public bool loop;
-        public float volume = 1f;
-        public bool mute;
         private bool mPlaying;
         private float mPlayEnd;
         private float mOneShotEnd;

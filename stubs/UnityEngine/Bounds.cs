@@ -11,11 +11,5 @@ namespace UnityEngine
             this.center = center;
             this.size = size;
         }
-
-        public Vector3 extents
-        {
-            get { return size * 0.5f; }
-            set { size = value * 2f; }
-        }
     }
 }

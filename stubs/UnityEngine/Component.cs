@@ -74,20 +74,5 @@ namespace UnityEngine
         {
             mGameObject.SendMessage(methodName, value, options);
         }
-
-        public void BroadcastMessage(string methodName)
-        {
-            mGameObject.BroadcastMessage(methodName);
-        }
-
-        public void BroadcastMessage(string methodName, object parameter)
-        {
-            mGameObject.BroadcastMessage(methodName, parameter);
-        }
-
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-        {
-            mGameObject.BroadcastMessage(methodName, parameter, options);
-        }
     }
 }

@@ -1,7 +1,7 @@
 // Stand-in for the Unity player's frame loop (outside code, not in the repository).
 // The host API that boots the engine, loads a scene and runs frames, and the frame loop itself.
 // Host API: Boot(resourcesDir, persistentDataPath), LoadScene(name), Step(), Run(seconds), HasQuit,
-// FindObject("Root/Child/Leaf"), RootObjects; input goes through Input.SetMousePosition / PressKey / ClickMouse.
+// FindObject("Root/Child/Leaf"); input goes through Input.SetMousePosition / PressKey / ClickMouse.
 //
 // One frame (Step), with a fixed step of 0.02 s of game time:
 //   input for the frame, scene loads (LoadLevel, LoadLevelAsync), Start for behaviours not yet started,
@@ -76,12 +76,6 @@ namespace UnityEngine
             int frames = (int)Math.Ceiling((double)(decimal)seconds / FrameTime - 1e-9);
             for (int i = 0; i < frames && !sHasQuit; i++)
                 Step();
-        }
-
-        // The scene's root objects (and those kept by DontDestroyOnLoad), in order.
-        public static GameObject[] RootObjects
-        {
-            get { return sRoots.ToArray(); }
         }
 
         // An object by its path from the root, e.g. "UI/PanelPre/Start", active or not; null if there is none.
@@ -337,10 +331,7 @@ namespace UnityEngine
                     sInvokes.RemoveAt(index);
                     continue;
                 }
-                if (i.mRepeat > 0f)
-                    i.mTime += i.mRepeat;
-                else
-                    sInvokes.RemoveAt(index);
+                sInvokes.RemoveAt(index);
                 System.Reflection.MethodInfo m = Messages.Find(i.mTarget.GetType(), i.mMethod, false);
                 if (m == null)
                     Console.Error.WriteLine("Trying to Invoke method: " + i.mTarget.GetType().Name + "." + i.mMethod + " couldn't be called.");

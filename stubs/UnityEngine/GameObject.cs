@@ -188,33 +188,5 @@ namespace UnityEngine
             if (!Messages.SendToObject(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
                 Console.Error.WriteLine("SendMessage " + methodName + " has no receiver!");
         }
-
-        public void BroadcastMessage(string methodName)
-        {
-            BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        }
-
-        public void BroadcastMessage(string methodName, object parameter)
-        {
-            BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver);
-        }
-
-        // This object and its active descendants.
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-        {
-            if (!Broadcast(methodName, parameter) && options == SendMessageOptions.RequireReceiver)
-                Console.Error.WriteLine("BroadcastMessage " + methodName + " has no receiver!");
-        }
-
-        private bool Broadcast(string methodName, object parameter)
-        {
-            bool found = Messages.SendToObject(this, methodName, parameter);
-            foreach (Transform child in mTransform.mChildren.ToArray())
-            {
-                if (child.gameObject.activeInHierarchy && child.gameObject.Broadcast(methodName, parameter))
-                    found = true;
-            }
-            return found;
-        }
     }
 }

@@ -51,11 +51,6 @@ namespace UnityEngine
             return sButtonsUp.Contains(button);
         }
 
-        public static bool GetMouseButton(int button)
-        {
-            return sButtonsHeld.Contains(button);
-        }
-
         // A key or mouse button is held this frame.
         public static bool anyKey
         {

@@ -1,5 +1,5 @@
 // Stand-in for Unity's pending Invoke calls (outside code, not in the repository).
-// A pending MonoBehaviour.Invoke or InvokeRepeating.
+// A pending MonoBehaviour.Invoke.
 namespace UnityEngine
 {
     internal sealed class Invocation
@@ -8,15 +8,12 @@ namespace UnityEngine
         internal string mMethod;
         // Game time when it is due.
         internal double mTime;
-        // Seconds between calls; 0 for a single call.
-        internal float mRepeat;
 
-        internal Invocation(MonoBehaviour target, string method, double time, float repeat)
+        internal Invocation(MonoBehaviour target, string method, double time)
         {
             mTarget = target;
             mMethod = method;
             mTime = time;
-            mRepeat = repeat;
         }
     }
 }

@@ -14,27 +14,7 @@ namespace UnityEngine
 
         public void Invoke(string methodName, float time)
         {
-            Engine.sInvokes.Add(new Invocation(this, methodName, Time.sTime + time, 0f));
-        }
-
-        public void InvokeRepeating(string methodName, float time, float repeatRate)
-        {
-            Engine.sInvokes.Add(new Invocation(this, methodName, Time.sTime + time, repeatRate));
-        }
-
-        public void CancelInvoke()
-        {
-            Engine.sInvokes.RemoveAll(delegate(Invocation i) { return ReferenceEquals(i.mTarget, this); });
-        }
-
-        public void CancelInvoke(string methodName)
-        {
-            Engine.sInvokes.RemoveAll(delegate(Invocation i) { return ReferenceEquals(i.mTarget, this) && i.mMethod == methodName; });
-        }
-
-        public bool IsInvoking(string methodName)
-        {
-            return Engine.sInvokes.Exists(delegate(Invocation i) { return ReferenceEquals(i.mTarget, this) && i.mMethod == methodName; });
+            Engine.sInvokes.Add(new Invocation(this, methodName, Time.sTime + time));
         }
 
         // Runs the routine at once up to its first yield; it goes on from the frame loop.

@@ -53,12 +53,6 @@ namespace UnityEngine
             set { mLocalRotation = ReferenceEquals(mParent, null) ? value : Quaternion.Inverse(mParent.rotation) * value; }
         }
 
-        public Vector3 eulerAngles
-        {
-            get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value); }
-        }
-
         // The world scale, ignoring the skew that rotated parents give.
         internal Vector3 lossyScale
         {
