@@ -2,21 +2,9 @@
 // real-money offers (unpaid, and paid when a test makes the pay stand-in say so), unlocking a level, and in a level
 // the continue and add-score offers.
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Text;
-using UnityEngine;
 using Xunit;
-
-// Runs in the host's process when a test names this assembly in DOTNET_STARTUP_HOOKS: the test's own call that makes
-// the pay stand-in answer paid.
-internal class StartupHook
-{
-    public static void Initialize()
-    {
-        AndroidJavaObject.PayAnswer = "1";
-    }
-}
 
 public class EconomyTests
 {
@@ -35,27 +23,6 @@ public class EconomyTests
         string data = GameHost.NewDataFolder();
         File.WriteAllText(Path.Combine(data, "playerprefs.txt"), prefs, new UTF8Encoding(false));
         return data;
-    }
-
-    // As GameHost.Play, with the pay stand-in set to answer paid by this assembly's StartupHook.
-    static string PlayPaid(string script, string data)
-    {
-        ProcessStartInfo start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Host.dll"));
-        start.RedirectStandardInput = true;
-        start.RedirectStandardOutput = true;
-        start.RedirectStandardError = true;
-        start.Environment["GAME_DATA_PATH"] = data;
-        start.Environment["DOTNET_STARTUP_HOOKS"] = typeof(StartupHook).Assembly.Location;
-        using (Process p = Process.Start(start))
-        {
-            p.ErrorDataReceived += (s, e) => { };
-            p.BeginErrorReadLine();
-            p.StandardInput.Write(script + "\nquit\n");
-            p.StandardInput.Close();
-            string output = p.StandardOutput.ReadToEnd();
-            p.WaitForExit();
-            return output;
-        }
     }
 
     static int Count(string text, string part)
@@ -176,7 +143,7 @@ public class EconomyTests
     [Fact]
     public void RealMoneyOffersGrantTheGoodsOnceWhenPaid()
     {
-        string output = PlayPaid(RealMoney, GameHost.NewDataFolder());
+        string output = GameHost.Play(RealMoney, GameHost.NewDataFolder(), true);
         Assert.Contains("PayMethod 1: 1", output);
         // Pack 1 is 60 tokens; the newbie gift adds 500 and five each of 8000, 8004, 8010 and 8013.
         Assert.Contains("Token \"60\"", output);
@@ -259,7 +226,7 @@ public class EconomyTests
         Assert.Contains("  NoTime \"Out of time.\"", unpaid);
         Assert.Contains("Time \"0\"", unpaid);
 
-        string paid = PlayPaid(OutOfTime, Saved("currentLevelId\t3\n"));
+        string paid = GameHost.Play(OutOfTime, Saved("currentLevelId\t3\n"), true);
         Assert.Contains("PayMethod 11: 1", paid);
         Assert.Contains("PanelPopup (hidden)", paid);
         Assert.Matches("Time \"2[45]\"", paid);

@@ -30,13 +30,16 @@ static class GameHost
         return data;
     }
 
-    public static string Play(string script, string data = null)
+    // paid: the pay stand-in answers paid, set in the host's process by this assembly's StartupHook.
+    public static string Play(string script, string data = null, bool paid = false)
     {
         ProcessStartInfo start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Host.dll"));
         start.RedirectStandardInput = true;
         start.RedirectStandardOutput = true;
         start.RedirectStandardError = true;
         start.Environment["GAME_DATA_PATH"] = data ?? NewDataFolder();
+        if (paid)
+            start.Environment["DOTNET_STARTUP_HOOKS"] = typeof(StartupHook).Assembly.Location;
         using (Process p = Process.Start(start))
         {
             p.ErrorDataReceived += (s, e) => { };
@@ -47,5 +50,25 @@ static class GameHost
             p.WaitForExit();
             return output;
         }
+    }
+
+    // The show output after the first (or, fromLast, the last) line that runs the command, for `lines` lines.
+    public static string Part(string output, string command, int lines = 1000, bool fromLast = false)
+    {
+        int at = fromLast ? output.LastIndexOf("> " + command + "\n", StringComparison.Ordinal)
+            : output.IndexOf("> " + command + "\n", StringComparison.Ordinal);
+        Xunit.Assert.True(at >= 0, command + " not in:\n" + output);
+        string[] rest = output.Substring(at).Split('\n');
+        return string.Join("\n", rest, 1, Math.Min(lines, rest.Length - 1));
+    }
+}
+
+// Runs in the host's process when a test names this assembly in DOTNET_STARTUP_HOOKS: the test's own call that makes
+// the pay stand-in answer paid.
+internal class StartupHook
+{
+    public static void Initialize()
+    {
+        AndroidJavaObject.PayAnswer = "1";
     }
 }

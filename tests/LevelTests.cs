@@ -72,14 +72,6 @@ public class LevelTests
     }
 
     // The show output of a command, for `lines` lines.
-    static string Part(string output, string command, int lines = 1000)
-    {
-        int at = output.LastIndexOf("> " + command + "\n", StringComparison.Ordinal);
-        Assert.True(at >= 0, command + " not in:\n" + output);
-        string[] rest = output.Substring(at).Split('\n');
-        return string.Join("\n", rest, 1, Math.Min(lines, rest.Length - 1));
-    }
-
     static int Count(string text, string what)
     {
         int n = 0;
@@ -99,12 +91,12 @@ public class LevelTests
         string data = Player(2, 30);
         string output = GameHost.Play("wait 3\nclick DragMap/Items/Level2/Entry\nwait 0.5\nshow " + Pre + "\nclick " + Pre +
             "/Start\nwait 2\nshow UIRoot/Limit/Steps\nshow UIRoot/Targets", data);
-        string panel = Part(output, "show " + Pre, 12);
+        string panel = GameHost.Part(output, "show " + Pre, 12, fromLast: true);
         Assert.Contains("Level \"2\"", panel);
         Assert.Contains("Goal1 [target_tudou]\n    Count \"x12\"", panel);
         Assert.Contains("Goal2 [target_qingjiao]\n    Count \"x12\"", panel);
         Assert.Contains("Steps \"25\"", output);
-        Assert.Contains("Count \"0/12\"", Part(output, "show UIRoot/Targets"));
+        Assert.Contains("Count \"0/12\"", GameHost.Part(output, "show UIRoot/Targets", fromLast: true));
         Assert.Matches("(^|\n)life\t27\n", Prefs(data));
     }
 
@@ -113,7 +105,7 @@ public class LevelTests
     {
         string data = Player(2, 2);
         string output = GameHost.Play(Enter(1) + "show UIRoot/MiddleCenter\nshow UIRoot/Limit", data);
-        Assert.Contains("_PanelBuyLife1(Clone)", Part(output, "show UIRoot/MiddleCenter"));
+        Assert.Contains("_PanelBuyLife1(Clone)", GameHost.Part(output, "show UIRoot/MiddleCenter", fromLast: true));
         Assert.Contains("no object UIRoot/Limit", output);
         Assert.Matches("(^|\n)life\t2\n", Prefs(data));
     }
@@ -125,10 +117,10 @@ public class LevelTests
         Level(data, 2, 10, 5, 9001, 9, "0", "TT.PP");
         string output = GameHost.Play(Enter(2) + "show Board/Tip/Icon\n" + Drop(2) +
             "show UIRoot/Limit/Steps\nshow UIRoot/Targets\nshow UIRoot/Score/Value", data);
-        Assert.Contains("Icon [fanqie]", Part(output, "show Board/Tip/Icon", 1));
-        Assert.Contains("Steps \"9\"", Part(output, "show UIRoot/Limit/Steps", 1));
-        Assert.Contains("Count \"3/9\"", Part(output, "show UIRoot/Targets"));
-        Assert.Contains("Value \"30\"", Part(output, "show UIRoot/Score/Value", 1));
+        Assert.Contains("Icon [fanqie]", GameHost.Part(output, "show Board/Tip/Icon", 1, fromLast: true));
+        Assert.Contains("Steps \"9\"", GameHost.Part(output, "show UIRoot/Limit/Steps", 1, fromLast: true));
+        Assert.Contains("Count \"3/9\"", GameHost.Part(output, "show UIRoot/Targets", fromLast: true));
+        Assert.Contains("Value \"30\"", GameHost.Part(output, "show UIRoot/Score/Value", 1, fromLast: true));
     }
 
     [Fact]
@@ -137,7 +129,7 @@ public class LevelTests
         string data = Player(2, 30);
         Level(data, 2, 10, 5, 9001, 9, "0", "PP", "PTT");
         string output = GameHost.Play(Enter(2) + Drop(3) + "show UIRoot/Score/Value", data);
-        Assert.Contains("Value \"90\"", Part(output, "show UIRoot/Score/Value", 1));
+        Assert.Contains("Value \"90\"", GameHost.Part(output, "show UIRoot/Score/Value", 1, fromLast: true));
     }
 
     [Fact]
@@ -146,18 +138,18 @@ public class LevelTests
         string data = Player(2, 30);
         Level(data, 2, 10, 5, 9056, 2, "0", "TTT");
         string output = GameHost.Play(Enter(2) + Drop(3) + "show UIRoot/Targets", data);
-        Assert.Contains("Count \"1/2\"", Part(output, "show UIRoot/Targets"));
+        Assert.Contains("Count \"1/2\"", GameHost.Part(output, "show UIRoot/Targets", fromLast: true));
 
         data = Player(3, 30);
         Level(data, 3, 10, 5, 9057, 2, "0", "TTTTT");
         output = GameHost.Play(Enter(3) + Drop(5) + "show UIRoot/Targets", data);
-        Assert.Contains("Count \"1/2\"", Part(output, "show UIRoot/Targets"));
+        Assert.Contains("Count \"1/2\"", GameHost.Part(output, "show UIRoot/Targets", fromLast: true));
 
         data = Player(6, 30);
         File.AppendAllText(Path.Combine(data, "playerprefs.txt"), "level_star_1\t3\nlevel_star_2\t3\nlevel_star_3\t3\n");
         Level(data, 5, 10, 5, 9058, 2, "0", "TTTT");
         output = GameHost.Play(Enter(5) + Drop(4) + "show UIRoot/Targets", data);
-        Assert.Contains("Count \"1/2\"", Part(output, "show UIRoot/Targets"));
+        Assert.Contains("Count \"1/2\"", GameHost.Part(output, "show UIRoot/Targets", fromLast: true));
     }
 
     [Fact]
@@ -187,10 +179,10 @@ public class LevelTests
             "click " + S + "I8001\nclick " + Tile + "\nwait 2\nclick " + S + "I8003\nclick " + Tile + "\nwait 2\nshow UIRoot/Score/Value\n" +
             "click " + S + "I8002\nshow Board/BGLight\nclick Board/BGLight\nwait 2\nshow Board/BGLight\nshow UIRoot/Skills", data);
         Assert.Contains("I8004 [skillbtn_cancel]", output);
-        Assert.Contains("I8004 [skillbtn_8004]", Part(output, "show " + S + "I8004", 1));
+        Assert.Contains("I8004 [skillbtn_8004]", GameHost.Part(output, "show " + S + "I8004", 1, fromLast: true));
         Assert.Contains("DropSelect (hidden)", output);
-        Assert.Contains("qingjiao [qingjiao]", Part(output, "show UIRoot/DropSelect"));
-        Assert.Contains("Icon [qingjiao]", Part(output, "show Board/Tip/Icon", 1));
+        Assert.Contains("qingjiao [qingjiao]", GameHost.Part(output, "show UIRoot/DropSelect", fromLast: true));
+        Assert.Contains("Icon [qingjiao]", GameHost.Part(output, "show Board/Tip/Icon", 1, fromLast: true));
         // Recolouring the bottom left potato scores nothing; the shovel on it, then the column and the row clears
         // each score.
         string[] scores = output.Split("> show UIRoot/Score/Value\n").Skip(1).Select(x => x.Split('\n')[0]).ToArray();
@@ -199,8 +191,8 @@ public class LevelTests
         Assert.True(0 < int.Parse(scores[1].Split('"')[1]), string.Join(",", scores));
         Assert.True(int.Parse(scores[1].Split('"')[1]) < int.Parse(scores[2].Split('"')[1]), string.Join(",", scores));
         Assert.Contains("BGLight [bg_light]", output);
-        Assert.Contains("BGLight (hidden)", Part(output, "show Board/BGLight", 1));
-        string skills = Part(output, "show UIRoot/Skills");
+        Assert.Contains("BGLight (hidden)", GameHost.Part(output, "show Board/BGLight", 1, fromLast: true));
+        string skills = GameHost.Part(output, "show UIRoot/Skills", fromLast: true);
         for (int id = 8000; id <= 8005; id++)
             Assert.Contains("I" + id + " [skillbtn_" + id + "]\n    Count \"2\"", skills);
         Assert.Matches("(^|\n)item_8005\t2\n", Prefs(data));
@@ -214,15 +206,15 @@ public class LevelTests
         string output = GameHost.Play(Enter(2) + Drop(0) + Drop(5) + "show UIRoot/Limit/Steps\nshow UIRoot/MiddleCenter/PanelPopup\n" +
             "click UIRoot/MiddleCenter/PanelPopup/Replay\nwait 3\nshow UIRoot/Limit/Steps\nshow Board\n" +
             Drop(0) + Drop(5) + "click UIRoot/MiddleCenter/PanelPopup/Back\nwait 3\nshow DragMap/Items/Level2/Entry", data);
-        string popup = Part(output, "show UIRoot/MiddleCenter/PanelPopup", 6);
+        string popup = GameHost.Part(output, "show UIRoot/MiddleCenter/PanelPopup", 6, fromLast: true);
         Assert.StartsWith("PanelPopup\n", popup);
         Assert.Contains("NoSteps \"Out of steps.\"", popup);
         Assert.Contains("Steps \"0\"", output);
         Assert.Contains("Steps \"2\"", output.Substring(output.IndexOf("Replay", StringComparison.Ordinal)));
         // Again the one potato of the board and the piece waiting to drop.
-        string board = Part(output, "show Board");
+        string board = GameHost.Part(output, "show Board", fromLast: true);
         Assert.Equal(2, Count(board.Substring(0, board.IndexOf("> ", StringComparison.Ordinal)), "DropObject(Clone)\n"));
-        Assert.Contains("Entry [level_enter_2]", Part(output, "show DragMap/Items/Level2/Entry", 1));
+        Assert.Contains("Entry [level_enter_2]", GameHost.Part(output, "show DragMap/Items/Level2/Entry", 1, fromLast: true));
         Assert.Matches("(^|\n)life\t24\n", Prefs(data));
     }
 
@@ -232,8 +224,8 @@ public class LevelTests
         string data = Player(2, 30);
         Level(data, 2, -4, 5, 9001, 9, "0", "P");
         string output = GameHost.Play(Enter(2) + "show UIRoot/Limit/Time\n" + Drop(0, 6) + "show UIRoot/MiddleCenter/PanelPopup", data);
-        Assert.Contains("Time \"", Part(output, "show UIRoot/Limit/Time", 1));
-        Assert.Contains("NoTime \"Out of time.\"", Part(output, "show UIRoot/MiddleCenter/PanelPopup", 6));
+        Assert.Contains("Time \"", GameHost.Part(output, "show UIRoot/Limit/Time", 1, fromLast: true));
+        Assert.Contains("NoTime \"Out of time.\"", GameHost.Part(output, "show UIRoot/MiddleCenter/PanelPopup", 6, fromLast: true));
     }
 
     [Fact]
@@ -248,15 +240,15 @@ public class LevelTests
         Assert.Contains("> show DragMap/Items/Level3/Entry\nEntry [level_enter_locked]", output);
         Assert.Contains("LevelComplete [level_complete]", output);
         Assert.Contains("FinalBonus [final_bonus]", output);
-        string result = Part(output, "show UIRoot/MiddleCenter");
+        string result = GameHost.Part(output, "show UIRoot/MiddleCenter", fromLast: true);
         Assert.Contains("_PanelGameSuccess(Clone)\n    Level \"2\"\n", result);
         int score = int.Parse(result.Split("Score \"")[1].Split('"')[0]);
         Assert.True(score > 30 + 9 * 100, result);
         Assert.Contains("Tokens \"30\"\n    Lives \"3\"\n    Stars\n      Star1 [result_star]\n      Star2 [result_star]\n      Star3 [result_star]", result);
         Assert.Contains("_PanelRank(Clone)", result);
         Assert.Contains("Entry [level_enter_2]\n  Text \"2\"\n  Lock (hidden) [level_lock]\n  Star1 [level_enter_star_2]\n  Star2 [level_enter_star_2]\n  Star3 [level_enter_star_2]",
-            Part(output, "show DragMap/Items/Level2/Entry", 6));
-        Assert.Contains("Entry [level_enter_2]", Part(output, "show DragMap/Items/Level3/Entry", 1));
+            GameHost.Part(output, "show DragMap/Items/Level2/Entry", 6, fromLast: true));
+        Assert.Contains("Entry [level_enter_2]", GameHost.Part(output, "show DragMap/Items/Level3/Entry", 1, fromLast: true));
         Assert.Matches("(^|\n)level_maxscore_2\t" + score + "\n", Prefs(data));
     }
 
@@ -267,12 +259,12 @@ public class LevelTests
         string output = GameHost.Play(Enter(1) + "show Board/Tip/Icon\nmouse 192 300\nshow Board/Tip/Icon\n" +
             "click Board/Click\nwait 3\nshow " + G + "Level1Drop\nclick " + G + "Level1Drop/OK\nwait 0.1\nshow UIRoot/Guide\n" +
             "click UIRoot/Skills/I8000\nwait 0.1\nshow UIRoot/Guide", Player(1, 30));
-        Assert.Contains("Icon [fanqie]", Part(output, "show Board/Tip/Icon", 1));
-        Assert.Contains("Level1Drop \"Drop the fruit", Part(output, "show " + G + "Level1Drop", 1));
+        Assert.Contains("Icon [fanqie]", GameHost.Part(output, "show Board/Tip/Icon", 1, fromLast: true));
+        Assert.Contains("Level1Drop \"Drop the fruit", GameHost.Part(output, "show " + G + "Level1Drop", 1, fromLast: true));
         string second = output.Substring(output.IndexOf("> show UIRoot/Guide", StringComparison.Ordinal));
         Assert.Contains("Level1Drop (hidden)", second);
         Assert.Contains("Level1Items \"Items help", second);
-        Assert.Contains("Level1Items (hidden)", Part(output, "show UIRoot/Guide"));
+        Assert.Contains("Level1Items (hidden)", GameHost.Part(output, "show UIRoot/Guide", fromLast: true));
     }
 
     [Fact]
@@ -282,7 +274,7 @@ public class LevelTests
         Level(data, 2, 10, 5, 9001, 9, "0", "TT.PP");
         string output = GameHost.Play(Enter(2) + "key RightArrow\nwait 0.1\nkey RightArrow\nwait 0.1\nkey Space\nwait 3\n" +
             "show UIRoot/Limit/Steps\nshow UIRoot/Score/Value", data);
-        Assert.Contains("Steps \"9\"", Part(output, "show UIRoot/Limit/Steps", 1));
-        Assert.Contains("Value \"30\"", Part(output, "show UIRoot/Score/Value", 1));
+        Assert.Contains("Steps \"9\"", GameHost.Part(output, "show UIRoot/Limit/Steps", 1, fromLast: true));
+        Assert.Contains("Value \"30\"", GameHost.Part(output, "show UIRoot/Score/Value", 1, fromLast: true));
     }
 }

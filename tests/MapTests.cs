@@ -16,15 +16,6 @@ public class MapTests
         return data;
     }
 
-    // The show output from the line that starts the object's subtree, for `lines` lines.
-    static string Part(string output, string command, int lines = 1000)
-    {
-        int at = output.IndexOf("> " + command + "\n", StringComparison.Ordinal);
-        Assert.True(at >= 0, command + " not in:\n" + output);
-        string[] rest = output.Substring(at).Split('\n');
-        return string.Join("\n", rest, 1, Math.Min(lines, rest.Length - 1));
-    }
-
     const string Tray = "click UIRoot/LowerRight/Option\nwait 0.5\n";
     const string ExitPanel = Tray + "click UIRoot/LowerRight/Tray/TuiChu\nwait 0.1\n";
 
@@ -32,7 +23,7 @@ public class MapTests
     public void StartRunsTheLoadingBarToTheMap()
     {
         string output = GameHost.Play("show Login/Scale\nwait 3\nshow Login\nshow UIRoot/UpperLeft/GameEnter/Life");
-        Assert.Matches("Scale \"[0-9]+%\"", Part(output, "show Login/Scale"));
+        Assert.Matches("Scale \"[0-9]+%\"", GameHost.Part(output, "show Login/Scale"));
         Assert.Contains("no object Login", output);
         Assert.Contains("Life \"30/30\"", output);
     }
@@ -43,12 +34,12 @@ public class MapTests
         string data = SavedPlayer(598);
         GameHost.Play("wait 3000", data);
         string output = GameHost.Play("wait 3\nshow UIRoot/UpperLeft/GameEnter\nshow DragMap/Items", data);
-        string hud = Part(output, "show UIRoot/UpperLeft/GameEnter");
+        string hud = GameHost.Part(output, "show UIRoot/UpperLeft/GameEnter");
         Assert.Contains("Life \"30/30\"", hud);
         Assert.Contains("LifeTime (hidden)", hud);
         Assert.Contains("Token \"50\"", hud);
         Assert.Contains("Star \"5\"", hud);
-        string map = Part(output, "show DragMap/Items");
+        string map = GameHost.Part(output, "show DragMap/Items");
         Assert.Contains("Level3\n    Entry [level_enter_2]", map);
         Assert.Contains("Level4\n    Entry [level_enter_locked]", map);
         Assert.Contains("Level2\n    Entry [level_enter_2]\n      Text \"2\"\n      Lock (hidden) [level_lock]\n" +
@@ -60,14 +51,14 @@ public class MapTests
     {
         string output = GameHost.Play("wait 3\nclick DragMap/Items/Level5/Entry\nwait 0.1\nshow UIRoot/MiddleCenter\n" +
             "click DragMap/Items/Level1/Entry\nwait 0.1\nshow UIRoot/MiddleCenter", SavedPlayer(100));
-        Assert.Contains("NoticeScore(Clone) \"Level locked! 5 max:3\"", Part(output, "show UIRoot/MiddleCenter"));
+        Assert.Contains("NoticeScore(Clone) \"Level locked! 5 max:3\"", GameHost.Part(output, "show UIRoot/MiddleCenter"));
         Assert.Contains("_PanelLevelPre(Clone)", output.Substring(output.LastIndexOf("> show", StringComparison.Ordinal)));
 
         string data = SavedPlayer(100);
         File.AppendAllText(Path.Combine(data, "playerprefs.txt"), "currentLevelId\t4\n");
         output = GameHost.Play("wait 3\nshow DragMap/Items/Level4/Entry/Lock\nclick DragMap/Items/Level4/Entry\nwait 0.1\nshow UIRoot/MiddleCenter", data);
         Assert.Contains("Lock [level_lock]", output);
-        Assert.Contains("_PanelUnlockLevel(Clone)", Part(output, "show UIRoot/MiddleCenter"));
+        Assert.Contains("_PanelUnlockLevel(Clone)", GameHost.Part(output, "show UIRoot/MiddleCenter"));
         Assert.DoesNotContain("_PanelLevelPre", output);
     }
 
@@ -76,11 +67,11 @@ public class MapTests
     {
         string output = GameHost.Play("wait 3\nshow UIRoot/UpperLeft/GameEnter\nwait 1\nshow UIRoot/UpperLeft/GameEnter/LifeTime\n" +
             "wait 10000\nshow UIRoot/UpperLeft/GameEnter", SavedPlayer(595));
-        string first = Part(output, "show UIRoot/UpperLeft/GameEnter", 5);
+        string first = GameHost.Part(output, "show UIRoot/UpperLeft/GameEnter", 5);
         Assert.Contains("Life \"29/30\"", first);
         System.Text.RegularExpressions.Match m = System.Text.RegularExpressions.Regex.Match(first, "Text \"00:([0-9][0-9])\"");
         Assert.True(m.Success, first);
-        Assert.Contains("Text \"00:" + (int.Parse(m.Groups[1].Value) - 1).ToString("00") + "\"", Part(output, "show UIRoot/UpperLeft/GameEnter/LifeTime"));
+        Assert.Contains("Text \"00:" + (int.Parse(m.Groups[1].Value) - 1).ToString("00") + "\"", GameHost.Part(output, "show UIRoot/UpperLeft/GameEnter/LifeTime"));
         string last = output.Substring(output.LastIndexOf("> show", StringComparison.Ordinal));
         Assert.Contains("Life \"30/30\"", last);
         Assert.Contains("LifeTime (hidden)", last);
@@ -93,8 +84,8 @@ public class MapTests
         GameHost.Play("wait 3\n" + Tray + "click UIRoot/LowerRight/Tray/YinYue\nclick UIRoot/LowerRight/Tray/YinXiao\n" +
             "click UIRoot/LowerRight/Tray/TuiChu\nwait 0.1\nclick UIRoot/MiddleCenter/PanelExit/MainSceneInfo/TuiChu\nwait 1", data);
         string output = GameHost.Play("wait 3\n" + Tray + "show UIRoot/LowerRight/Tray\nclick UIRoot/LowerRight/Tray/YinYue\nshow UIRoot/LowerRight/Tray/YinYue", data);
-        Assert.Contains("YinYue [lr_yinyue_1]\n  YinXiao [lr_yinxiao_1]", Part(output, "show UIRoot/LowerRight/Tray"));
-        Assert.Contains("YinYue [lr_yinyue]", Part(output, "show UIRoot/LowerRight/Tray/YinYue"));
+        Assert.Contains("YinYue [lr_yinyue_1]\n  YinXiao [lr_yinxiao_1]", GameHost.Part(output, "show UIRoot/LowerRight/Tray"));
+        Assert.Contains("YinYue [lr_yinyue]", GameHost.Part(output, "show UIRoot/LowerRight/Tray/YinYue"));
     }
 
     [Fact]
@@ -106,11 +97,11 @@ public class MapTests
             ExitPanel + "click UIRoot/MiddleCenter/PanelExit/MainSceneInfo/Help\nwait 0.1\nclick " + help + "/Goals\nwait 0.1\n" +
             "click " + help + "/Next\nwait 0.1\nshow " + help + "\nclick " + help + "/Close\nwait 0.1\nshow UIRoot/MiddleCenter\n" +
             ExitPanel + "click UIRoot/MiddleCenter/PanelExit/MainSceneInfo/TuiChu\nwait 1\nshow UIRoot");
-        Assert.Contains("Ver \"版本号：1.0.0\"", Part(output, "show UIRoot/MiddleCenter/_PanelCustom(Clone)", 3));
-        string page = Part(output, "show " + help);
+        Assert.Contains("Ver \"版本号：1.0.0\"", GameHost.Part(output, "show UIRoot/MiddleCenter/_PanelCustom(Clone)", 3));
+        string page = GameHost.Part(output, "show " + help);
         Assert.Contains("CurrentPage \"2\"\n  TotalPage \"9\"", page);
         Assert.Contains("Goals\n    on [help_tab_goals_on]\n    off (hidden) [help_tab_goals_off]\n    text1 (hidden) [help_goals_1]\n    text2 [help_goals_2]", page);
-        Assert.DoesNotContain("_Panel", Part(output, "show UIRoot/MiddleCenter").Replace("_PanelNewbieGift", ""));
+        Assert.DoesNotContain("_Panel", GameHost.Part(output, "show UIRoot/MiddleCenter").Replace("_PanelNewbieGift", ""));
         Assert.DoesNotContain("> show UIRoot\n", output);
     }
 
@@ -120,9 +111,9 @@ public class MapTests
         const string s = "UIRoot/MiddleCenter/PanelGameSelect";
         string output = GameHost.Play("wait 3\nclick " + s + "/Next\nwait 0.2\nshow " + s + "\nclick " + s + "/Next\nclick " + s + "/Pre\nwait 0.2\nshow " + s +
             "\nclick " + s + "/Content/Chapter1/Big\nwait 0.5\nshow " + s + "/Content/Chapter1", SavedPlayer(100));
-        Assert.Contains("PageName \"第二章\"\n  StarNum \"0/9\"", Part(output, "show " + s));
+        Assert.Contains("PageName \"第二章\"\n  StarNum \"0/9\"", GameHost.Part(output, "show " + s));
         Assert.Contains("PageName \"第一章\"\n  StarNum \"5/9\"", output.Substring(output.IndexOf("click " + s + "/Pre", StringComparison.Ordinal)));
-        Assert.Contains("Small (hidden) [chapter_1_levels]\n  Rank [chapter_rank]", Part(output, "show " + s + "/Content/Chapter1"));
+        Assert.Contains("Small (hidden) [chapter_1_levels]\n  Rank [chapter_rank]", GameHost.Part(output, "show " + s + "/Content/Chapter1"));
     }
 
     [Fact]
