@@ -2994,6 +2994,8 @@ public class GH_GameStageDropDriver
 
         mUseItem = false;
 
+        // A guide step left open at the end (its column forced) must not lock the next level's aim.
+        mEnableMoveDrop = true;
 
         mNextTypePre = emDropObjecType.dot_default;
     }

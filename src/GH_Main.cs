@@ -67,6 +67,8 @@ public class GH_Main : MonoBehaviour {
 		GH_DropScore.instance.UpdateStarPosition();
 		GH_PanelStep.instance.SetMax(level.mNewRowDelta);
 		GH_PanelLowerRight._instance.OnEnterLevel();
+		// The item counts came with the login reply.
+		GH_PanelSkillItem.instance.UpdateItemCount();
 
 		// The guide runs only until the player has finished it for this level.
 		if (!GH_NewbieGuide.instance.IsFinshed(level.mLevelID))

@@ -7,7 +7,6 @@ public class Recorder : MonoBehaviour
     public List<string> mCalls = new List<string>();
 
     void OnEnd() { mCalls.Add("OnEnd@" + Time.time.ToString("0.00")); }
-    void OnClick() { mCalls.Add("click " + name); }
 }
 
 public class ComponentTests
@@ -69,40 +68,5 @@ public class ComponentTests
         Assert.Empty(landed);
         Engine.Run(0.2f);
         Assert.Equal(new[] { "2:30" }, landed);
-    }
-
-    [Fact]
-    public void AnArrowKeyMovesTheRemoteFocusToTheNextEnabledItemAndSpaceClicksIt()
-    {
-        GameHost.Boot();
-        GameObject root = new GameObject("remote");
-        GH_MiControlManager manager = root.AddComponent<GH_MiControlManager>();
-        manager.mCursor = new GameObject("cursor");
-        root.AddComponent<GH_MiControlInput>();
-        GH_MiControlLayer layer = root.AddComponent<GH_MiControlLayer>();
-        GH_MiControlArea area = new GameObject("area").AddComponent<GH_MiControlArea>();
-        Recorder rec = new GameObject("target").AddComponent<Recorder>();
-        for (int i = 0; i < 3; i++)
-        {
-            GameObject button = new GameObject("button" + i);
-            GH_MiControlItem item = button.AddComponent<GH_MiControlItem>();
-            item.mEnableFlag = i != 1;
-            tk2dUIItem ui = button.AddComponent<tk2dUIItem>();
-            ui.sendMessageTarget = rec.gameObject;
-            ui.SendMessageOnClickMethodName = "OnClick";
-            area.mListControlItems.Add(item);
-        }
-        layer.mListAreas.Add(area);
-        manager.mActiveLayer = layer;
-        Engine.Run(0.1f);
-        Assert.Equal("button0", area.mActiveItem.name);
-
-        Input.PressKey(KeyCode.RightArrow);
-        Engine.Run(0.1f);
-        Assert.Equal("button2", area.mActiveItem.name);
-
-        Input.PressKey(KeyCode.Space);
-        Engine.Run(0.1f);
-        Assert.Single(rec.mCalls);
     }
 }

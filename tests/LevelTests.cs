@@ -111,14 +111,15 @@ public class LevelTests
     }
 
     [Fact]
-    public void TheMouseAimsAClickDropsAndThreeThatTouchClearAndScore()
+    public void TheMouseAimsAClickDropsAndThreeThatTouchClearAndScoreWithTheLastStepsNoticed()
     {
         string data = Player(2, 30);
-        Level(data, 2, 10, 5, 9001, 9, "0", "TT.PP");
-        string output = GameHost.Play(Enter(2) + "show Board/Tip/Icon\n" + Drop(2) +
+        Level(data, 2, 6, 5, 9001, 9, "0", "TT.PP");
+        string output = GameHost.Play(Enter(2) + "show Board/Tip/Icon\n" + Drop(2, 0.2f) + "show UIRoot/Limit/Notice\nwait 3\n" +
             "show UIRoot/Limit/Steps\nshow UIRoot/Targets\nshow UIRoot/Score/Value", data);
         Assert.Contains("Icon [fanqie]", GameHost.Part(output, "show Board/Tip/Icon", 1, fromLast: true));
-        Assert.Contains("Steps \"9\"", GameHost.Part(output, "show UIRoot/Limit/Steps", 1, fromLast: true));
+        Assert.Contains("Notice \"5\"", GameHost.Part(output, "show UIRoot/Limit/Notice", 1, fromLast: true));
+        Assert.Contains("Steps \"5\"", GameHost.Part(output, "show UIRoot/Limit/Steps", 1, fromLast: true));
         Assert.Contains("Count \"3/9\"", GameHost.Part(output, "show UIRoot/Targets", fromLast: true));
         Assert.Contains("Value \"30\"", GameHost.Part(output, "show UIRoot/Score/Value", 1, fromLast: true));
     }
@@ -150,6 +151,27 @@ public class LevelTests
         Level(data, 5, 10, 5, 9058, 2, "0", "TTTT");
         output = GameHost.Play(Enter(5) + Drop(4) + "show UIRoot/Targets", data);
         Assert.Contains("Count \"1/2\"", GameHost.Part(output, "show UIRoot/Targets", fromLast: true));
+    }
+
+    [Fact]
+    public void AStarPieceFiresAtEveryTomatoLeftAndPlayGoesOn()
+    {
+        string data = Player(6, 30);
+        File.AppendAllText(Path.Combine(data, "playerprefs.txt"), "level_star_1\t3\nlevel_star_2\t3\nlevel_star_3\t3\nlevel_star_4\t3\nlevel_star_5\t3\n");
+        Level(data, 5, 20, 6, 9001, 30, "0", ".....P.T..", "TTTTTGPQT.");
+        string output = GameHost.Play(Enter(5) + Drop(2) + Drop(1) + Drop(3, 5) + "show UIRoot/Targets\n" + Drop(6) + "show UIRoot/Limit/Steps", data);
+        Assert.Contains("Count \"11/30\"", GameHost.Part(output, "show UIRoot/Targets", fromLast: true));
+        Assert.Contains("Steps \"16\"", GameHost.Part(output, "show UIRoot/Limit/Steps", 1, fromLast: true));
+    }
+
+    [Fact]
+    public void ALevelLeftWithItsGuidesColumnForcedLetsTheNextLevelAim()
+    {
+        string data = Player(2, 30);
+        Level(data, 1, 1, 5, 9001, 9, "0", "P");
+        string output = GameHost.Play(Enter(1) + "key Space\nwait 3\nclick UIRoot/MiddleCenter/PanelPopup/Back\n" + Enter(2) + Drop(5) +
+            "show UIRoot/Limit/Steps", data);
+        Assert.Contains("Steps \"24\"", GameHost.Part(output, "show UIRoot/Limit/Steps", 1, fromLast: true));
     }
 
     [Fact]
@@ -264,16 +286,21 @@ public class LevelTests
         string second = output.Substring(output.IndexOf("> show UIRoot/Guide", StringComparison.Ordinal));
         Assert.Contains("Level1Drop (hidden)", second);
         Assert.Contains("Level1Items \"Items help", second);
+        Assert.Contains("Guide\n  BG (hidden)\n  Level1Drop (hidden)", GameHost.Part(output, "show UIRoot/Guide", fromLast: true));
         Assert.Contains("Level1Items (hidden)", GameHost.Part(output, "show UIRoot/Guide", fromLast: true));
     }
 
     [Fact]
-    public void TheRemotesArrowsAimAndSpaceDrops()
+    public void TheRemotesDownPicksAnItemShowingItsCountAndUpGoesBackToTheBoardWhereArrowsAimAndSpaceDrops()
     {
-        string data = Player(2, 30);
+        string data = Player(2, 30, 8000, 3, 8001, 2);
         Level(data, 2, 10, 5, 9001, 9, "0", "TT.PP");
-        string output = GameHost.Play(Enter(2) + "key RightArrow\nwait 0.1\nkey RightArrow\nwait 0.1\nkey Space\nwait 3\n" +
+        string output = GameHost.Play(Enter(2) + "key DownArrow\nwait 0.1\nkey RightArrow\nwait 0.1\nkey Space\nwait 0.1\nshow UIRoot/Skills\n" +
+            "key Space\nwait 0.1\nkey UpArrow\nwait 0.1\nkey RightArrow\nwait 0.1\nkey RightArrow\nwait 0.1\nkey Space\nwait 3\n" +
             "show UIRoot/Limit/Steps\nshow UIRoot/Score/Value", data);
+        string skills = GameHost.Part(output, "show UIRoot/Skills");
+        Assert.Contains("I8000 [skillbtn_8000]\n    Count \"3\"", skills);
+        Assert.Contains("I8001 [skillbtn_cancel]\n    Count \"2\"", skills);
         Assert.Contains("Steps \"9\"", GameHost.Part(output, "show UIRoot/Limit/Steps", 1, fromLast: true));
         Assert.Contains("Value \"30\"", GameHost.Part(output, "show UIRoot/Score/Value", 1, fromLast: true));
     }
