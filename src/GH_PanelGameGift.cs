@@ -42,7 +42,7 @@ public class GH_PanelGameGift : MonoBehaviour
 	/// </summary>
 	public void InitFriendContent(int count)
 	{
-		mFriendItemArray = new GameObject[count];
+		mFriendItemArray = new GameObject[count > 0 ? count : 0];
 		for (int index = 0; index < count; ++index)
 		{
 			GameObject item = Instantiate(mFriendItem) as GameObject;
