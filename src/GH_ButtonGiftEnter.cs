@@ -32,6 +32,7 @@ public class GH_ButtonGiftEnter : MonoBehaviour
             // The count leaves out one entry, which is the local player skipped inside the loop.
             int friendCount = player.mMapFriendInfo.Count - 1;
             p.InitFriendContent(friendCount);
+            p.SendCount = friendCount;
 
             ResourceLoader loader = null;//获取好友头像
 
