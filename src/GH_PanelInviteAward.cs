@@ -97,6 +97,17 @@ public class GH_PanelInviteAward : MonoBehaviour
 		mFriendScroll.ContentLength = k * 50.0f;
 	}
 
+	/// <summary>
+	/// Claims the reward of the row clicked, by its index: sub-protocol 2 for a reward by friends' level, 3 for one by
+	/// friend count. The reply gives the tokens now held.
+	/// </summary>
+	void OnClickClaim(tk2dUIItem row)
+	{
+		EasyFontTextMesh text = row.GetComponent<EasyFontTextMesh>();
+		int index = System.Array.IndexOf(mFriendLevelItemText, text);
+		Net_Post.OnApplyInviteInfo(index >= 0 ? 2 : 3, 0, index >= 0 ? index : System.Array.IndexOf(mFriendNumItemText, text));
+	}
+
 	void OnClickClose()
 	{
 		gameObject.SetActive(false);
