@@ -1,10 +1,12 @@
-// The QQ social panels (issue 10): friend rank, level rank, gifts, invite award, blue diamond. The platform and the
-// game server can't be had, so each panel is filled by its reply fed to Net_Response.OnResponse in the layout its
-// reader defines, on the map scene loaded in this process; the friend list is the one the platform reply would set.
+// The QQ social panels (issues 10, 14): the heads on the map, friend rank, level rank, gifts, invite award, blue
+// diamond. The platform and the game server can't be had: the platform's player info and friend list replies are
+// fed to Platform_Response.OnResponse as the program's platform client hands them on, and each panel's reply to
+// Net_Response.OnResponse, in the layout its reader defines, on the map scene loaded in this process.
 using System;
 using System.Collections.Generic;
 using System.Net;
 using System.Net.Sockets;
+using System.Text;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -19,37 +21,54 @@ public class SocialTests : IDisposable
     {
         GH_Application.mEnableNet = mEnableNet;
         GH_Application.mEnablePlatform = mEnablePlatform;
+        GH_DragMap.mFriendRankForMap = false;
+        GH_MapFriendManager.mMapFriendHead.Clear();
+        GH_LocalServerSimulateProcess.func[(int)cmd_gh.ENTITIES_GH_REQUEST_FRIEND_RANK] = null;
+        GH_LocalServerSimulateProcess.func[(int)cmd_gh.ENTITIES_GH_REQUEST_APPLY_INVITE_INFO] = null;
         GH_LocalPlayer lp = GH_LocalPlayer.Instance();
         lp.mMapFriendInfo.Clear();
+        lp.name = string.Empty;
         lp.SetProperty(emPP.pp_isvip, 0);
         lp.SetProperty(emPP.pp_isvipyear, 0);
         lp.SetProperty(emPP.pp_viplevel, 0);
     }
 
-    // The map after log-in, with three friends and the player (id 0, as the simulated server logs in) as the
-    // platform's friend reply would leave them.
-    static void OpenMapWithFriends(string headUrl = "")
+    // The map after log-in through the simulated server (the shipped table: no platform).
+    static void OpenMap()
     {
         GameHost.Boot();
         Engine.LoadScene("enterMap");
         Engine.Run(1f);
-        GH_LocalPlayer lp = GH_LocalPlayer.Instance();
-        lp.mMapFriendInfo.Clear();
-        lp.AddFriend(Friend(101, "Anna", headUrl, false));
-        lp.AddFriend(Friend(102, "Bob", "", true));
-        lp.AddFriend(Friend(103, "Cleo", "", false));
-        lp.AddFriend(Friend(lp.GetProperty(emPP.pp_id), "Me", "", false));
     }
 
-    static FriendInfo Friend(int id, string name, string url, bool vip)
+    // The map with the platform on, after its replies: the player's info (blue diamond level 3), then the friend
+    // list, Anna, Bob (blue diamond level 2) and Cleo, to which the reader adds the player (id 0, as the simulated
+    // server logs in).
+    static void OpenMapWithFriends(string headUrl = "")
     {
-        FriendInfo f = new FriendInfo();
-        f.nGameID = id;
-        f.strName = name;
-        f.strHeadIconUrl = url;
-        f.bIsVip = vip;
-        f.btVipLevel = 2;
-        return f;
+        OpenMap();
+        GH_Application.mEnablePlatform = true;
+        // Level, game id, name, head address, blue diamond, yearly, luxury, its level, gender, one more.
+        Platform("biissbbbbbb", (int)ZenleDor.PlatformProtocol.Protocol_ApplyPlatformInfo, 12, 0, "Me", "", 1, 0, 0, 3, 0, 0);
+        // One more byte, the count, then a friend as the player's info from the game id on, two more bytes at the end.
+        const string F = "issbbbbbb";
+        Platform("bbh" + F + F + F, (int)ZenleDor.PlatformProtocol.Protocol_GetPlatformFriendInfo, 0, 3,
+            101, "Anna", headUrl, 0, 0, 0, 2, 0, 0, 102, "Bob", "", 1, 0, 0, 2, 0, 0, 103, "Cleo", "", 0, 0, 0, 2, 0, 0);
+    }
+
+    // A platform reply: per letter of the layout a byte (b), a short (h) or an int (i), little-endian, or a
+    // string (s) as its short length and its UTF-8 bytes.
+    static void Platform(string layout, params object[] values)
+    {
+        List<byte> bytes = new List<byte>();
+        for (int i = 0; i < layout.Length; i++)
+        {
+            byte[] field = layout[i] == 's' ? Encoding.UTF8.GetBytes((string)values[i]) : BitConverter.GetBytes((int)values[i]);
+            if (layout[i] == 's')
+                bytes.AddRange(BitConverter.GetBytes((short)field.Length));
+            bytes.AddRange(layout[i] == 'b' ? new[] { field[0] } : layout[i] == 'h' ? new[] { field[0], field[1] } : field);
+        }
+        Platform_Response.OnResponse(bytes.ToArray());
     }
 
     // A reply: the protocol byte, then little-endian ints, as the readers read them.
@@ -60,6 +79,20 @@ public class SocialTests : IDisposable
         foreach (int i in ints)
             bytes.AddRange(BitConverter.GetBytes(i));
         Net_Response.OnResponse(bytes.ToArray());
+    }
+
+    // The game server's part for a request that the simulated one does not answer: the ints each request carries
+    // after its command byte are kept; the test gives the reply.
+    static List<int> Asked(cmd_gh command)
+    {
+        List<int> asked = new List<int>();
+        GH_LocalServerSimulateProcess.func[(int)command] = delegate(byte[] request)
+        {
+            for (int i = 2; i + 4 <= request.Length; i += 4)
+                asked.Add(BitConverter.ToInt32(request, i));
+            return true;
+        };
+        return asked;
     }
 
     static void Click(string path)
@@ -86,22 +119,52 @@ public class SocialTests : IDisposable
     }
 
     [Fact]
-    public void WithTheNetworkOffTheFriendRankGiftAndInviteButtonsOpenTheirPanels()
+    public void TheAnalyticsSessionStartsOnceHoweverOftenTheMapIsEntered()
     {
-        OpenMapWithFriends();
+        GameHost.Boot();
+        int before = Umeng.Analytics.Calls.Count;
+        foreach (string scene in new[] { "init", "enterMap", "enterMap" })
+        {
+            Engine.LoadScene(scene);
+            Engine.Run(1f);
+        }
+        Assert.Single(Umeng.Analytics.Calls.GetRange(before, Umeng.Analytics.Calls.Count - before), c => c.StartsWith("onResume"));
+    }
+
+    [Fact]
+    public void WithoutThePlatformTheGiftPanelOpensWithNoFriendsAndOfflineTheRankAndInvitePanelsOpen()
+    {
+        OpenMap();
+        Click("UIRoot/UpperRight/ButtonGift");
+        Assert.True(GH_PanelGameGift.isInit);
         GH_Application.mEnableNet = false;
         Click("UIRoot/UpperRight/ButtonFriendRank");
-        Click("UIRoot/UpperRight/ButtonGift");
         Click("UIRoot/UpperRight/ButtonInviteAward");
-        Assert.True(Panel("_PanelFriendRank").activeInHierarchy);
         Assert.True(Panel("_PanelGameGift").activeInHierarchy);
+        Assert.True(Panel("_PanelFriendRank").activeInHierarchy);
         Assert.True(Panel("_PanelInviteAward").activeInHierarchy);
     }
 
     [Fact]
-    public void TheFriendRankShowsTheRowsInOrderAndMyRank()
+    public void ThePlayersHeadAndTheFriendsHeadsStandOnTheMap()
     {
         OpenMapWithFriends();
+        Assert.Equal("lz_pt3", Engine.FindObject("DragMap/MineHead/mLZ").GetComponent<tk2dSprite>().CurrentSprite.name);
+        // The server took the friend list; its ranking by levels won places the friends' heads: id, rank, levels.
+        Reply(GS2C_PROTOCOL.GS2C_FRIEND_DATA_SEND_REQ, 1);
+        Reply(GS2C_PROTOCOL.GS2C_RANK_FRIEND_APPLY_REQ, 2, 0, 1, 5, 3, 0, 1, 5, 102, 2, 3, 101, 3, 3);
+        MapPortrait bob = Engine.FindObject("DragMap/Items/Level3").GetComponentInChildren<MapPortrait>();
+        Assert.Equal("lz_pt2", bob.mLZ.CurrentSprite.name);
+        bob.mItem.SimulateHoverOver();
+        Assert.Equal("Bob", Engine.FindObject("UIRoot/MouseTips/Text").GetComponent<EasyFontTextMesh>().Text);
+    }
+
+    [Fact]
+    public void TheFriendRankShowsTheRowsInOrderAndMyRankByStarsOrLevels()
+    {
+        OpenMapWithFriends();
+        List<int> asked = Asked(cmd_gh.ENTITIES_GH_REQUEST_FRIEND_RANK);
+        Click("UIRoot/UpperRight/ButtonFriendRank");
         // Rank by stars: me 2nd of 4; rows id, rank, score in rank order.
         Reply(GS2C_PROTOCOL.GS2C_RANK_FRIEND_APPLY_REQ, 1, 0, 2, 20, 4, 102, 1, 30, 0, 2, 20, 101, 3, 10, 103, 4, 5);
         GameObject panel = Panel("_PanelFriendRank");
@@ -115,13 +178,19 @@ public class SocialTests : IDisposable
         Assert.Equal(new[] { "1 Bob 星星数: 30 75", "2 Me 星星数: 20 25", "3 Anna 星星数: 10 -25", "4 Cleo 星星数: 5 -75" }, rows);
         Assert.True(panel.transform.Find("Scroll/Content/Item/Vip").gameObject.activeSelf);
         Assert.Equal("lz_pt2", panel.transform.Find("Scroll/Content/Item/Vip").GetComponent<tk2dSprite>().CurrentSprite.name);
+        // The level tab asks for the ranking by levels won: Anna first.
+        Click(panel, "Level");
+        Assert.Equal(new[] { 1, 0, 2, 0 }, asked);
+        Assert.Equal("gamelevel_selected", panel.transform.Find("Level").GetComponent<tk2dSprite>().CurrentSprite.name);
+        Reply(GS2C_PROTOCOL.GS2C_RANK_FRIEND_APPLY_REQ, 2, 0, 2, 4, 4, 101, 1, 6, 0, 2, 4, 102, 3, 3, 103, 4, 1);
+        Assert.Equal("Anna 关卡数: 6", Text(panel, "Scroll/Content/Item/Name") + " " + Text(panel, "Scroll/Content/Item/Score"));
+        Assert.Equal("InviteFriendClick", panel.transform.Find("Invite").GetComponent<tk2dUIItem>().SendMessageOnClickMethodName);
     }
 
     [Fact]
     public void TheGiftPanelShowsTheMessagesAndTheCountsOfSentAndAskedGifts()
     {
         OpenMapWithFriends();
-        GH_Application.mEnablePlatform = true;
         Click("UIRoot/UpperRight/ButtonGift");
         GameObject panel = Panel("_PanelGameGift");
         GH_PanelGameGift gift = panel.GetComponent<GH_PanelGameGift>();
@@ -139,10 +208,14 @@ public class SocialTests : IDisposable
         Reply(GS2C_PROTOCOL.GS2C_SEND_OR_REQEST_REQ, (int)emMessageType.mt_apply, 1, 0);
         Assert.Equal("1", Text(panel, "Select/ApplySendCount"));
         Assert.False(gift.mGiftSelectObj.activeSelf);
-        // The server's count of the lives left to send today, then answering Bob's request with one takes
-        // his message away and one send.
+        // Send Cleo a life: a first send may pick a friend; the reply gives the lives left to send today.
+        Click(panel, "Send");
+        panel.transform.Find("Select/FriendScroll/Content").GetChild(3).GetComponent<tk2dUIItem>().SimulateClick();
+        Assert.Equal(new[] { 103 }, gift.mApplySendList);
+        Click(panel, "Select/Confirm");
         Reply(GS2C_PROTOCOL.GS2C_SEND_OR_REQEST_REQ, (int)emMessageType.mt_giftSend, 1, 5);
         Assert.Equal("5", Text(panel, "Select/ApplySendCount"));
+        // Answering Bob's request with a life takes his message away and one send.
         gift.mMessageObj[0].GetComponent<tk2dUIItem>().SimulateClick();
         Reply(GS2C_PROTOCOL.GS2C_MESSAGE_GIFT_SEND_REQ, 1);
         Assert.Equal("4", Text(panel, "Select/SendCount"));
@@ -151,9 +224,11 @@ public class SocialTests : IDisposable
     }
 
     [Fact]
-    public void TheInviteAwardShowsTheRewardsTheProgressAndTheInvitedFriends()
+    public void TheInviteAwardShowsTheRewardsTheProgressAndTheInvitedFriendsAndClaimsAReward()
     {
         OpenMapWithFriends();
+        List<int> asked = Asked(cmd_gh.ENTITIES_GH_REQUEST_APPLY_INVITE_INFO);
+        Click("UIRoot/UpperRight/ButtonInviteAward");
         // Three rewards by a friend's level and three by friend count; rows id, levels won, invited (the player's
         // own row is left out of the list).
         Reply(GS2C_PROTOCOL.GS2C_INVITE_INFO_APPLY_REQ, 1, 3, 3, 3, 10, 50, 20, 100, 30, 200, 5, 100, 10, 300, 15, 500,
@@ -173,6 +248,11 @@ public class SocialTests : IDisposable
                 rows.Add(Text(row, "Name") + " " + Text(row, "Level") + " " + row.transform.localPosition.y);
         }
         Assert.Equal(new[] { "Anna 12关 0", "Cleo 4关 -50" }, rows);
+        // Claim the reward for 10 friends (sub-protocol 3, its row): the reply gives the tokens now held.
+        Click(panel, "NumAward1");
+        Assert.Equal(new[] { 1, 0, 0, 3, 0, 1 }, asked);
+        Reply(GS2C_PROTOCOL.GS2C_INVITE_INFO_APPLY_REQ, 3, 1, 2, 420);
+        Assert.Equal("420", Engine.FindObject("UIRoot/UpperLeft/GameEnter/Token").GetComponent<EasyFontTextMesh>().Text);
     }
 
     [Fact]
@@ -241,6 +321,8 @@ public class SocialTests : IDisposable
         }
         Assert.Equal(new[] { "1 Bob 1500 0", "2 Me 900 -50", "3 Cleo 400 -100" }, rows);
         Assert.Equal("2", rank.GetComponent<GH_PanelLevelRank>().mMyRankText.Text);
+        // The heads load through the level scene's own loader: the map's went with the map.
+        Assert.True(WWWResourceManager.instance != null);
     }
 
     [Fact]
