@@ -150,6 +150,9 @@ public class SocialTests : IDisposable
     {
         OpenMapWithFriends();
         Assert.Equal("lz_pt3", Engine.FindObject("DragMap/MineHead/mLZ").GetComponent<tk2dSprite>().CurrentSprite.name);
+        // The sign-in calendar's head is the player's too: four days signed of 31, today the fifth.
+        Reply(GS2C_PROTOCOL.GS2C_SIGNIN_REQ, 1, 1, 31, 5, 15, 4, 0);
+        Assert.Equal("lz_pt3", Panel("_PanelSign").transform.Find("Head/mLZ").GetComponent<tk2dSprite>().CurrentSprite.name);
         // The server took the friend list; its ranking by levels won places the friends' heads: id, rank, levels.
         Reply(GS2C_PROTOCOL.GS2C_FRIEND_DATA_SEND_REQ, 1);
         Reply(GS2C_PROTOCOL.GS2C_RANK_FRIEND_APPLY_REQ, 2, 0, 1, 5, 3, 0, 1, 5, 102, 2, 3, 101, 3, 3);
