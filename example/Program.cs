@@ -1,6 +1,6 @@
 // The host's part: what Unity's player would do. It starts the engine stand-in on the first scene, runs frames,
-// and reads commands from standard input, one a line (see README.md). It knows nothing of the game beyond the
-// first scene's name.
+// and reads commands from standard input, one a line (see README.md). Of the game it knows only the first scene's
+// name and the mobile server's address in the `system` table, read through the game's own table loader.
 using System;
 using System.IO;
 using System.Text;
@@ -84,6 +84,12 @@ static class Host
                 if (go == null) { Console.WriteLine("no object " + arg); return true; }
                 tk2dUIItem item = go.GetComponent<tk2dUIItem>();
                 if (item == null) { Console.WriteLine("nothing to " + cmd + " on " + arg); return true; }
+                // As Unity's input, a click does not hit an inactive object or a disabled collider.
+                if (cmd == "click" && (!go.activeInHierarchy || (go.collider != null && !go.collider.enabled)))
+                {
+                    Console.WriteLine("cannot click " + arg + ": " + (go.activeInHierarchy ? "its collider is disabled" : "it is inactive"));
+                    return true;
+                }
                 if (cmd == "click") { Input.ClickMouse(0); item.SimulateClick(); } else item.SimulateHoverOver();
                 Engine.Step();
                 return true;

@@ -42,6 +42,7 @@ public class EconomyTests
             "click " + ItemBuy + "Add\nclick " + ItemBuy + "Add\nclick " + ItemBuy + "Add\nclick " + ItemBuy + "Add\n" +
             "show " + ItemBuy + "Total\nclick " + ItemBuy + "Buy\nwait 0.1\n" + Token +
             "click " + Shop + "Grid/ItemTemplate(Clone)/Buy\nwait 0.1\n" + Tip + "show " + ItemBuy + "Name\n" +
+            "click " + Shop + "Grid/ItemTemplate(Clone)#2/Buy\nwait 0.1\nclick " + ItemBuy + "Buy\nwait 0.1\n" +
             "click " + Shop + "Close\nclick UIRoot/LowerLeft/BeiBao\nwait 0.1\nshow " + Mid + "PanelBeiBao/Grid\n",
             Saved("daibi\t100\n"));
         // Tab one: the three bundles at their GoodsData prices; tab two: the nine rows of ShowShopGoods.
@@ -54,6 +55,8 @@ public class EconomyTests
         Assert.Contains("已到上限，请明天再购买", output);
         Assert.Contains("no object " + ItemBuy + "Name", output);
         Assert.Contains("ItemTemplate(Clone) [item_8000]\n    Count \"x5\"", output);
+        // The grid's second cell, reached as ItemTemplate(Clone)#2, buys its own item.
+        Assert.Contains("ItemTemplate(Clone) [item_8001]\n    Count \"x1\"", output);
     }
 
     [Fact]
@@ -72,13 +75,11 @@ public class EconomyTests
         string output = GameHost.Play("wait 6\nclick UIRoot/LowerLeft/ShangCheng\n" +
             "click " + Shop + "Bundles/Bundle8500/BuyUI/Buy\nwait 0.1\nclick " + ItemBuy + "Buy\nwait 1.1\n" + Life + Token +
             "show " + Shop + "Bundles/Bundle8500/TimeUI\nclick " + Shop + "Close\nclick UIRoot/LowerLeft/ShangCheng\nwait 0.1\n" +
-            "click " + Shop + "Bundles/Bundle8500/BuyUI/Buy\nwait 0.1\n" + Tip + "show " + ItemBuy + "Name\n",
-            Saved("daibi\t250\nlife\t10\n" + Now));
+            "click " + Shop + "Bundles/Bundle8500/BuyUI/Buy\n", Saved("daibi\t250\nlife\t10\n" + Now));
         Assert.Contains("Life \"40/40\"", output);
         Assert.Contains("Token \"150\"", output);
         Assert.Contains("Time \"10天\"", output);
-        Assert.Contains("请持续时间结束后再购买", output);
-        Assert.Contains("no object " + ItemBuy + "Name", output);
+        Assert.Contains("cannot click " + Shop + "Bundles/Bundle8500/BuyUI/Buy: it is inactive", output);
     }
 
     [Fact]
@@ -161,11 +162,11 @@ public class EconomyTests
     public void UnlockByTapsWaitsOutTheCooldownBetweenTaps()
     {
         string refused = GameHost.Play(Lock + "click " + Unlock + "TapWay/Tap\nwait 0.1\nshow " + Unlock + "TapWay\n" +
-            "click " + Unlock + "TapWay/Tap\nwait 0.1\nshow " + Mid + "_PanelBuyToken(Clone)/Close\nshow DragMap/Items/Level4/Entry/Lock\n",
+            "click " + Unlock + "TapWay/Tap\nshow DragMap/Items/Level4/Entry/Lock\n",
             Saved("currentLevelId\t4\n"));
         Assert.Contains("Progress \"1/3\"", refused);
         Assert.Contains("CountDown \"请等待00:59:59\"", refused);
-        Assert.Contains("\nClose\n", refused);
+        Assert.Contains("cannot click " + Unlock + "TapWay/Tap: its collider is disabled", refused);
         Assert.Contains("Lock [level_lock]", refused);
 
         string output = GameHost.Play(Lock + "show " + Unlock + "TapWay/Progress\nclick " + Unlock + "TapWay/Tap\nwait 0.1\n" +
@@ -178,11 +179,10 @@ public class EconomyTests
     [Fact]
     public void UnlockByStarsNeedsEnoughStars()
     {
-        string refused = GameHost.Play(Lock + "show " + Unlock + "StarWay/Progress\nclick " + Unlock + "StarWay/Enough\nwait 0.1\n" +
-            "show DragMap/Items/Level4/Entry/Lock\n",
+        string refused = GameHost.Play(Lock + "show " + Unlock + "StarWay/Progress\nclick " + Unlock + "StarWay/Enough\n",
             Saved("currentLevelId\t4\nlevel_star_1\t3\nlevel_star_2\t2\n"));
         Assert.Contains("Progress \"5/6\"", refused);
-        Assert.Contains("Lock [level_lock]", refused);
+        Assert.Contains("cannot click " + Unlock + "StarWay/Enough: it is inactive", refused);
 
         string output = GameHost.Play(Lock + "click " + Unlock + "StarWay/Enough\n" + After,
             Saved("currentLevelId\t4\nlevel_star_1\t3\nlevel_star_2\t3\n"));

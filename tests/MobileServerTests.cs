@@ -52,7 +52,7 @@ public class MobileServerTests : IDisposable
         Today(2026, 2, 10);
         string output = GameHost.Play("wait 3\nclick UIRoot/UpperRight/ButtonSignin\nwait 1\nshow " + Sign +
             "\nclick " + Sign + "/Signin\nwait 1\nshow " + Sign + "\nshow UIRoot/UpperLeft/GameEnter/Token\nclick " + Sign +
-            "/Signin\nwait 0.5\nshow UIRoot/MiddleCenter/NoticeScore(Clone)\nshow UIRoot/UpperLeft/GameEnter/Token", Data());
+            "/Signin", Data());
         string[] shows = output.Split("> show ");
         Assert.Equal(28, Count(shows[1], "Mark [sign_mark]"));
         Assert.Contains("Count \"0\"", shows[1]);
@@ -60,22 +60,20 @@ public class MobileServerTests : IDisposable
         Assert.Contains("Count \"1\"", shows[2]);
         Assert.Contains("TodaySigned [sign_today_done]", shows[2]);
         Assert.Contains("Token \"10\"", shows[3]);
-        Assert.Contains("\"Invalid apply!\"", shows[4]);
-        Assert.Contains("Token \"10\"", shows[5]);
+        Assert.Contains("cannot click " + Sign + "/Signin: its collider is disabled", shows[3]);
     }
 
     [Fact]
     public void TheLoginRewardShowsTheDaysAndIsClaimedOnceADay()
     {
         string output = GameHost.Play("wait 3\nclick UIRoot/UpperRight/ButtonLogin\nwait 1\nshow " + Reward + "\nclick " + Reward +
-            "/Item1\nwait 1\nshow " + Reward + "/Item1\nclick " + Reward + "/Item3\nwait 0.5\nshow UIRoot/MiddleCenter/NoticeScore(Clone)" +
-            "\nshow UIRoot/UpperLeft/GameEnter/Token", Data());
+            "/Item1\nwait 1\nshow " + Reward + "/Item1\nclick " + Reward + "/Item3\nshow UIRoot/UpperLeft/GameEnter/Token", Data());
         string[] shows = output.Split("> show ");
         Assert.Contains("Days \"1\"", shows[1]);
         Assert.Contains("Icon [icon_token]\n    Count \"x 10\"\n    Taken (hidden)", shows[1]);
         Assert.Contains("Taken [login_taken]", shows[2]);
-        Assert.Contains("\"Receive failed!\"", shows[3]);
-        Assert.Contains("Token \"10\"", shows[4]);
+        Assert.Contains("cannot click " + Reward + "/Item3: its collider is disabled", shows[2]);
+        Assert.Contains("Token \"10\"", shows[3]);
     }
 
     [Fact]
@@ -99,14 +97,14 @@ public class MobileServerTests : IDisposable
     {
         string output = GameHost.Play("wait 3\nclick UIRoot/UpperRight/ButtonLucky\nwait 1\nshow " + Wheel + "/Start\nclick " + Wheel +
             "/Start\nwait 11\nshow " + Wheel + "/EndEffect\nshow " + Wheel + "/Start\nshow UIRoot/UpperLeft/GameEnter/Token\nwait 3\nclick " +
-            Wheel + "/Start\nwait 11\nshow " + Wheel + "/Start\nclick " + Wheel + "/Start\nwait 0.5\nshow UIRoot/MiddleCenter/NoticeScore(Clone)", Data());
+            Wheel + "/Start\nwait 11\nshow " + Wheel + "/Start\nclick " + Wheel + "/Start", Data());
         string[] shows = output.Split("> show ");
         Assert.Contains("Check (hidden)", shows[1]);
         Assert.Contains("Prize [icon_token]\n    Count \"50\"", shows[2]);
         Assert.Contains("Check (hidden)", shows[3]);
         Assert.Contains("Token \"50\"", shows[4]);
         Assert.Contains("Check [wheel_check]", shows[5]);
-        Assert.Contains("\"Not engough times!\"", shows[6]);
+        Assert.Contains("cannot click " + Wheel + "/Start: its collider is disabled", shows[5]);
     }
 
     [Fact]

@@ -1,7 +1,7 @@
 // Stand-in for the Unity player's frame loop (outside code, not in the repository).
 // The host API that boots the engine, loads a scene and runs frames, and the frame loop itself.
 // Host API: Boot(resourcesDir, persistentDataPath), LoadScene(name), Step(), Run(seconds), HasQuit,
-// FindObject("Root/Child/Leaf"); input goes through Input.SetMousePosition / PressKey / ClickMouse.
+// FindObject("Root/Child/Leaf#2"); input goes through Input.SetMousePosition / PressKey / ClickMouse.
 //
 // One frame (Step), with a fixed step of 0.02 s of game time:
 //   input for the frame, scene loads (LoadLevel, LoadLevelAsync), Start for behaviours not yet started,
@@ -78,22 +78,27 @@ namespace UnityEngine
                 Step();
         }
 
-        // An object by its path from the root, e.g. "UI/PanelPre/Start", active or not; null if there is none.
+        // An object by its path from the root, e.g. "UI/PanelPre/Start", active or not; null if there is none. The
+        // later of same-named siblings (or roots) are "Name#2", "Name#3", ...
         public static GameObject FindObject(string path)
         {
-            int slash = path.IndexOf('/');
-            string rootName = slash < 0 ? path : path.Substring(0, slash);
-            foreach (GameObject root in sRoots)
+            List<Transform> level = sRoots.ConvertAll(delegate(GameObject g) { return g.transform; });
+            Transform found = null;
+            foreach (string part in path.Split('/'))
             {
-                if (root.name != rootName)
-                    continue;
-                if (slash < 0)
-                    return root;
-                Transform t = root.transform.Find(path.Substring(slash + 1));
-                if (!ReferenceEquals(t, null))
-                    return t.gameObject;
+                int hash = part.LastIndexOf('#');
+                int nth;
+                if (hash < 0 || !int.TryParse(part.Substring(hash + 1), out nth))
+                {
+                    hash = part.Length;
+                    nth = 1;
+                }
+                found = level.FindAll(delegate(Transform t) { return t.name == part.Substring(0, hash); }).ElementAtOrDefault(nth - 1);
+                if (ReferenceEquals(found, null))
+                    return null;
+                level = found.mChildren;
             }
-            return null;
+            return found.gameObject;
         }
 
         // One frame.
