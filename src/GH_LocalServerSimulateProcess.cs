@@ -1159,8 +1159,7 @@ public class GH_LocalServerSimulateProcess
 		            
 		            sw.writeInt(type, result); 
 		            sw.writeInt(nextShowLevel, result); 
-		            // A refusal carries the token cost, which the reply reader takes as the tokens needed.
-		            sw.writeInt(nextShowLevel > 0 ? unLockType : li.costToken, result); 
+		            sw.writeInt(unLockType, result); 
 		            sw.writeInt(needToken, result); 
 		            sw.writeInt(needCount, result); 
 	            }
@@ -1168,7 +1167,6 @@ public class GH_LocalServerSimulateProcess
 	            {
 		            sw.writeInt(type, result); 
 		            sw.writeInt(nextShowLevel, result); 
-		            sw.writeInt(0, result); 
 	            }
 
 	            var buff = sw.getBuffer();
