@@ -71,7 +71,6 @@ public class LevelTests
         return "mouse " + (192 + col * 64) + " 300\nclick Board/Click\nwait " + wait.ToString(System.Globalization.CultureInfo.InvariantCulture) + "\n";
     }
 
-    // The show output of a command, for `lines` lines.
     static int Count(string text, string what)
     {
         int n = 0;

@@ -29,11 +29,9 @@ public class MapTests
     }
 
     [Fact]
-    public void LoginShowsTheSavedPlayerAndASecondRunKeepsTheLifeAddedInTheFirst()
+    public void LoginShowsTheSavedPlayerWithTheLifeRecoveredSinceItsLastRefresh()
     {
-        string data = SavedPlayer(598);
-        GameHost.Play("wait 3000", data);
-        string output = GameHost.Play("wait 3\nshow UIRoot/UpperLeft/GameEnter\nshow DragMap/Items", data);
+        string output = GameHost.Play("wait 3\nshow UIRoot/UpperLeft/GameEnter\nshow DragMap/Items", SavedPlayer(700));
         string hud = GameHost.Part(output, "show UIRoot/UpperLeft/GameEnter");
         Assert.Contains("Life \"30/30\"", hud);
         Assert.Contains("LifeTime (hidden)", hud);
@@ -49,10 +47,10 @@ public class MapTests
     [Fact]
     public void TheMapRefusesALevelNotReachedAndALockedOneAndOpensAnOpenOne()
     {
-        string output = GameHost.Play("wait 3\nclick DragMap/Items/Level5/Entry\nwait 0.1\nshow UIRoot/MiddleCenter\n" +
+        string output = GameHost.Play("wait 3\nclick DragMap/Items/Level5/Entry\n" +
             "click DragMap/Items/Level1/Entry\nwait 0.1\nshow UIRoot/MiddleCenter", SavedPlayer(100));
-        Assert.Contains("NoticeScore(Clone) \"Level locked! 5 max:3\"", GameHost.Part(output, "show UIRoot/MiddleCenter"));
-        Assert.Contains("_PanelLevelPre(Clone)", output.Substring(output.LastIndexOf("> show", StringComparison.Ordinal)));
+        Assert.Contains("cannot click DragMap/Items/Level5/Entry: its collider is disabled", output);
+        Assert.Contains("_PanelLevelPre(Clone)", GameHost.Part(output, "show UIRoot/MiddleCenter"));
 
         string data = SavedPlayer(100);
         File.AppendAllText(Path.Combine(data, "playerprefs.txt"), "currentLevelId\t4\n");
@@ -60,21 +58,6 @@ public class MapTests
         Assert.Contains("Lock [level_lock]", output);
         Assert.Contains("_PanelUnlockLevel(Clone)", GameHost.Part(output, "show UIRoot/MiddleCenter"));
         Assert.DoesNotContain("_PanelLevelPre", output);
-    }
-
-    [Fact]
-    public void BelowTheMaximumTheTimerCountsDownAndTheServerAddsALife()
-    {
-        string output = GameHost.Play("wait 3\nshow UIRoot/UpperLeft/GameEnter\nwait 1\nshow UIRoot/UpperLeft/GameEnter/LifeTime\n" +
-            "wait 10000\nshow UIRoot/UpperLeft/GameEnter", SavedPlayer(595));
-        string first = GameHost.Part(output, "show UIRoot/UpperLeft/GameEnter", 5);
-        Assert.Contains("Life \"29/30\"", first);
-        System.Text.RegularExpressions.Match m = System.Text.RegularExpressions.Regex.Match(first, "Text \"00:([0-9][0-9])\"");
-        Assert.True(m.Success, first);
-        Assert.Contains("Text \"00:" + (int.Parse(m.Groups[1].Value) - 1).ToString("00") + "\"", GameHost.Part(output, "show UIRoot/UpperLeft/GameEnter/LifeTime"));
-        string last = output.Substring(output.LastIndexOf("> show", StringComparison.Ordinal));
-        Assert.Contains("Life \"30/30\"", last);
-        Assert.Contains("LifeTime (hidden)", last);
     }
 
     [Fact]

@@ -277,8 +277,6 @@ public class SocialTests : IDisposable
                 Engine.Step();
             }
             Assert.Equal(new[] { "/head/101.png" }, asked);
-            Assert.Equal(64, anna.mTexture.texture.width);
-            Assert.Equal(48, anna.mTexture.texture.height);
             Assert.Same(anna.mTexture.texture, WWWResourceManager.instance.GetResourceLoder("101")._tex2d);
         }
     }

@@ -9,34 +9,25 @@ using ZenleDor;
 public class ZenleDorTests
 {
     [Fact]
-    public void WriterLaysIntsOutBigEndianWithAscAndLittleEndianWithout()
-    {
-        ByteStreamWriter w = new ByteStreamWriter();
-        w.writeInt(0x01020304, true);
-        w.writeInt(0x01020304, false);
-        w.writeShort(0x0102, true);
-        w.writeShort(0x0102, false);
-        Assert.Equal(new byte[] { 1, 2, 3, 4, 4, 3, 2, 1, 1, 2, 2, 1 }, w.getBuffer());
-    }
-
-    [Fact]
-    public void ReaderReadsWhatTheWriterWritesInBothByteOrders()
+    public void WriterLaysIntsOutBigEndianWithAscAndLittleEndianWithoutAndTheReaderReadsThemBack()
     {
         ByteStreamWriter w = new ByteStreamWriter();
         w.writeByte((byte)200);
         w.writeByte((sbyte)-3);
-        w.writeInt(-123456, true);
-        w.writeInt(-123456, false);
+        w.writeInt(0x01020304, true);
+        w.writeInt(0x01020304, false);
         w.writeShort(-2, true);
-        w.writeShort(300, false);
+        w.writeShort(0x0102, false);
         w.writeString("ab", 6, false);
-        ByteStreamReader r = new ByteStreamReader(w.getBuffer());
+        byte[] buffer = w.getBuffer();
+        Assert.Equal(new byte[] { 200, 253, 1, 2, 3, 4, 4, 3, 2, 1, 255, 254, 2, 1 }, buffer[..14]);
+        ByteStreamReader r = new ByteStreamReader(buffer);
         Assert.Equal(200, r.readByte());
         Assert.Equal(253, r.readByte());
-        Assert.Equal(-123456, r.readInt(true));
-        Assert.Equal(-123456, r.readInt(false));
+        Assert.Equal(0x01020304, r.readInt(true));
+        Assert.Equal(0x01020304, r.readInt(false));
         Assert.Equal(-2, r.readShort(true));
-        Assert.Equal(300, r.readShort(false));
+        Assert.Equal(0x0102, r.readShort(false));
         Assert.Equal("ab", r.readString(6, false));
     }
 
