@@ -17,7 +17,7 @@ static class Host
             save = Path.Combine(Path.GetTempPath(), "puzzle-game-data");
         Directory.CreateDirectory(save);
         Engine.Boot(Path.Combine(AppContext.BaseDirectory, "Resources"), save);
-        StandIns.MobileServer mobile = StartMobileServer();
+        StandIns.MobileServer mobile = StartMobileServer(Path.Combine(save, "mobileserver.txt"));
         try
         {
             Application.LoadLevel(FirstScene);
@@ -45,9 +45,9 @@ static class Host
     }
 
     // The mobile server stand-in, beside the program, on the address that the game's `system` table names (its
-    // last row's mobileserver column, read through the game's own table loader). When that address is taken (a
-    // stand-in already runs there, e.g. a test's), the game talks to that one.
-    static StandIns.MobileServer StartMobileServer()
+    // last row's mobileserver column, read through the game's own table loader), keeping its players in file. When
+    // that address is taken (a stand-in already runs there, e.g. a test's), the game talks to that one.
+    static StandIns.MobileServer StartMobileServer(string file)
     {
         string url = "";
         string[] rows = GH_Application.LoadTXTFile(GH_URL.ConfigFilePath, "system").Split("\r\n".ToCharArray());
@@ -61,7 +61,7 @@ static class Host
             return null;
         try
         {
-            return StandIns.MobileServer.Start(url);
+            return StandIns.MobileServer.Start(url, file);
         }
         catch (Exception e)
         {

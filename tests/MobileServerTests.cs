@@ -63,6 +63,16 @@ public class MobileServerTests : IDisposable
         Assert.Contains("cannot click " + Sign + "/Signin: its collider is disabled", shows[3]);
     }
 
+    // The host's own stand-in (GameHost's data folder names a free port) keeps its players in the data folder.
+    [Fact]
+    public void ASignInIsKeptWhenTheHostStartsTheServerAgain()
+    {
+        string data = GameHost.NewDataFolder();
+        GameHost.Play("wait 3\nclick UIRoot/UpperRight/ButtonSignin\nwait 1\nclick " + Sign + "/Signin\nwait 1", data);
+        string output = GameHost.Play("wait 3\nclick UIRoot/UpperRight/ButtonSignin\nwait 1\nshow " + Sign + "/TodaySigned", data);
+        Assert.Contains("TodaySigned [sign_today_done]", output);
+    }
+
     [Fact]
     public void TheLoginRewardShowsTheDaysAndIsClaimedOnceADay()
     {

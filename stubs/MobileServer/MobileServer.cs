@@ -1,14 +1,16 @@
 // Stand-in for the game's mobile server (outside code, not in the repository).
 // A plain HTTP server on the loopback that answers the client's mobile requests (Mobile_Post) in the layouts that
 // Mobile_Response reads: login 1, login reward 10, sign-in 11, lucky wheel 16, level data 31. Each player's state
-// (keyed by the ID the client logs in with) lives in memory: signed-in days, the login-reward days, the wheel's
-// spins used today, the level records sent to it.
+// (keyed by the ID the client logs in with): signed-in days, the login-reward days, the wheel's spins used today, the
+// level records sent to it; kept in memory and, when a file is given, read from it at start and written to it after
+// each request.
 //
 // Requests, ints little-endian: login [2][1][version int][4 x (big-endian short length + UTF-8)], the first string
 // being the player's ID; others [3][version int][command byte][payload], identified by the session cookie that the
 // login reply sets (or by "?ID=" when it is not empty). Each reply starts with the command byte.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -54,6 +56,7 @@ namespace StandIns
         private readonly Random mRandom = new Random(0);
         private TcpListener mListener;
         private string mUrl;
+        private string mFile;
 
         private MobileServer()
         {
@@ -66,14 +69,16 @@ namespace StandIns
         }
 
         // Listens on the host and port of url (e.g. http://127.0.0.1:8090/td/do; port 0 takes a free one). Only a
-        // loopback host is accepted. Throws when the port is taken.
-        public static MobileServer Start(string url)
+        // loopback host is accepted. Throws when the port is taken. file, when given, keeps the players.
+        public static MobileServer Start(string url, string file = null)
         {
             Uri uri = new Uri(url);
             IPAddress address = uri.IsLoopback ? (uri.HostNameType == UriHostNameType.Dns ? IPAddress.Loopback : IPAddress.Parse(uri.Host)) : null;
             if (address == null || !IPAddress.IsLoopback(address))
                 throw new ArgumentException("the mobile server stand-in listens on the loopback only: " + url);
             MobileServer server = new MobileServer();
+            server.mFile = file;
+            server.Load();
             server.mListener = new TcpListener(address, uri.Port);
             server.mListener.Start();
             int port = ((IPEndPoint)server.mListener.LocalEndpoint).Port;
@@ -154,6 +159,7 @@ namespace StandIns
                     lock (mLock)
                     {
                         reply = Handle(body, QueryId(target), cookie, ref setCookie);
+                        Save();
                     }
                     StringBuilder sb = new StringBuilder();
                     sb.Append(reply != null ? "HTTP/1.1 200 OK\r\n" : "HTTP/1.1 403 Forbidden\r\n");
@@ -461,6 +467,69 @@ namespace StandIns
             Writer w = new Writer(31);
             w.Int(count);
             return w.ToArray();
+        }
+
+        // The file: one line a player, TAB between its id, number, session, highest level, last login day, login run,
+        // reward day, spin day, spins used, signed days (d,d,...) and levels (id:score:stars,...); days as yyyy-MM-dd.
+        private void Load()
+        {
+            if (mFile == null || !File.Exists(mFile))
+                return;
+            foreach (string line in File.ReadAllLines(mFile))
+            {
+                string[] f = line.Split('\t');
+                if (f.Length < 11)
+                    continue;
+                Player player = new Player();
+                player.mId = f[0];
+                player.mNumber = int.Parse(f[1]);
+                player.mSession = f[2];
+                player.mMaxLevel = int.Parse(f[3]);
+                player.mLastLogin = Day(f[4]);
+                player.mLoginRun = int.Parse(f[5]);
+                player.mRewardTaken = Day(f[6]);
+                player.mSpinDay = Day(f[7]);
+                player.mSpinsUsed = int.Parse(f[8]);
+                foreach (string day in f[9].Split(',', StringSplitOptions.RemoveEmptyEntries))
+                    player.mSigned.Add(Day(day));
+                foreach (string level in f[10].Split(',', StringSplitOptions.RemoveEmptyEntries))
+                {
+                    string[] v = level.Split(':');
+                    player.mLevels[int.Parse(v[0])] = new int[] { int.Parse(v[1]), int.Parse(v[2]) };
+                }
+                mPlayers[player.mId] = player;
+                mSessions[player.mSession] = player;
+            }
+        }
+
+        private void Save()
+        {
+            if (mFile == null)
+                return;
+            StringBuilder sb = new StringBuilder();
+            foreach (Player player in mPlayers.Values)
+            {
+                List<string> signed = new List<string>();
+                foreach (DateTime day in player.mSigned)
+                    signed.Add(Day(day));
+                List<string> levels = new List<string>();
+                foreach (KeyValuePair<int, int[]> level in player.mLevels)
+                    levels.Add(level.Key + ":" + level.Value[0] + ":" + level.Value[1]);
+                sb.Append(string.Join("\t", player.mId, player.mNumber, player.mSession, player.mMaxLevel, Day(player.mLastLogin),
+                    player.mLoginRun, Day(player.mRewardTaken), Day(player.mSpinDay), player.mSpinsUsed, string.Join(",", signed),
+                    string.Join(",", levels))).Append('\n');
+            }
+            File.WriteAllText(mFile, sb.ToString());
+        }
+
+        private static string Day(DateTime day)
+        {
+            return day.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
+        }
+
+        private static DateTime Day(string day)
+        {
+            return DateTime.ParseExact(day, "yyyy-MM-dd", CultureInfo.InvariantCulture);
         }
 
         private static int ReadInt(byte[] data, ref int pos)
