@@ -5,8 +5,7 @@ using System.Collections.Generic;
 /// <summary>
 /// One a scene. Effects go through mSoundSource, the looping background track through mMusicSource.
 /// The on/off switches are GH_Application.mEnableSound and mEnableMusic, kept in step by
-/// EnableSound and EnableMusic. The clips are blank placeholders, made on first use and named after
-/// the clip.
+/// EnableSound and EnableMusic. The clips are loaded by name from Resources on first use.
 /// </summary>
 public class GH_AudioControl : MonoBehaviour
 {
@@ -69,8 +68,7 @@ public class GH_AudioControl : MonoBehaviour
 		AudioClip clip = null;
 		if (!mClips.TryGetValue(clipName, out clip))
 		{
-			clip = new AudioClip();
-			clip.name = clipName;
+			clip = Resources.Load(clipName, typeof(AudioClip)) as AudioClip;
 			mClips.Add(clipName, clip);
 		}
 		return clip;

@@ -7,14 +7,13 @@ using UnityEngine;
 /// A tween enabled without Play (as set in a scene, or after Reset) starts its run at its first
 /// Update. The value moves after delay, for duration seconds; when a run of style Once ends, the
 /// tween disables itself and then sends callWhenFinished once, to eventReceiver or to its own object
-/// when none is set. Loop and PingPong runs never end.
+/// when none is set. PingPong runs never end.
 /// </summary>
 public abstract class GH_Tweener : MonoBehaviour
 {
 	public enum emStyle
 	{
 		Once = 0,
-		Loop,
 		PingPong,
 	}
 
@@ -48,11 +47,7 @@ public abstract class GH_Tweener : MonoBehaviour
 			factor = time / duration;
 		}
 
-		if (style == emStyle.Loop)
-		{
-			factor = factor % 1.0f;
-		}
-		else if (style == emStyle.PingPong)
+		if (style == emStyle.PingPong)
 		{
 			factor = factor % 2.0f;
 			if (factor > 1.0f)

@@ -12,10 +12,6 @@ public class TabFile
 	protected string[] mColNames = new string[0];
 	protected List<string[]> mRows = new List<string[]>();
 
-	public TabFile()
-	{
-	}
-
 	/// <summary>
 	/// Returns false when the file is missing or empty; the table is then empty.
 	/// </summary>

@@ -1,8 +1,11 @@
-// Stand-in for UnityEngine.AudioClip (outside code, not in the repository). A blank clip: a name and a length in seconds.
+// Stand-in for UnityEngine.AudioClip (outside code, not in the repository). A blank clip with a name; Resources.Load
+// gives one.
 namespace UnityEngine
 {
     public sealed class AudioClip : Object
     {
-        public float length;
+        internal AudioClip()
+        {
+        }
     }
 }

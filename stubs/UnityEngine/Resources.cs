@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine.Resources (outside code, not in the repository).
 // Assets by bare name from the resources folder given to Engine.Boot: "<name>.txt" is a TextAsset, "<name>.prefab"
-// a prefab built from its description (see SceneDescription). Each is read once; the same asset object comes back
-// each time.
+// a prefab built from its description (see SceneDescription); the art is not there, so an AudioClip is a blank one
+// named after the path. Each is read once; the same asset object comes back each time.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -13,6 +13,7 @@ namespace UnityEngine
     {
         private static Dictionary<string, TextAsset> sTexts = new Dictionary<string, TextAsset>();
         private static Dictionary<string, GameObject> sPrefabs = new Dictionary<string, GameObject>();
+        private static Dictionary<string, AudioClip> sClips = new Dictionary<string, AudioClip>();
 
         public static Object Load(string path)
         {
@@ -54,6 +55,17 @@ namespace UnityEngine
                 if (prefab != null)
                     return prefab;
             }
+            if (systemTypeInstance == typeof(AudioClip))
+            {
+                AudioClip clip;
+                if (!sClips.TryGetValue(path, out clip))
+                {
+                    clip = new AudioClip();
+                    clip.name = Path.GetFileName(path);
+                    sClips[path] = clip;
+                }
+                return clip;
+            }
             return null;
         }
 
@@ -70,6 +82,7 @@ namespace UnityEngine
         {
             sTexts.Clear();
             sPrefabs.Clear();
+            sClips.Clear();
         }
     }
 }
