@@ -11,7 +11,7 @@ namespace UnityEngine
     // Any other call does nothing.
     public class AndroidJavaObject
     {
-        // Host and tests only: the pay plugin's answer to PayMethod.
+        // Tests only: the pay plugin's answer to PayMethod.
         public static string PayAnswer = "0";
 
         internal AndroidJavaObject()

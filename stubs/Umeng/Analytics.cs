@@ -1,15 +1,12 @@
 // Stand-in for the Umeng analytics SDK's Analytics class (outside code, not in the repository).
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 
 namespace Umeng
 {
-    // Sends nothing: each call is added to Calls and printed to stderr as "Umeng: <call>", e.g. "Umeng: onPause()".
+    // Sends nothing: each call is printed to stderr as "Umeng: <call>", e.g. "Umeng: onPause()".
     public class Analytics
     {
-        public static List<string> Calls = new List<string>();
-
         public static string AppKey;
         public static string ChannelId;
 
@@ -48,7 +45,6 @@ namespace Umeng
                 values[i] = Convert.ToString(args[i], CultureInfo.InvariantCulture);
             }
             string call = method + "(" + string.Join(", ", values) + ")";
-            Calls.Add(call);
             Console.Error.WriteLine("Umeng: " + call);
         }
     }

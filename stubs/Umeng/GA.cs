@@ -1,7 +1,7 @@
 // Stand-in for the Umeng analytics SDK's GA class (outside code, not in the repository).
 namespace Umeng
 {
-    // Game analytics calls, recorded as Analytics records its own.
+    // Game analytics calls, printed as Analytics prints its own.
     public class GA : Analytics
     {
         public enum PaySource

@@ -3,7 +3,7 @@
 // there while allowSceneActivation is false; then the scene loads and the operation is done.
 namespace UnityEngine
 {
-    public class AsyncOperation : YieldInstruction
+    public class AsyncOperation
     {
         internal string mSceneName;
         internal int mSteps;

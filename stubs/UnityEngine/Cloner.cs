@@ -1,9 +1,8 @@
 // Stand-in for the cloning behind Unity's Object.Instantiate (outside code, not in the repository).
 // It clones a GameObject with its children and components and copies the fields Unity serializes: public instance
 // fields, not readonly, [NonSerialized] or delegate fields. Values are copied when they are of a value type, string,
-// UnityEngine.Object, array or List<T> of those, or a [Serializable] class of the game (copied deeply). A reference
-// to an object or component inside the cloned tree points to its clone. Other fields keep the new instance's own
-// initial values.
+// UnityEngine.Object, or array or List<T> of those. A reference to an object or component inside the cloned tree
+// points to its clone. Other fields keep the new instance's own initial values.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -19,11 +18,7 @@ namespace UnityEngine
         // if the original is activeSelf; it gets Awake and OnEnable at once.
         internal static Object Clone(Object original)
         {
-            GameObject go = original as GameObject;
-            Component comp = original as Component;
-            if (ReferenceEquals(go, null) && ReferenceEquals(comp, null))
-                return original.CloneShallow();
-            GameObject source = ReferenceEquals(go, null) ? comp.gameObject : go;
+            GameObject source = (GameObject)original;
             Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
             GameObject copy = CopyTree(source, null, map);
             copy.name = source.name + "(Clone)";
@@ -35,7 +30,7 @@ namespace UnityEngine
             Engine.MakeLive(copy);
             if (copy.mActiveSelf)
                 Engine.ActivationChanged(copy, true);
-            return ReferenceEquals(go, null) ? map[comp] : copy;
+            return copy;
         }
 
         private static GameObject CopyTree(GameObject source, Transform parent, Dictionary<Object, Object> map)
@@ -98,11 +93,7 @@ namespace UnityEngine
                     copy.Add(CopyValue(item, type.GetGenericArguments()[0], map));
                 return copy;
             }
-            if (type.IsValueType || type == typeof(string))
-                return value;
-            object instance = Activator.CreateInstance(value.GetType(), true);
-            CopyFields(value, instance, map);
-            return instance;
+            return value;
         }
 
         // The fields Unity would keep, of this type and its bases below Component / MonoBehaviour.
@@ -139,19 +130,12 @@ namespace UnityEngine
                 return type.GetArrayRank() == 1 && IsElement(type.GetElementType());
             if (IsList(type))
                 return IsElement(type.GetGenericArguments()[0]);
-            return IsPlainSerializable(type);
+            return false;
         }
 
         private static bool IsElement(Type type)
         {
             return !type.IsArray && !IsList(type) && IsSerializable(type);
-        }
-
-        // A [Serializable] class of the game's (not of the framework).
-        internal static bool IsPlainSerializable(Type type)
-        {
-            return type.IsClass && !type.IsAbstract && type.IsDefined(typeof(SerializableAttribute), false)
-                && type.Assembly != typeof(object).Assembly && !type.Assembly.FullName.StartsWith("System");
         }
     }
 }

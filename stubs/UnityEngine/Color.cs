@@ -29,33 +29,5 @@ namespace UnityEngine
         public static Color yellow { get { return new Color(1f, 0.921568632f, 0.0156862754f, 1f); } }
         public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
         public static Color grey { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
-
-        // Equal when closer than Unity's tolerance.
-        public static bool operator ==(Color lhs, Color rhs)
-        {
-            float dr = lhs.r - rhs.r;
-            float dg = lhs.g - rhs.g;
-            float db = lhs.b - rhs.b;
-            float da = lhs.a - rhs.a;
-            return dr * dr + dg * dg + db * db + da * da < 9.99999944E-11f;
-        }
-
-        public static bool operator !=(Color lhs, Color rhs)
-        {
-            return !(lhs == rhs);
-        }
-
-        public override bool Equals(object other)
-        {
-            if (!(other is Color))
-                return false;
-            Color c = (Color)other;
-            return r.Equals(c.r) && g.Equals(c.g) && b.Equals(c.b) && a.Equals(c.a);
-        }
-
-        public override int GetHashCode()
-        {
-            return r.GetHashCode() ^ (g.GetHashCode() << 2) ^ (b.GetHashCode() >> 2) ^ (a.GetHashCode() >> 1);
-        }
     }
 }

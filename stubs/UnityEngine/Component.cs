@@ -1,7 +1,5 @@
 // Stand-in for UnityEngine.Component (outside code, not in the repository).
-// A part of a GameObject, with the GameObject's lookups and messages as shortcuts.
-using System;
-
+// A part of a GameObject, with the GameObject's lookups as shortcuts.
 namespace UnityEngine
 {
     public class Component : Object
@@ -40,11 +38,6 @@ namespace UnityEngine
             return mGameObject.GetComponent<T>();
         }
 
-        public Component GetComponent(Type type)
-        {
-            return mGameObject.GetComponent(type);
-        }
-
         public T[] GetComponents<T>()
         {
             return mGameObject.GetComponents<T>();
@@ -58,21 +51,6 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
             return mGameObject.GetComponentsInChildren<T>(includeInactive);
-        }
-
-        public void SendMessage(string methodName)
-        {
-            mGameObject.SendMessage(methodName);
-        }
-
-        public void SendMessage(string methodName, object value)
-        {
-            mGameObject.SendMessage(methodName, value);
-        }
-
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
-        {
-            mGameObject.SendMessage(methodName, value, options);
         }
     }
 }

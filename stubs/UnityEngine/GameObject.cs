@@ -14,11 +14,6 @@ namespace UnityEngine
         internal bool mKeepOnLoad;
         private Transform mTransform;
 
-        public GameObject()
-            : this("New Game Object")
-        {
-        }
-
         public GameObject(string name)
             : this(name, false)
         {
@@ -73,11 +68,6 @@ namespace UnityEngine
         public Collider collider
         {
             get { return GetComponent<Collider>(); }
-        }
-
-        public Renderer renderer
-        {
-            get { return GetComponent<Renderer>(); }
         }
 
         internal void Attach(Component c)
@@ -169,16 +159,6 @@ namespace UnityEngine
             }
             foreach (Transform child in mTransform.mChildren)
                 child.gameObject.CollectInChildren(list, includeInactive);
-        }
-
-        public void SendMessage(string methodName)
-        {
-            SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        }
-
-        public void SendMessage(string methodName, object value)
-        {
-            SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
         }
 
         // Every MonoBehaviour of this object that has the method, enabled or not; nothing while the object is

@@ -1,7 +1,6 @@
 // Stand-in for Unity's message dispatch (outside code, not in the repository).
 // Calls a MonoBehaviour's messages by name, as Unity does, public or not, declared in its class or a base class.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 
@@ -49,7 +48,7 @@ namespace UnityEngine
             return found;
         }
 
-        // A lifecycle message (Awake, Start, Update...); a method returning IEnumerator runs as a coroutine.
+        // A lifecycle message (Awake, Start, Update...).
         internal static void Call(MonoBehaviour mb, string name)
         {
             MethodInfo m = Find(mb.GetType(), name, false);
@@ -61,24 +60,18 @@ namespace UnityEngine
         internal static void Invoke(MonoBehaviour mb, MethodInfo m, object value)
         {
             object[] args = m.GetParameters().Length == 0 ? null : new object[] { value };
-            object result;
             try
             {
-                result = m.Invoke(mb, args);
+                m.Invoke(mb, args);
             }
             catch (TargetInvocationException e)
             {
                 Engine.LogException(e.InnerException);
-                return;
             }
             catch (ArgumentException e)
             {
                 Engine.LogException(e);
-                return;
             }
-            IEnumerator routine = result as IEnumerator;
-            if (routine != null)
-                mb.StartCoroutine(routine);
         }
 
         // SendMessage to one object: true when some MonoBehaviour had the method.

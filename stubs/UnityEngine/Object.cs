@@ -57,15 +57,10 @@ namespace UnityEngine
             return name + " (" + GetType().FullName + ")";
         }
 
-        // A GameObject, or a component (whose whole GameObject is cloned), with its children; see Cloner.
+        // A GameObject with its children; see Cloner.
         public static Object Instantiate(Object original)
         {
             return Cloner.Clone(original);
-        }
-
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            return (T)Cloner.Clone(original);
         }
 
         // Takes effect at the end of the frame. A component goes alone; a GameObject takes its children along.
@@ -114,13 +109,6 @@ namespace UnityEngine
             }
             foreach (Transform child in go.transform.mChildren)
                 Collect(child.gameObject, type, found);
-        }
-
-        internal Object CloneShallow()
-        {
-            Object o = (Object)MemberwiseClone();
-            o.mName = mName + "(Clone)";
-            return o;
         }
     }
 }

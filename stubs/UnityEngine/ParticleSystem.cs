@@ -15,10 +15,5 @@ namespace UnityEngine
         {
             mPlaying = true;
         }
-
-        public void Stop()
-        {
-            mPlaying = false;
-        }
     }
 }

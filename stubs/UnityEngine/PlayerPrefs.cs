@@ -57,7 +57,7 @@ namespace UnityEngine
             File.WriteAllText(FilePath, sb.ToString(), new UTF8Encoding(false));
         }
 
-        // For the host: drops the in-memory values, so the next access reads the file again.
+        // For Engine.Boot: drops the in-memory values, so the next access reads the file again.
         public static void Reset()
         {
             sInts = null;

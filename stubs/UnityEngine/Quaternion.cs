@@ -88,10 +88,6 @@ namespace UnityEngine
                 }
                 return new Vector3(Degrees(ex), Degrees(ey), Degrees(ez));
             }
-            set
-            {
-                this = Euler(value);
-            }
         }
 
         private static float Degrees(double radians)
@@ -125,30 +121,6 @@ namespace UnityEngine
             Vector3 u = new Vector3(q.x, q.y, q.z);
             Vector3 t = Vector3.Cross(u, v) * 2f;
             return v + t * q.w + Vector3.Cross(u, t);
-        }
-
-        // Equal when they turn the same way (Unity's tolerance).
-        public static bool operator ==(Quaternion a, Quaternion b)
-        {
-            return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w > 0.999999f;
-        }
-
-        public static bool operator !=(Quaternion a, Quaternion b)
-        {
-            return !(a == b);
-        }
-
-        public override bool Equals(object other)
-        {
-            if (!(other is Quaternion))
-                return false;
-            Quaternion q = (Quaternion)other;
-            return x.Equals(q.x) && y.Equals(q.y) && z.Equals(q.z) && w.Equals(q.w);
-        }
-
-        public override int GetHashCode()
-        {
-            return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2) ^ (w.GetHashCode() >> 1);
         }
     }
 }

@@ -3,18 +3,12 @@ namespace UnityEngine
 {
     public static class Random
     {
-        private static int sSeed;
         private static System.Random sRandom = new System.Random(0);
 
         // Setting the seed restarts the sequence, as in Unity 4.
         public static int seed
         {
-            get { return sSeed; }
-            set
-            {
-                sSeed = value;
-                sRandom = new System.Random(value);
-            }
+            set { sRandom = new System.Random(value); }
         }
 
         // max is excluded; as in Unity, min when they are equal, and a value in (max, min] when max < min.

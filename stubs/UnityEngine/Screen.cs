@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Screen (outside code, not in the repository). The host may set the size.
+// Stand-in for UnityEngine.Screen (outside code, not in the repository).
 namespace UnityEngine
 {
     public static class Screen

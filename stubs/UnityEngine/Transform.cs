@@ -1,11 +1,10 @@
 // Stand-in for UnityEngine.Transform (outside code, not in the repository).
 // Parent and children, local and world position, rotation and scale.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform mParent;
         internal List<Transform> mChildren = new List<Transform>();
@@ -132,11 +131,6 @@ namespace UnityEngine
         public Transform FindChild(string name)
         {
             return Find(name);
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            return mChildren.ToArray().GetEnumerator();
         }
 
         // About the axis in local space.

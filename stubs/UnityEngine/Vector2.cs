@@ -41,11 +41,6 @@ namespace UnityEngine
 
         public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
         public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
-        public static Vector2 operator -(Vector2 a) { return new Vector2(-a.x, -a.y); }
-        public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
-        public static Vector2 operator *(float d, Vector2 a) { return new Vector2(a.x * d, a.y * d); }
-        public static Vector2 operator /(Vector2 a, float d) { return new Vector2(a.x / d, a.y / d); }
-
         // Equal when closer than Unity's tolerance.
         public static bool operator ==(Vector2 a, Vector2 b)
         {
@@ -68,22 +63,5 @@ namespace UnityEngine
             return new Vector2(v.x, v.y);
         }
 
-        public override bool Equals(object other)
-        {
-            if (!(other is Vector2))
-                return false;
-            Vector2 v = (Vector2)other;
-            return x.Equals(v.x) && y.Equals(v.y);
-        }
-
-        public override int GetHashCode()
-        {
-            return x.GetHashCode() ^ (y.GetHashCode() << 2);
-        }
-
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1})", x, y);
-        }
     }
 }

@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Net.Http;
 using System.Net.Http.Headers;
-using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 
@@ -25,12 +24,6 @@ namespace UnityEngine
         // GET.
         public WWW(string url)
             : this(url, null, null)
-        {
-        }
-
-        // POST of the body.
-        public WWW(string url, byte[] postData)
-            : this(url, postData, null)
         {
         }
 
@@ -93,11 +86,6 @@ namespace UnityEngine
             mDone = true;
         }
 
-        public string url
-        {
-            get { return mUrl; }
-        }
-
         public bool isDone
         {
             get { return mDone; }
@@ -118,11 +106,6 @@ namespace UnityEngine
         public byte[] bytes
         {
             get { return mDone && mBytes != null ? mBytes : new byte[0]; }
-        }
-
-        public string text
-        {
-            get { return Encoding.UTF8.GetString(bytes); }
         }
 
         public Dictionary<string, string> responseHeaders

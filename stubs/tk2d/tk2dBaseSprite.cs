@@ -13,7 +13,6 @@ public class tk2dBaseSprite : MonoBehaviour
 
     public int spriteId
     {
-        get { return GetSpriteIdByName(spriteName); }
         set { spriteName = spriteIds[value]; }
     }
 

@@ -13,6 +13,8 @@ public class tk2dSpriteDefinition
 
     public Bounds GetBounds()
     {
-        return new Bounds(Vector3.zero, Vector3.one);
+        Bounds bounds = new Bounds();
+        bounds.size = Vector3.one;
+        return bounds;
     }
 }
