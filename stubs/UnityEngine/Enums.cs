@@ -5,8 +5,6 @@ namespace UnityEngine
     public enum KeyCode
     {
         Backspace = 8,
-        Return = 13,
-        Escape = 27,
         Space = 32,
         UpArrow = 273,
         DownArrow = 274,
@@ -27,7 +25,6 @@ namespace UnityEngine
     public enum NetworkReachability
     {
         NotReachable = 0,
-        ReachableViaCarrierDataNetwork = 1,
         ReachableViaLocalAreaNetwork = 2
     }
 
@@ -40,8 +37,6 @@ namespace UnityEngine
     public enum ThreadPriority
     {
         Low = 0,
-        BelowNormal = 1,
-        Normal = 2,
-        High = 4
+        Normal = 2
     }
 }

@@ -45,11 +45,6 @@ namespace UnityEngine
             return this == (Object)other;
         }
 
-        public override int GetHashCode()
-        {
-            return base.GetHashCode();
-        }
-
         public override string ToString()
         {
             if (mDestroyed)

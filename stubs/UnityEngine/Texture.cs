@@ -1,19 +1,15 @@
-// Stand-in for UnityEngine.Texture and Texture2D (outside code, not in the repository). Sizes only, no pixels.
+// Stand-in for UnityEngine.Texture and Texture2D (outside code, not in the repository). No pixels.
 namespace UnityEngine
 {
     public class Texture : Object
     {
-        public int width;
-        public int height;
         public int anisoLevel = 1;
     }
 
     public sealed class Texture2D : Texture
     {
-        public Texture2D(int width, int height)
+        internal Texture2D()
         {
-            this.width = width;
-            this.height = height;
         }
     }
 }

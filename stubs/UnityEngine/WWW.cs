@@ -113,21 +113,10 @@ namespace UnityEngine
             get { return mDone ? mResponseHeaders : new Dictionary<string, string>(); }
         }
 
-        // A placeholder texture with the size of a PNG body, or 8x8 (Unity's "unknown image") otherwise.
+        // A blank texture: the image is not decoded.
         public Texture2D texture
         {
-            get
-            {
-                byte[] data = bytes;
-                if (data.Length >= 24 && data[0] == 0x89 && data[1] == 'P' && data[2] == 'N' && data[3] == 'G')
-                    return new Texture2D(ReadBigEndian(data, 16), ReadBigEndian(data, 20));
-                return new Texture2D(8, 8);
-            }
-        }
-
-        private static int ReadBigEndian(byte[] data, int at)
-        {
-            return (data[at] << 24) | (data[at + 1] << 16) | (data[at + 2] << 8) | data[at + 3];
+            get { return new Texture2D(); }
         }
 
         // Cancels a request still running; what has arrived stays readable.
