@@ -1,6 +1,6 @@
 // The host's part: what Unity's player would do. It starts the engine stand-in on the first scene, runs frames,
-// and reads commands from standard input, one a line (see README.md). It knows nothing of the game beyond the
-// first scene's name.
+// and reads commands from standard input, one a line (see README.md). Of the game it knows only the first scene's
+// name and the mobile server's address in the `system` table, read through the game's own table loader.
 using System;
 using System.IO;
 using System.Text;
@@ -17,7 +17,7 @@ static class Host
             save = Path.Combine(Path.GetTempPath(), "puzzle-game-data");
         Directory.CreateDirectory(save);
         Engine.Boot(Path.Combine(AppContext.BaseDirectory, "Resources"), save);
-        StandIns.MobileServer mobile = StartMobileServer();
+        StandIns.MobileServer mobile = StartMobileServer(Path.Combine(save, "mobileserver.txt"));
         try
         {
             Application.LoadLevel(FirstScene);
@@ -45,9 +45,9 @@ static class Host
     }
 
     // The mobile server stand-in, beside the program, on the address that the game's `system` table names (its
-    // last row's mobileserver column, read through the game's own table loader). When that address is taken (a
-    // stand-in already runs there, e.g. a test's), the game talks to that one.
-    static StandIns.MobileServer StartMobileServer()
+    // last row's mobileserver column, read through the game's own table loader), keeping its players in file. When
+    // that address is taken (a stand-in already runs there, e.g. a test's), the game talks to that one.
+    static StandIns.MobileServer StartMobileServer(string file)
     {
         string url = "";
         string[] rows = GH_Application.LoadTXTFile(GH_URL.ConfigFilePath, "system").Split("\r\n".ToCharArray());
@@ -61,7 +61,7 @@ static class Host
             return null;
         try
         {
-            return StandIns.MobileServer.Start(url);
+            return StandIns.MobileServer.Start(url, file);
         }
         catch (Exception e)
         {
@@ -84,6 +84,12 @@ static class Host
                 if (go == null) { Console.WriteLine("no object " + arg); return true; }
                 tk2dUIItem item = go.GetComponent<tk2dUIItem>();
                 if (item == null) { Console.WriteLine("nothing to " + cmd + " on " + arg); return true; }
+                // As Unity's input, a click does not hit an inactive object or a disabled collider.
+                if (cmd == "click" && (!go.activeInHierarchy || (go.collider != null && !go.collider.enabled)))
+                {
+                    Console.WriteLine("cannot click " + arg + ": " + (go.activeInHierarchy ? "its collider is disabled" : "it is inactive"));
+                    return true;
+                }
                 if (cmd == "click") { Input.ClickMouse(0); item.SimulateClick(); } else item.SimulateHoverOver();
                 Engine.Step();
                 return true;

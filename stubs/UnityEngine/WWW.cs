@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Net.Http;
 using System.Net.Http.Headers;
-using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 
@@ -25,12 +24,6 @@ namespace UnityEngine
         // GET.
         public WWW(string url)
             : this(url, null, null)
-        {
-        }
-
-        // POST of the body.
-        public WWW(string url, byte[] postData)
-            : this(url, postData, null)
         {
         }
 
@@ -93,11 +86,6 @@ namespace UnityEngine
             mDone = true;
         }
 
-        public string url
-        {
-            get { return mUrl; }
-        }
-
         public bool isDone
         {
             get { return mDone; }
@@ -120,31 +108,15 @@ namespace UnityEngine
             get { return mDone && mBytes != null ? mBytes : new byte[0]; }
         }
 
-        public string text
-        {
-            get { return Encoding.UTF8.GetString(bytes); }
-        }
-
         public Dictionary<string, string> responseHeaders
         {
             get { return mDone ? mResponseHeaders : new Dictionary<string, string>(); }
         }
 
-        // A placeholder texture with the size of a PNG body, or 8x8 (Unity's "unknown image") otherwise.
+        // A blank texture: the image is not decoded.
         public Texture2D texture
         {
-            get
-            {
-                byte[] data = bytes;
-                if (data.Length >= 24 && data[0] == 0x89 && data[1] == 'P' && data[2] == 'N' && data[3] == 'G')
-                    return new Texture2D(ReadBigEndian(data, 16), ReadBigEndian(data, 20));
-                return new Texture2D(8, 8);
-            }
-        }
-
-        private static int ReadBigEndian(byte[] data, int at)
-        {
-            return (data[at] << 24) | (data[at + 1] << 16) | (data[at + 2] << 8) | data[at + 3];
+            get { return new Texture2D(); }
         }
 
         // Cancels a request still running; what has arrived stays readable.
