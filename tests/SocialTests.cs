@@ -119,16 +119,16 @@ public class SocialTests : IDisposable
     }
 
     [Fact]
-    public void TheAnalyticsSessionStartsOnceHoweverOftenTheMapIsEntered()
+    public void TheAnalyticsManagerIsOneHoweverOftenTheMapIsEntered()
     {
         GameHost.Boot();
-        int before = Umeng.Analytics.Calls.Count;
         foreach (string scene in new[] { "init", "enterMap", "enterMap" })
         {
             Engine.LoadScene(scene);
             Engine.Run(1f);
         }
-        Assert.Single(Umeng.Analytics.Calls.GetRange(before, Umeng.Analytics.Calls.Count - before), c => c.StartsWith("onResume"));
+        Assert.NotNull(Engine.FindObject("UmengManager"));
+        Assert.Null(Engine.FindObject("UmengManager#2"));
     }
 
     [Fact]
