@@ -174,6 +174,21 @@ public class LevelTests
     }
 
     [Fact]
+    public void TheTraysReplayRestartsTheBackButtonsCancelResumesAndItsExitGoesBackToTheMap()
+    {
+        const string Exit = "UIRoot/MiddleCenter/PanelExit/GameInfo/";
+        string data = Player(2, 30);
+        string output = GameHost.Play(Enter(2) + Drop(5) + "click UIRoot/LowerRight/Option\nwait 1\nclick UIRoot/LowerRight/Tray/ChongWan\n" +
+            "wait 0.5\nclick " + Exit + "ChongWan\nwait 3\nshow UIRoot/Limit/Steps\nclick UIRoot/Back\nwait 0.5\nclick " + Exit + "Cancel\n" +
+            Drop(5) + "show UIRoot/Limit/Steps\nclick UIRoot/LowerRight/Option\nwait 1\nclick UIRoot/LowerRight/Tray/TuiChu\nwait 0.5\n" +
+            "click " + Exit + "Back\nwait 4\nshow UIRoot/UpperLeft/GameEnter/Life", data);
+        Assert.Contains("Steps \"25\"", GameHost.Part(output, "show UIRoot/Limit/Steps", 1));
+        Assert.Contains("Steps \"24\"", GameHost.Part(output, "show UIRoot/Limit/Steps", 1, fromLast: true));
+        Assert.Contains("Life \"24/30\"", GameHost.Part(output, "show UIRoot/UpperLeft/GameEnter/Life", 1));
+        Assert.DoesNotContain("cannot", output);
+    }
+
+    [Fact]
     public void ANewRowRisesAfterTheLevelsNumberOfDrops()
     {
         string data = Player(2, 30);
