@@ -48,6 +48,9 @@ public class GameShopItem1 : GH_GridItem
         int isLimit = int.Parse(data.isXian);
         bool hasLimit = isLimit > 0 ? true : false;
         xianliang.gameObject.SetActive(hasLimit);
+        // A reused cell starts buyable with the plain mark; a reached limit below greys it.
+        isBuy = true;
+        xianliang.SetSprite("shop_限量");
         if (hasLimit)
         {
             switch (buyId)
@@ -55,8 +58,6 @@ public class GameShopItem1 : GH_GridItem
                 case 8000:
                     if (GH_LocalPlayer.mDeleteFruit >= isLimit)
                     {
-                        // Once false, isBuy is never reset by this cell, even if the cell is given
-                        // new data.
                         isBuy = false;
                         xianliang.SetSprite("shop_限量灰");
                     }

@@ -60,6 +60,26 @@ public class EconomyTests
     }
 
     [Fact]
+    public void ACellThatShowedASoldOutItemSellsTheItemThePageTurnGivesIt()
+    {
+        // Eleven rows: the shovel (5 a day) first, so the next page's first row reuses its cell.
+        string data = Saved("daibi\t100\n");
+        string[] head = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "Resources", "ShowShopGoods.txt"));
+        string rows = string.Join("\n", head, 0, 4) + "\n1\t8000\t2\tshop_8000\t0\t5\n";
+        for (int i = 2; i <= 11; i++)
+            rows += i + "\t8001\t2\tshop_8001\t0\t0\n";
+        File.WriteAllText(Path.Combine(data, "1.1.x", "ShowShopGoods.txt"), rows);
+        string output = GameHost.Play("wait 6\nclick UIRoot/LowerLeft/ShangCheng\nclick " + Shop + "TabYouHui\nwait 0.1\n" +
+            "click " + Shop + "Grid/ItemTemplate(Clone)/Buy\nwait 0.1\nclick " + ItemBuy + "Add\nclick " + ItemBuy + "Add\n" +
+            "click " + ItemBuy + "Add\nclick " + ItemBuy + "Add\nclick " + ItemBuy + "Buy\nwait 0.1\n" +
+            "click " + Shop + "PageDown\nwait 0.1\nshow " + Shop + "Grid/ItemTemplate(Clone)/Limit\n" +
+            "click " + Shop + "Grid/ItemTemplate(Clone)/Buy\nwait 0.1\nshow " + ItemBuy + "Name\n", data);
+        Assert.Contains("Limit (hidden) [shop_限量]", output);
+        Assert.DoesNotContain("已到上限", output);
+        Assert.Contains("Name \"竖消\"", GameHost.Part(output, "show " + ItemBuy + "Name", 1));
+    }
+
+    [Fact]
     public void ShopWithTooFewTokensOffersTokens()
     {
         string output = GameHost.Play("wait 6\nclick UIRoot/LowerLeft/ShangCheng\nclick " + Shop + "TabYouHui\nwait 0.1\n" +
