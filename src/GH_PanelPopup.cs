@@ -224,13 +224,16 @@ public class GH_PanelPopup : MonoBehaviour
         // and entries that are null are skipped.
         for (int i = 0, iMax = mStyle.Length; i < iMax; i++)
         {
-            if (i == (int)mTempType)
+            if (mStyle[i] != null)
             {
-                mStyle[i].SetActive(true);
-            }
-            else
-            {
-                mStyle[i].SetActive(false);
+                if (i == (int)mTempType)
+                {
+                    mStyle[i].SetActive(true);
+                }
+                else
+                {
+                    mStyle[i].SetActive(false);
+                }
             }
         }
 

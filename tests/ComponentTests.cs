@@ -69,4 +69,20 @@ public class ComponentTests
         Engine.Run(0.2f);
         Assert.Equal(new[] { "2:30" }, landed);
     }
+
+    [Fact]
+    public void APopupWithAnEmptyStyleSlotShowsItsType()
+    {
+        GameHost.Boot();
+        new GameObject("limit").AddComponent<GH_DropLevelLimit>();
+        GH_PanelPopup popup = new GameObject("popup").AddComponent<GH_PanelPopup>();
+        GameObject failed = new GameObject("failed");
+        GameObject time = new GameObject("time");
+        popup.mStyle = new GameObject[] { failed, null, time };
+        popup.mNotEnoughJinDou = popup.mEnoughJinDou = new GameObject[0];
+        popup.mItemRoot = new GH_PanelItemRoot[0];
+        popup.ShowStyle(emPopupType.pt_time, true, false);
+        Assert.False(failed.activeSelf);
+        Assert.True(time.activeSelf);
+    }
 }
