@@ -186,7 +186,7 @@ public class GH_DragMap : MonoBehaviour
 	/// </summary>
 	public void MoveToLevel(int index)
 	{
-		if (index <= mTargetIndex)
+		if (index <= mTargetIndex || mCurrentIndex >= mItemsRoot.Length)
 		{
 			return;
 		}

@@ -71,6 +71,18 @@ public class ComponentTests
     }
 
     [Fact]
+    public void AMapMarkerOnTheLastLevelStaysThereWhenAskedToMoveOn()
+    {
+        GameHost.Boot();
+        GH_DragMap map = new GameObject("map").AddComponent<GH_DragMap>();
+        map.mItemsRoot = new GameObject[] { new GameObject("level1"), new GameObject("level2") };
+        map.mTweener = new GameObject("marker").AddComponent<GH_TweenPosition>();
+        map.SetToLevel(2);
+        map.MoveToLevel(3);
+        Assert.Equal(new Vector3(0, 0, -5), map.mTweener.transform.position);
+    }
+
+    [Fact]
     public void APopupWithAnEmptyStyleSlotShowsItsType()
     {
         GameHost.Boot();
