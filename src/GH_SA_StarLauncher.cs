@@ -26,8 +26,8 @@ public class GH_SA_StarLauncher : MonoBehaviour {
     {
         GH_SA_Star starLaunch = null;
         mStarCount = mStar.Length;
-        // Integer division drops the remainder. For example, 10 over 3 stars gives 3 each, a total
-        // of 9. Zero stars throws divide-by-zero.
+        // Integer division drops the remainder, which the last star adds: 10 over 3 stars gives 3,
+        // 3 and 4. Zero stars throws divide-by-zero.
         mPerScore = mTotalScore / mStarCount;
         int temp = mTotalScore;
         float dis = 0.0f;
@@ -50,9 +50,7 @@ public class GH_SA_StarLauncher : MonoBehaviour {
 
             temp -= mPerScore;
 
-            // Since mPerScore times the count never exceeds the total, temp never goes negative
-            // here.
-            if(temp >= 0)
+            if(i < cnt - 1)
             {
                 starLaunch.mScoreTemp = mPerScore;
             }

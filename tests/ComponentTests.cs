@@ -71,6 +71,25 @@ public class ComponentTests
     }
 
     [Fact]
+    public void TheLaunchedStarsShareTheWholeScore()
+    {
+        GameHost.Boot();
+        GH_SA_StarLauncher launcher = new GameObject("launcher").AddComponent<GH_SA_StarLauncher>();
+        launcher.mStar = new GH_TweenPosition[3];
+        for (int i = 0; i < 3; i++)
+        {
+            launcher.mStar[i] = new GameObject("star").AddComponent<GH_TweenPosition>();
+            launcher.mStar[i].gameObject.AddComponent<GH_SA_Star>();
+        }
+        GH_SA_StarLauncher.mTotalScore = 10;
+        launcher.Play();
+        int total = 0;
+        foreach (GH_TweenPosition star in launcher.mStar)
+            total += star.GetComponent<GH_SA_Star>().mScoreTemp;
+        Assert.Equal(10, total);
+    }
+
+    [Fact]
     public void AMapMarkerOnTheLastLevelStaysThereWhenAskedToMoveOn()
     {
         GameHost.Boot();
