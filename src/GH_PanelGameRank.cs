@@ -51,8 +51,8 @@ public class GH_PanelGameRank : MonoBehaviour
             }
 
             mIsBuildContent = true;
-            // Content length uses 45 per extra row, while rows are spaced 50 apart.
-            mRankScrollContent.transform.parent.GetComponent<tk2dUIScrollableArea>().ContentLength = scrollLength * 45.0f;
+            // Content length is 50 per extra row, as the rows are spaced.
+            mRankScrollContent.transform.parent.GetComponent<tk2dUIScrollableArea>().ContentLength = scrollLength * 50.0f;
         }
     }
 

@@ -179,6 +179,8 @@ public class SocialTests : IDisposable
             rows.Add(Text(row, "Rank") + " " + Text(row, "Name") + " " + Text(row, "Score") + " " + row.transform.localPosition.y);
         }
         Assert.Equal(new[] { "1 Bob 星星数: 30 75", "2 Me 星星数: 20 25", "3 Anna 星星数: 10 -25", "4 Cleo 星星数: 5 -75" }, rows);
+        // The scroll reaches the last row: three rows below the first, 50 apart.
+        Assert.Equal(150f, panel.transform.Find("Scroll").GetComponent<tk2dUIScrollableArea>().ContentLength);
         Assert.True(panel.transform.Find("Scroll/Content/Item/Vip").gameObject.activeSelf);
         Assert.Equal("lz_pt2", panel.transform.Find("Scroll/Content/Item/Vip").GetComponent<tk2dSprite>().CurrentSprite.name);
         // The level tab asks for the ranking by levels won: Anna first.
