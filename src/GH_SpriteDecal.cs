@@ -46,8 +46,8 @@ public class GH_SpriteDecal : MonoBehaviour {
     }
 
     /// <summary>
-    /// Setting true shows the decal at full alpha; setting false only starts the fade. Either one
-    /// resets the timer.
+    /// Setting true shows the decal at full alpha and stops any fade; setting false only starts the
+    /// fade. Either one resets the timer.
     /// </summary>
     public bool enableDecal {
         get {
@@ -56,6 +56,7 @@ public class GH_SpriteDecal : MonoBehaviour {
         set {
             if (value) {
                 mEnable = value;
+                mFadeOutFlag = false;
                 if (mSpr != null) {
                     mColor = mSpr.color;
                     mColor.a = 1.0f;

@@ -90,6 +90,18 @@ public class ComponentTests
     }
 
     [Fact]
+    public void ADecalEnabledAgainWhileFadingStaysForItsLifetime()
+    {
+        GameHost.Boot();
+        GH_SpriteDecal decal = new GameObject("decal").AddComponent<GH_SpriteDecal>();
+        decal.enableDecal = true;
+        Engine.Run(0.7f);
+        decal.enableDecal = true;
+        Engine.Run(1.2f);
+        Assert.True(decal.gameObject.activeSelf);
+    }
+
+    [Fact]
     public void AMapMarkerOnTheLastLevelStaysThereWhenAskedToMoveOn()
     {
         GameHost.Boot();
