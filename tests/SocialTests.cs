@@ -129,6 +129,14 @@ public class SocialTests : IDisposable
         }
         Assert.NotNull(Engine.FindObject("UmengManager"));
         Assert.Null(Engine.FindObject("UmengManager#2"));
+        // The engine passes the new state: a resume with no pause before it resumes, then a pause pauses.
+        System.IO.TextWriter err = Console.Error;
+        System.IO.StringWriter calls = new System.IO.StringWriter();
+        Console.SetError(calls);
+        Engine.FindObject("UmengManager").SendMessage("OnApplicationPause", false, SendMessageOptions.DontRequireReceiver);
+        Engine.FindObject("UmengManager").SendMessage("OnApplicationPause", true, SendMessageOptions.DontRequireReceiver);
+        Console.SetError(err);
+        Assert.Equal("Umeng: onResume(, )\nUmeng: onPause()\n", calls.ToString().Replace("\r", ""));
     }
 
     [Fact]
