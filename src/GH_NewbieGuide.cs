@@ -58,8 +58,11 @@ public class GH_NewbieGuide : MonoBehaviour
         mBG.SetActive(false);
         if ( mActive != null )
         {
-            mActive.Show(false);
+            // Cleared first, so the step's Show(false) sees no forced drop position and gives the
+            // drop movement back.
+            GH_NewbieGuideElements active = mActive;
             mActive = null;
+            active.Show(false);
         }
     }
 
@@ -88,8 +91,8 @@ public class GH_NewbieGuide : MonoBehaviour
             {
                 mActive.mCollider.SetActive(false);
             }
-            // Moving mActive forward here is why Hide and the element's own Show(false) later see
-            // the next step, not the one being closed.
+            // Moving mActive forward here is why the element's own Show(false) later sees the next
+            // step, not the one being closed.
             mActive = mActive.mNext;
 
             if ( mActive == null )

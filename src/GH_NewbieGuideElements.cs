@@ -70,7 +70,7 @@ public class GH_NewbieGuideElements : MonoBehaviour
         if (!flag)
         {
             // Drop movement is given back unless the step now active forces the drop position. By
-            // this point the guide has already moved to the next step.
+            // this point the guide has already moved to the next step, or has none after Hide.
             if (GH_NewbieGuide.instance.mActive == null || !GH_NewbieGuide.instance.mActive.mForceDropPos)
             {
                 GH_GameStageDropDriver.mEnableMoveDrop = true;  
