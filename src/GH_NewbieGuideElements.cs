@@ -89,7 +89,7 @@ public class GH_NewbieGuideElements : MonoBehaviour
             if (GH_DropLevelLimit.instance.timeLevel)
             {
                 // Timed levels have their clock paused while a step is shown. Nothing here turns
-                // it back on.
+                // it back on: the player's next drop does (GH_GameStageDropDriver.DoDrop).
                 GH_DropLevelLimit.instance.enableTime = false;
             }
         }
