@@ -70,7 +70,7 @@ public class GH_NewbieGuideElements : MonoBehaviour
         if (!flag)
         {
             // Drop movement is given back unless the step now active forces the drop position. By
-            // this point the guide has already moved to the next step.
+            // this point the guide has already moved to the next step, or has none after Hide.
             if (GH_NewbieGuide.instance.mActive == null || !GH_NewbieGuide.instance.mActive.mForceDropPos)
             {
                 GH_GameStageDropDriver.mEnableMoveDrop = true;  
@@ -89,7 +89,7 @@ public class GH_NewbieGuideElements : MonoBehaviour
             if (GH_DropLevelLimit.instance.timeLevel)
             {
                 // Timed levels have their clock paused while a step is shown. Nothing here turns
-                // it back on.
+                // it back on: the player's next drop does (GH_GameStageDropDriver.DoDrop).
                 GH_DropLevelLimit.instance.enableTime = false;
             }
         }

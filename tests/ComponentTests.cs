@@ -69,4 +69,63 @@ public class ComponentTests
         Engine.Run(0.2f);
         Assert.Equal(new[] { "2:30" }, landed);
     }
+
+    [Fact]
+    public void TheLaunchedStarsShareTheWholeScore()
+    {
+        GameHost.Boot();
+        GH_SA_StarLauncher launcher = new GameObject("launcher").AddComponent<GH_SA_StarLauncher>();
+        launcher.mStar = new GH_TweenPosition[3];
+        for (int i = 0; i < 3; i++)
+        {
+            launcher.mStar[i] = new GameObject("star").AddComponent<GH_TweenPosition>();
+            launcher.mStar[i].gameObject.AddComponent<GH_SA_Star>();
+        }
+        GH_SA_StarLauncher.mTotalScore = 10;
+        launcher.Play();
+        int total = 0;
+        foreach (GH_TweenPosition star in launcher.mStar)
+            total += star.GetComponent<GH_SA_Star>().mScoreTemp;
+        Assert.Equal(10, total);
+    }
+
+    [Fact]
+    public void ADecalEnabledAgainWhileFadingStaysForItsLifetime()
+    {
+        GameHost.Boot();
+        GH_SpriteDecal decal = new GameObject("decal").AddComponent<GH_SpriteDecal>();
+        decal.enableDecal = true;
+        Engine.Run(0.7f);
+        decal.enableDecal = true;
+        Engine.Run(1.2f);
+        Assert.True(decal.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void AMapMarkerOnTheLastLevelStaysThereWhenAskedToMoveOn()
+    {
+        GameHost.Boot();
+        GH_DragMap map = new GameObject("map").AddComponent<GH_DragMap>();
+        map.mItemsRoot = new GameObject[] { new GameObject("level1"), new GameObject("level2") };
+        map.mTweener = new GameObject("marker").AddComponent<GH_TweenPosition>();
+        map.SetToLevel(2);
+        map.MoveToLevel(3);
+        Assert.Equal(new Vector3(0, 0, -5), map.mTweener.transform.position);
+    }
+
+    [Fact]
+    public void APopupWithAnEmptyStyleSlotShowsItsType()
+    {
+        GameHost.Boot();
+        new GameObject("limit").AddComponent<GH_DropLevelLimit>();
+        GH_PanelPopup popup = new GameObject("popup").AddComponent<GH_PanelPopup>();
+        GameObject failed = new GameObject("failed");
+        GameObject time = new GameObject("time");
+        popup.mStyle = new GameObject[] { failed, null, time };
+        popup.mNotEnoughJinDou = popup.mEnoughJinDou = new GameObject[0];
+        popup.mItemRoot = new GH_PanelItemRoot[0];
+        popup.ShowStyle(emPopupType.pt_time, true, false);
+        Assert.False(failed.activeSelf);
+        Assert.True(time.activeSelf);
+    }
 }
