@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class UmengManager : MonoBehaviour
 {
-		bool isPause = false;
+		bool isPause = true;
 	
 		void Awake ()
 		{
