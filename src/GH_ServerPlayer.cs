@@ -144,15 +144,15 @@ public class GH_ServerPlayer
 		int result = 0;
 		if(config.GetLevelByID(levelId, ref li))
 		{
-			if(score <= li.mTarget.mStar1Score)
+			if(score < li.mTarget.mStar1Score)
 			{
 				result = 0;
 			}
-			else if(score <= li.mTarget.mStar2Score)
+			else if(score < li.mTarget.mStar2Score)
 			{
 				result = 1;
 			}
-			else if(score <= li.mTarget.mStar3Score)
+			else if(score < li.mTarget.mStar3Score)
 			{
 				result = 2;
 			}
