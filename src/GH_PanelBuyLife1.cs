@@ -15,7 +15,7 @@ public class GH_PanelBuyLife1 : MonoBehaviour
 	}
 		
 	/// <summary>
-	/// Number of lives chosen for purchase; the other paths keep it at one or more.
+	/// Number of lives chosen for purchase; every path keeps it at one or more.
 	/// </summary>
 	private int							lifeCount = 1;
 	protected bool mEnableTimeCoolDown = true;
@@ -319,8 +319,12 @@ public class GH_PanelBuyLife1 : MonoBehaviour
 		int maxLife = local.GetProperty(emPP.pp_maxlife);
 		int rtoken = local.GetProperty(emPP.pp_daibi);
 
-		// Selects exactly the missing lives; if life is already full this gives zero or less.
+		// Selects exactly the missing lives, and one when life is already full.
 		lifeCount = maxLife - rLife;
+		if(lifeCount < 1)
+		{
+			lifeCount = 1;
+		}
 		SetLifeCountText(lifeCount);
 		SetTotalPriceText();
 		if(rtoken < ePrice * lifeCount)
@@ -330,7 +334,7 @@ public class GH_PanelBuyLife1 : MonoBehaviour
 		}
 
 		mButtonAdd.SetEnable(false);
-		mButtonSub.SetEnable(true);
+		mButtonSub.SetEnable(lifeCount > 1);
 	}
 	//--------------------------------------------------------------
 	public void RefreshToken()
