@@ -285,10 +285,10 @@ public class GH_PanelBuyLife1 : MonoBehaviour
 
 		int rtoken = local.GetProperty(emPP.pp_daibi);
 
-		// Enough tokens again resets the warning, though it is set to the same warning colour.
+		// Enough tokens again resets the warning.
 		if(rtoken >= ePrice * lifeCount)
 		{
-			mTotalPriceText.SetColor(mTextColor);
+			mTotalPriceText.SetColor(Color.white);
 			ShowAddToken(false);
 		}
 
@@ -399,7 +399,7 @@ public class GH_PanelBuyLife1 : MonoBehaviour
 		
 		if(rtoken >= ePrice * lifeCount)
 		{
-			mTotalPriceText.SetColor(mTextColor);
+			mTotalPriceText.SetColor(Color.white);
 			ShowAddToken(false);
 		}
 		else
