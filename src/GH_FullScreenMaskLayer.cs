@@ -19,6 +19,7 @@ public class GH_FullScreenMaskLayer : MonoBehaviour
         // Without a login no countdown starts, so the mask stays up until something else hides it.
         if (!GH_Application.mLogin)
         {
+            mCountDownFlag = false;
             return;
         }
 
