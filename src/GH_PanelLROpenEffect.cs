@@ -331,9 +331,9 @@ public class GH_PanelLROpenEffect : MonoBehaviour
 	//隐藏右下角显示界面动画图案
 	public void DoHideIM ()
 	{
-		// The tray collapses at once, with no animation. mEnableBG is not reset, so an animation
-		// still running will overwrite the width.
+		// The tray collapses at once, with no animation, stopping a width animation still running.
 		mOpen = false;
+		mEnableBG = false;
 		mTPChongwan.transform.localPosition = Vector3.zero;
 		mTPTuiChu.transform.localPosition = Vector3.zero;
 		mTPYinYue.transform.localPosition = Vector3.zero;
