@@ -61,6 +61,9 @@ public class GH_PanelHelp : MonoBehaviour
 		mTotalPage.GetComponent<tk2dTextMesh>().text = "3";
 		mCurrentPage.GetComponent<tk2dTextMesh>().text = "1";
 		mTotalPageCunt = 3;
+		if (mCurrentText != null) {
+			mCurrentText.gameObject.SetActive(false);
+		}
 		mRulsText[0].SetActive(true);
 	}
 
@@ -75,6 +78,9 @@ public class GH_PanelHelp : MonoBehaviour
 		mTotalPage.GetComponent<tk2dTextMesh>().text = "9";
 		mCurrentPage.GetComponent<tk2dTextMesh>().text = "1";
 		mTotalPageCunt = 9;
+		if (mCurrentText != null) {
+			mCurrentText.gameObject.SetActive(false);
+		}
 		mGoalsText[0].SetActive(true);
 	}
 
@@ -89,6 +95,9 @@ public class GH_PanelHelp : MonoBehaviour
 		mTotalPage.GetComponent<tk2dTextMesh>().text = "4";
 		mCurrentPage.GetComponent<tk2dTextMesh>().text = "1";
 		mTotalPageCunt = 4;
+		if (mCurrentText != null) {
+			mCurrentText.gameObject.SetActive(false);
+		}
 		mBarrierText[0].SetActive(true);
 	}
 
@@ -103,6 +112,9 @@ public class GH_PanelHelp : MonoBehaviour
 		mTotalPage.GetComponent<tk2dTextMesh>().text = "3";
 		mCurrentPage.GetComponent<tk2dTextMesh>().text = "1";
 		mTotalPageCunt = 3;
+		if (mCurrentText != null) {
+			mCurrentText.gameObject.SetActive(false);
+		}
 		mToolText[0].SetActive(true);
 	}
 
