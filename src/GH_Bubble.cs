@@ -50,6 +50,8 @@ public class GH_Bubble : MonoBehaviour
         // flag picks the clip in PlayAnimation: 1 plays the rising clip, 2 the falling one, any
         // other value plays none.
         this.mState = flag;
+        // A hide still pending from an earlier showing would cut this one short.
+        CancelInvoke("HideBubble");
         // The pops are set back to full alpha because a previous hide left them faded out.
         mPop1.alpha = 1;
         mPop2.alpha = 1;

@@ -17,6 +17,11 @@ namespace UnityEngine
             Engine.sInvokes.Add(new Invocation(this, methodName, Time.sTime + time));
         }
 
+        public void CancelInvoke(string methodName)
+        {
+            Engine.sInvokes.RemoveAll(delegate(Invocation i) { return i.mTarget == this && i.mMethod == methodName; });
+        }
+
         // Runs the routine at once up to its first yield; it goes on from the frame loop.
         public Coroutine StartCoroutine(IEnumerator routine)
         {
