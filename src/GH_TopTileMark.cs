@@ -25,10 +25,12 @@ public class GH_TopTileMark : MonoBehaviour {
             ani.Play("mon_normal");
             break;
         case emMonState.warning:
-            // A warning does not replace the trigger animation once triggered, but mState still
-            // becomes warning.
+            // A warning does not replace the trigger animation once triggered, and mState stays
+            // trigger.
             if (mState != emMonState.trigger) {
                 ani.Play("mon_warning");
+            } else {
+                return;
             }
             break;
         case emMonState.trigger: 
