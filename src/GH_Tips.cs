@@ -65,7 +65,8 @@ public class GH_Tips : MonoBehaviour {
         mEnableCD = true;
         mLifeTime = timeLife;
 
-        // Calling this twice without Hide in between adds the same tip to the list twice.
+        // Showing it again without Hide in between keeps it listed once, as the newest.
+        mListTips.Remove(this);
         mListTips.Add(this);
     }
 
