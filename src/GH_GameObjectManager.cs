@@ -163,7 +163,7 @@ public class GH_GameObjectAllocater {
     }
 
     /// <summary>
-    /// Count is a total. If the pool is short it still adds count objects, not the difference.
+    /// Count is a total. If the pool is short it adds the difference.
     /// </summary>
     public bool PreAlloc(int count) {
         if (mFunc == null || mFunc.template == null || mFunc.attachTo == null) {
@@ -174,7 +174,7 @@ public class GH_GameObjectAllocater {
         }
 
         GameObject gameObject = null;
-        for (int i = 0; i < count; i++) {
+        for (int i = mGameObjectList.Count; i < count; i++) {
             gameObject = Object.Instantiate(mFunc.template) as GameObject;
             gameObject.transform.parent = mFunc.attachTo.transform;
             gameObject.transform.localPosition = Vector3.zero;
