@@ -1426,7 +1426,7 @@ public class GH_GameStageDropDriver
             if (mColumnLightAllocater.GetFree(ref newObj))
             {
                 newObj.SetActive(true);
-                pos.z = zDepth;
+                colPos.z = zDepth;
 
                 // A column light is placed at colPos. pos is used only for the row light.
                 newObj.transform.localPosition = colPos;
@@ -1474,7 +1474,7 @@ public class GH_GameStageDropDriver
             if (mColumnLightAllocater.GetFree(ref newObj))
             {
                 newObj.SetActive(true);
-                pos.z = zDepth;
+                colPos.z = zDepth;
 
                 newObj.transform.localPosition = colPos;
                 obj = newObj.GetComponent<tk2dSpriteAnimator>();
