@@ -92,7 +92,7 @@ public class GH_BulletObject : MonoBehaviour {
 		int addScore = GH_DropScoreInfo.mTimeStepScore;		
 		GH_DropScore.instance.AddScore(addScore);
 		GameObject objFocus = null;
-		Vector3 v = transform.position;
+		Vector3 v = mEnd;
 		// The score popup appears where the bullet landed.
 		GH_NoticeTextLuancher.instance.LuanchScore(new Vector2(v.x,v.y),"" + addScore, ref objFocus, Color.yellow, true);
 	}
