@@ -22,8 +22,7 @@ public class GH_LoginRewardItem : MonoBehaviour
 	//根据GH_PanelLoginReward.mItems的数据更新当前条目信息
 	public void SetInfo (GH_LoginItemInfo info, bool changColor)
 	{
-		// Items are greyed only when changColor is true and the item cannot be claimed. The label
-		// colour is left as it was in that case.
+		// Items are greyed only when changColor is true and the item cannot be claimed.
 		if (changColor)
 		{
 			//==========可以领取==========
@@ -42,6 +41,7 @@ public class GH_LoginRewardItem : MonoBehaviour
 				mBG.color = Color.gray;
 				mItemIcon.color = Color.gray;
 				timesNum.SetColor (Color.gray);
+				mLabel.SetColor (Color.gray);
 			}			
 		}
 		//==========不反色=============
