@@ -82,7 +82,7 @@ public class GH_MiControlInput : MonoBehaviour
 			if (Input.GetKeyDown((KeyCode)mKeyCodeBack))
 			{
 				mCurrentKeyCode = mKeyCodeBack;
-				mCurrentMiKey = emMiKey.mk_enter;
+				mCurrentMiKey = emMiKey.mk_back;
 				mState = emMiKeyState.mk_down;
 				OnDown(emMiKey.mk_back);
 			}
