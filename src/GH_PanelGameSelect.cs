@@ -17,6 +17,13 @@ public class GH_PanelGameSelect : MonoBehaviour
 	{
 	}
 
+	// Where a page turn still running takes go, else where go is: a turn made during another lands on a page.
+	Vector3 TweenEnd(GameObject go)
+	{
+		GH_TweenPosition tween = go.GetComponent<GH_TweenPosition>();
+		return (tween != null && tween.enabled) ? tween.to : go.transform.localPosition;
+	}
+
 	//向右翻动
 	void PageNext()
 	{
@@ -26,9 +33,9 @@ public class GH_PanelGameSelect : MonoBehaviour
 			return;
 		}
 		//一页翻动620像素大小
-		GH_TweenPosition.Begin (mLevelContent, 0.1f, mLevelContent.transform.localPosition + new Vector3(-620,0,0));
+		GH_TweenPosition.Begin (mLevelContent, 0.1f, TweenEnd(mLevelContent) + new Vector3(-620,0,0));
 		//位置标志右移69
-		GH_TweenPosition.Begin (mPointSprite, 0.1f, mPointSprite.transform.localPosition + new Vector3(69,0,0));
+		GH_TweenPosition.Begin (mPointSprite, 0.1f, TweenEnd(mPointSprite) + new Vector3(69,0,0));
 		//当前大关索引自增
 		++mPageIndex;
 		//获得大关信息，设置当前关卡名和玩家在该关卡获得的星星数
@@ -56,9 +63,9 @@ public class GH_PanelGameSelect : MonoBehaviour
 			return;
 		}
 		//一页翻动620像素大小
-		GH_TweenPosition.Begin (mLevelContent, 0.1f, mLevelContent.transform.localPosition + new Vector3(620,0,0));
+		GH_TweenPosition.Begin (mLevelContent, 0.1f, TweenEnd(mLevelContent) + new Vector3(620,0,0));
 		//位置标志位置更新
-		GH_TweenPosition.Begin (mPointSprite, 0.1f, mPointSprite.transform.localPosition + new Vector3(-69,0,0));
+		GH_TweenPosition.Begin (mPointSprite, 0.1f, TweenEnd(mPointSprite) + new Vector3(-69,0,0));
 		//当前大关索引自减
 		--mPageIndex;
 		//获得大关信息，设置当前关卡名和玩家在该关卡获得的星星数
