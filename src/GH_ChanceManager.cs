@@ -16,8 +16,8 @@ public class GH_LevelChance      //count的数 值表示 等级 enable的数 0-3
     public int mStartChance3 = 0;   //Start chance level3
     public int mStartChance4 = 0;   //Start chance level4
     /// <summary>
-    /// Once the same fruit has come up this many times in a row, it is excluded next time; 0 means
-    /// no limit.
+    /// Once the same fruit has come up this many times in a row, it is excluded next time unless
+    /// it is the only fruit enabled; 0 means no limit.
     /// </summary>
     public int mStartSameLimit = 0; //开始保证不同种类时，随机前一次与该次的种类不同
     public int mDropChance1 = 0;    //掉落随机Level1
@@ -546,17 +546,16 @@ public class GH_LevelChance      //count的数 值表示 等级 enable的数 0-3
     protected int RandomNormal(bool[] objEnable, ref int lastIndex, ref int lastCount, int limitCount)
     {
         //检查可行性
-        bool bEnable = false;
+        int enableCount = 0;
         for (int i = 0, imax = objEnable.Length; i < imax; i++)
         {
             if (objEnable[i])
             {
-                bEnable = true;
-                break;
+                enableCount++;
             }
         }
 
-        if (bEnable == false)
+        if (enableCount == 0)
         {
             return 0;
         }
@@ -566,12 +565,12 @@ public class GH_LevelChance      //count的数 值表示 等级 enable的数 0-3
         do
         {
             // Retries until an enabled index comes up; the early return above keeps this from
-            // looping forever.
+            // looping forever, and a lone enabled fruit is taken whatever its run length.
             do
             {
                 newValie = Random.Range(0, objEnable.Length);
             } while (objEnable[newValie] == false);
-        } while (limitCount > 0 && newValie == lastIndex && lastCount >= limitCount);
+        } while (limitCount > 0 && enableCount > 1 && newValie == lastIndex && lastCount >= limitCount);
 
         // The run count restarts from 1 when the fruit changes.
         if (lastIndex != newValie)

@@ -202,6 +202,16 @@ public class LevelTests
     }
 
     [Fact]
+    public void ALevelWithOneKindDropsItPastItsSameKindLimit()
+    {
+        GH_LevelChance chance = new GH_LevelChance();
+        chance.mObjectEnable[0] = true;
+        chance.mDropChance1 = 100;
+        chance.mDropSameLimit = 2;
+        Assert.True(System.Threading.Tasks.Task.Run(() => { for (int i = 0; i < 3; i++) Assert.Equal(0, chance.RandomDrop(false, false, false, false)); }).Wait(5000));
+    }
+
+    [Fact]
     public void EachItemButtonArmsCancelsAndOnItsTargetDoesItsEffectWithOneItem()
     {
         const string S = "UIRoot/Skills/", Tile = "Board/Tile(Clone)/Light";
