@@ -120,12 +120,12 @@ public class GH_LoginScreen : MonoBehaviour
 
 	private void OnApplicationQuit()
 	{
+		// Only the first quit request is cancelled; a later one closes the application.
 		if (!mSendClose) {
 			GH_XXXXXXXX.Post(GH_Application.mOpenID, emXXXType.LoadingClose);
 			mSendClose = true;
+			Application.CancelQuit();
 		}
-		// This cancels every quit request, not just the first one.
-		Application.CancelQuit();
 	}
 
 	IEnumerator LoadMain()

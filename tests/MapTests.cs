@@ -29,6 +29,20 @@ public class MapTests
     }
 
     [Fact]
+    public void TheLoadingScreenHoldsTheFirstQuitAndClosesOnTheNext()
+    {
+        GameHost.Boot();
+        UnityEngine.Application.LoadLevel("login");
+        UnityEngine.Engine.Step();
+        UnityEngine.Application.Quit();
+        UnityEngine.Engine.Step();
+        Assert.False(UnityEngine.Engine.HasQuit);
+        UnityEngine.Application.Quit();
+        UnityEngine.Engine.Step();
+        Assert.True(UnityEngine.Engine.HasQuit);
+    }
+
+    [Fact]
     public void LoginShowsTheSavedPlayerWithTheLifeRecoveredSinceItsLastRefresh()
     {
         string output = GameHost.Play("wait 3\nshow UIRoot/UpperLeft/GameEnter\nshow DragMap/Items", SavedPlayer(700));
