@@ -37,7 +37,7 @@ public class GH_MapObjClick : MonoBehaviour
 	private void OnClick()
 	{
 		// A click that ends a scroll is ignored.
-		if (mDragMap.isScrolling) {
+		if (mDragMap != null && mDragMap.isScrolling) {
 			return;
 		}
 
