@@ -657,8 +657,7 @@ public class GH_DropTile
         if (mDropObject.skillType != emSkillType.st_default && triggerSkillType != mDropObject.skillType)
         {
             mTilesSkill.Add(new GH_DropSkillInfo(mDropObject));
-            // Always links to the first entry in the list, not to the record just added.
-            mDropObject.mSkillInfo = mTilesSkill[0];
+            mDropObject.mSkillInfo = mTilesSkill[mTilesSkill.Count - 1];
             g.AddTargetValue(emDropTargetType.dtst_score, GH_DropScoreInfo.mSpecialTriggerScore * g.multiScore, mDropObject.transform.position);
             result = GH_DropScoreInfo.mSpecialTriggerScore * g.multiScore;
             GH_GameStageDropDriver.mLastScore += result;
