@@ -220,11 +220,15 @@ public class GH_DataGrid : MonoBehaviour
     }
 
     /// <summary>
-    /// Recounts pages with the fixed-page formula, even when turnPageOneByOne is set.
+    /// Recounts pages with the formula of the grid's mode, as DataProvider does.
     /// </summary>
     public void RefreshView()
     {
         int newTotalPage = Mathf.CeilToInt((float)dataProvider.Count / (float)pageItemCount);
+        if (turnPageOneByOne)
+        {
+            newTotalPage = dataProvider.Count > pageItemCount ? dataProvider.Count - pageItemCount + 1 : 1;
+        }
         // On the last page only the count is updated here; updateView raises onTurnPage either
         // way.
         if (currentPage == totalPage)
@@ -238,6 +242,11 @@ public class GH_DataGrid : MonoBehaviour
             {
                 onTurnPage();
             }
+        }
+        // A page past the new last one, after items were removed, moves back to the last page.
+        if (currentPage > totalPage)
+        {
+            currentPage = totalPage > 0 ? totalPage : 1;
         }
         updateView();
     }

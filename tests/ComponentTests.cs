@@ -69,4 +69,31 @@ public class ComponentTests
         Engine.Run(0.2f);
         Assert.Equal(new[] { "2:30" }, landed);
     }
+
+    [Fact]
+    public void ARefreshedSlidingGridKeepsItsPagesAndLeavesARemovedLastPageForTheNewOne()
+    {
+        GameHost.Boot();
+        GameObject cell = new GameObject("cell");
+        cell.AddComponent<GH_GridItem>();
+        GH_DataGrid grid = new GameObject("grid").AddComponent<GH_DataGrid>();
+        grid.contentSize = new Vector2(200, 100);
+        grid.itemSize = new Vector2(100, 100);
+        grid.horItemCount = 2;
+        grid.verItemCount = 1;
+        grid.itemPrefab = cell;
+        grid.turnPageOneByOne = true;
+        System.Collections.ArrayList items = new System.Collections.ArrayList { 0, 1, 2, 3, 4 };
+        grid.DataProvider = items;
+        grid.RefreshView();
+        Assert.Equal(4, grid.TotalPage);
+
+        grid.nextPage();
+        grid.nextPage();
+        grid.nextPage();
+        items.RemoveRange(0, 2);
+        grid.RefreshView();
+        Assert.Equal(2, grid.CurrentPage);
+        Assert.Equal(3, grid.GetItem(0).GetComponent<GH_GridItem>().Data);
+    }
 }
