@@ -20,9 +20,8 @@ public class GH_GameDropLevelConfig
         string allText = GH_Application.LoadTXTFile(path, fileName);
         if (allText.Equals(string.Empty))
             return false;
-        // Splitting on both '\r' and '\n' leaves an empty entry between them on CRLF files. Those
-        // entries are skipped below.
-        string[] lines = allText.Split("\r\n".ToCharArray());
+        // CRLF line endings are read as LF, so the header rows keep their line indices.
+        string[] lines = allText.Replace("\r\n", "\n").Split("\n".ToCharArray());
         string[] words = null;
         int[] tid = null;
         int[] ticount = null;

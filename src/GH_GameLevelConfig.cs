@@ -28,12 +28,11 @@ public class GH_GameCookLevelConfig
             return false;
         }
 
-        // Splitting on both CR and LF leaves empty entries between them, and these are skipped
-        // below.
-        string[] lineInfos= allInfo.Split("\r\n".ToCharArray());
+        // CRLF line endings are read as LF. Empty lines are skipped below.
+        string[] lineInfos= allInfo.Replace("\r\n", "\n").Split("\n".ToCharArray());
         string[] propInfo = null;
 
-        // Rows 0 to 3 are header rows. After splitting on CRLF they count as two header lines.
+        // Rows 0 to 3 are header rows.
         for (int i = 4, length = lineInfos.Length; i < length; ++i)
         {
             if(lineInfos[i].Equals(string.Empty))

@@ -1577,8 +1577,8 @@ public class GH_GameStageDropDriver
 
 
     /// <summary>
-    /// Reads the score table. The first 4 lines are headers. Splitting on both CR and LF leaves
-    /// empty entries, which are skipped. Each data row overwrites the same static fields, so the
+    /// Reads the score table. The first 4 lines are headers. CRLF line endings are read as LF, and
+    /// empty lines are skipped. Each data row overwrites the same static fields, so the
     /// last row wins. A row with fewer than 22 columns throws from the index access.
     /// </summary>
     public bool LoadScoreConfig(string path, string fileName)
@@ -1592,7 +1592,7 @@ public class GH_GameStageDropDriver
             return false;
         }
 
-        string[] dataPerLines = contents.Split("\r\n".ToCharArray());
+        string[] dataPerLines = contents.Replace("\r\n", "\n").Split("\n".ToCharArray());
 
         string[] dataPerTile = null;
 
@@ -1757,7 +1757,7 @@ public class GH_GameStageDropDriver
             return false;
         }
 
-        string[] dataPerLines = contents.Split("\r\n".ToCharArray());
+        string[] dataPerLines = contents.Replace("\r\n", "\n").Split("\n".ToCharArray());
 
         string[] dataPerTile = null;
 

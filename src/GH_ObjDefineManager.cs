@@ -32,9 +32,8 @@ public class GH_ObjDefineManager
 		{
 			return false;
 		}
-		// Splitting on both \r and \n leaves empty strings between CRLF pairs; the loop skips
-		// them.
-		string[] lines = content.Split("\r\n".ToCharArray());
+		// CRLF line endings are read as LF; the loop skips empty lines.
+		string[] lines = content.Replace("\r\n", "\n").Split("\n".ToCharArray());
 		string[] fields = null;
 		// The first four lines are headers.
 		for (int i = 4, count = lines.Length; i < count; i++)

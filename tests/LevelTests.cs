@@ -99,6 +99,22 @@ public class LevelTests
         Assert.Matches("(^|\n)life\t27\n", Prefs(data));
     }
 
+    // Every table saved with CRLF line endings, as an editor on Windows saves them.
+    [Fact]
+    public void TablesWithCRLFLineEndingsReadAsTheShippedOnes()
+    {
+        string data = Player(2, 30);
+        foreach (string table in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Resources"), "*.txt"))
+        {
+            string copy = Path.Combine(data, "1.1.x", Path.GetFileName(table));
+            File.WriteAllText(copy, File.ReadAllText(File.Exists(copy) ? copy : table).Replace("\n", "\r\n"));
+        }
+        string output = GameHost.Play("wait 3\nclick DragMap/Items/Level2/Entry\nwait 0.5\nshow " + Pre, data);
+        string panel = GameHost.Part(output, "show " + Pre, 12);
+        Assert.Contains("Level \"2\"", panel);
+        Assert.Contains("Goal1 [target_tudou]\n    Count \"x12\"", panel);
+    }
+
     [Fact]
     public void WithFewerThanThreeLivesStartOffersLivesInstead()
     {
