@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 public class GH_GameCookLevelInfo
 {
@@ -42,8 +43,9 @@ public class GH_GameCookLevelConfig
 
             propInfo = lineInfos[i].Split("\t".ToCharArray());
 
-            // A malformed row throws. float.Parse uses the current culture.
-            AddLevel(int.Parse(propInfo[0]), float.Parse(propInfo[1]), float.Parse(propInfo[2]));
+            // A malformed row throws. Decimals are read with a dot, whatever the device's locale.
+            AddLevel(int.Parse(propInfo[0]), float.Parse(propInfo[1], CultureInfo.InvariantCulture),
+                float.Parse(propInfo[2], CultureInfo.InvariantCulture));
         }
 
         return true;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 public class GH_LevelInfo
 {
@@ -48,10 +49,10 @@ public class GH_LevelConfig
             if (lines[i].Equals(string.Empty))
                 continue;
             words = lines[i].Split("\t".ToCharArray());
-            // Needs at least nine tab-separated columns. The speed scale is parsed with
-            // float.Parse, which follows the current culture's decimal separator.
+            // Needs at least nine tab-separated columns. The speed scale is read with a dot as
+            // its decimal separator, whatever the device's locale.
             this.AddLevel(int.Parse(words[0]), int.Parse(words[1]), words[2],
-                float.Parse(words[3]), words[4], words[5], words[6], words[7], words[8]);
+                float.Parse(words[3], CultureInfo.InvariantCulture), words[4], words[5], words[6], words[7], words[8]);
         }
         return true;
     }

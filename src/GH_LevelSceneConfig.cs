@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 public class GH_ObjectInfo
@@ -45,8 +46,9 @@ public class GH_LevelSceneConfig
             // bool.Parse accepts only "True" or "False" (case-insensitive). Any other value
             // throws.
             this.AddObject(int.Parse(words[0]),
-                new Vector2(float.Parse(words[1]), float.Parse(words[2])),
-                float.Parse(words[3]), bool.Parse(words[4]));
+                new Vector2(float.Parse(words[1], CultureInfo.InvariantCulture),
+                    float.Parse(words[2], CultureInfo.InvariantCulture)),
+                float.Parse(words[3], CultureInfo.InvariantCulture), bool.Parse(words[4]));
         }
         return true;
     }

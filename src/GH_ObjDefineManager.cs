@@ -59,7 +59,7 @@ public class GH_ObjDefineManager
 			define.mOnTriggerType = fields[11];
 			if (!define.mOnTriggerType.Equals("-"))
 			{
-				define.mOnTriggerValue = float.Parse(fields[12]);
+				define.mOnTriggerValue = float.Parse(fields[12], System.Globalization.CultureInfo.InvariantCulture);
 			}
 			define.mDesc = fields[13];
 			define.mBackPackUse = fields[14];

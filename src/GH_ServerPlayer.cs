@@ -49,7 +49,7 @@ public class GH_ServerConfig
 			
 			li.levelId = int.Parse(sValue[0]);
 			li.focusCount = int.Parse(sValue[1]);
-			float val = float.Parse(sValue[2]);
+			float val = float.Parse(sValue[2], System.Globalization.CultureInfo.InvariantCulture);
 			li.focusDelta = (int)(val * 3600);
 			li.needStar = int.Parse(sValue[3]);
 			li.costToken = int.Parse(sValue[4]);

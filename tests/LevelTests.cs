@@ -2,6 +2,7 @@
 // test needs a known board it puts its own tables in the data folder's version folder, which the game reads
 // before the shipped ones (GH_Application.LoadTXTFile).
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Xunit;
@@ -113,6 +114,35 @@ public class LevelTests
         string panel = GameHost.Part(output, "show " + Pre, 12);
         Assert.Contains("Level \"2\"", panel);
         Assert.Contains("Goal1 [target_tudou]\n    Count \"x12\"", panel);
+    }
+
+    // On a device whose locale writes decimals with a comma, the tables' decimals read as written.
+    [Fact]
+    public void TablesDecimalsReadAsWrittenUnderACommaLocale()
+    {
+        string dir = Path.Combine(GameHost.Boot(), "1.1.x");
+        File.WriteAllText(Path.Combine(dir, "cook.txt"), "h\nh\nh\nh\n7\t0.5\t1.25\n");
+        File.WriteAllText(Path.Combine(dir, "scene.txt"), "h\n3\t1.5\t-2.5\t0.75\tTrue\n");
+        File.WriteAllText(Path.Combine(dir, "lock.txt"), "h\nh\nh\nh\n4\t3\t0.5\t6\t20\n");
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            GH_GameCookLevelConfig cook = new GH_GameCookLevelConfig();
+            GH_GameCookLevelInfo info = null;
+            Assert.True(cook.Load("", "cook") && cook.GetLevelByID(7, ref info));
+            Assert.Equal(new[] { 0.5f, 1.25f }, new[] { info.mHotParam, info.mNormalParam });
+            GH_LevelSceneConfig scene = new GH_LevelSceneConfig();
+            scene.Load("", "scene");
+            GH_ObjectInfo obj = scene.GetSceneObjects()[0];
+            Assert.Equal(new[] { 1.5f, -2.5f, 0.75f }, new[] { obj.mPos.x, obj.mPos.y, obj.mRotate });
+            GH_ServerConfig.LoadLock("", "lock");
+            Assert.Equal(1800, GH_ServerConfig.mLockInfoList[0].focusDelta);
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
     }
 
     [Fact]
