@@ -1796,7 +1796,9 @@ public class Net_Response
                 int _nGameID = _reader.readInt(_isBigEndian);
                 int _type = _reader.readInt(_isBigEndian);
                 int _date = _reader.readInt(_isBigEndian);
-                _localPlayer.GetFriend(_nGameID, ref _friendInfo);
+                // A sender no longer in the friend list has no name or head to show.
+                if (!_localPlayer.GetFriend(_nGameID, ref _friendInfo))
+                    continue;
 
                 _loader = WWWResourceManager.instance.AddLoadTask(string.Empty + _friendInfo.nGameID, _friendInfo.strHeadIconUrl);
                 _panelGiftGameComponent.AddGiftMessage(_friendInfo.strName, _nGameID, _date, _type, _loader, _id);
@@ -1941,7 +1943,9 @@ public class Net_Response
                     _friendSelfCount = _isInvite;
                     continue;
                 }
-                _localPlayer.GetFriend(_friendID, ref _tempInfo);
+                // As in the gift messages, an id no longer in the friend list is not shown.
+                if (!_localPlayer.GetFriend(_friendID, ref _tempInfo))
+                    continue;
                 _tempLoad = WWWResourceManager.instance.AddLoadTask(string.Empty + _tempInfo.nGameID, _tempInfo.strHeadIconUrl);
                 _panel.AddFriendContent(i, _friendID, _tempLoad, _tempInfo.strName, _friendLevelCount);
             }

@@ -200,8 +200,8 @@ public class SocialTests : IDisposable
         // Friends already asked: Anna, so 3 friends less 1 leaves 2 to ask.
         Reply(GS2C_PROTOCOL.GS2C_MESSAGE_APPLY_REQ, (int)emMessageType.mt_apply, 1, 101);
         Assert.Equal("2", Text(panel, "Select/ApplySendCount"));
-        // The messages: message id, sender, type (Bob asks for a life, Cleo sent one), date.
-        Reply(GS2C_PROTOCOL.GS2C_MESSAGE_APPLY_REQ, (int)emMessageType.mt_giftSend, 2, 7, 102, 1, 0, 8, 103, 2, 0);
+        // The messages: message id, sender, type (Bob asks for a life, Cleo sent one), date; 104 is no friend.
+        Reply(GS2C_PROTOCOL.GS2C_MESSAGE_APPLY_REQ, (int)emMessageType.mt_giftSend, 3, 7, 102, 1, 0, 6, 104, 2, 0, 8, 103, 2, 0);
         Assert.Equal(new[] { "Bob", "Cleo" }, gift.mMessageObj.ConvertAll(m => Text(m, "Name")));
         // Ask Bob for a life: 2 of 3 friends asked leaves 1.
         Click(panel, "Apply");
@@ -233,15 +233,15 @@ public class SocialTests : IDisposable
         List<int> asked = Asked(cmd_gh.ENTITIES_GH_REQUEST_APPLY_INVITE_INFO);
         Click("UIRoot/UpperRight/ButtonInviteAward");
         // Three rewards by a friend's level and three by friend count; rows id, levels won, invited (the player's
-        // own row is left out of the list).
-        Reply(GS2C_PROTOCOL.GS2C_INVITE_INFO_APPLY_REQ, 1, 3, 3, 3, 10, 50, 20, 100, 30, 200, 5, 100, 10, 300, 15, 500,
-            101, 12, 1, 0, 6, 0, 103, 4, 1);
+        // own row and 104, no friend, are left out of the list).
+        Reply(GS2C_PROTOCOL.GS2C_INVITE_INFO_APPLY_REQ, 1, 3, 3, 4, 10, 50, 20, 100, 30, 200, 5, 100, 10, 300, 15, 500,
+            101, 12, 1, 0, 6, 0, 104, 9, 1, 103, 4, 1);
         GameObject panel = Panel("_PanelInviteAward");
-        Assert.Equal("3", Text(panel, "CurrentNum"));
-        Assert.Equal("12", Text(panel, "LeftNum"));
+        Assert.Equal("4", Text(panel, "CurrentNum"));
+        Assert.Equal("11", Text(panel, "LeftNum"));
         Assert.Equal("好友达到20关：100金豆", Text(panel, "LevelAward1"));
         Assert.Equal("邀请15位好友：500金豆", Text(panel, "NumAward2"));
-        Assert.Equal(0.2f, panel.GetComponent<GH_PanelInviteAward>().mProgressBar.Value, 3);
+        Assert.Equal(4 / 15f, panel.GetComponent<GH_PanelInviteAward>().mProgressBar.Value, 3);
         List<string> rows = new List<string>();
         Transform content = panel.transform.Find("FriendScroll/Content");
         for (int i = 0; i < content.childCount; i++)
