@@ -65,11 +65,11 @@ public class Mobile_Post
     }
     public static bool OnSignin(int type)
     {
-        GH_GameObject_Ref.instance.mMaskLayer.SetActive(true);
         if (!GH_Application.mEnableServerSimulate)
             return false;
         if (UnityEngine.Application.internetReachability == NetworkReachability.NotReachable)
             return false;
+        GH_GameObject_Ref.instance.mMaskLayer.SetActive(true);
 
         bool asc = false;
         ZenleDor.ByteStreamWriter bw = new ZenleDor.ByteStreamWriter();
@@ -86,11 +86,11 @@ public class Mobile_Post
     }
     public static bool OnLoginReward(int type)
     {
-        GH_GameObject_Ref.instance.mMaskLayer.SetActive(true);
         if (!GH_Application.mEnableServerSimulate)
             return false;
         if (UnityEngine.Application.internetReachability == NetworkReachability.NotReachable)
             return false;
+        GH_GameObject_Ref.instance.mMaskLayer.SetActive(true);
 
         bool asc = false;
         ZenleDor.ByteStreamWriter bw = new ZenleDor.ByteStreamWriter();
@@ -178,11 +178,11 @@ public class Mobile_Post
     }
     public static bool OnLuckyWheel(int type)
     {
-        GH_GameObject_Ref.instance.mMaskLayer.SetActive(true);
         if (!GH_Application.mEnableServerSimulate)
             return false;
         if (UnityEngine.Application.internetReachability == NetworkReachability.NotReachable)
             return false;
+        GH_GameObject_Ref.instance.mMaskLayer.SetActive(true);
         bool asc = false;
         ZenleDor.ByteStreamWriter bw = new ZenleDor.ByteStreamWriter();
         bw.writeByte(3);
