@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class UmengManager : MonoBehaviour
 {
-		bool isPause = true;
+		bool isPause = false;
 	
 		void Awake ()
 		{
@@ -11,17 +11,15 @@ public class UmengManager : MonoBehaviour
 				Umeng.Analytics.onResume (Umeng.Analytics.AppKey, Umeng.Analytics.ChannelId);
 		}
 	
-		void OnApplicationPause ()
+		void OnApplicationPause (bool pauseStatus)
 		{
-				// Takes no pause flag, so it toggles: the first call pauses, the next resumes, and
-				// so on.
+				// The engine passes true when the app pauses and false when it resumes.
+				isPause = pauseStatus;
 				if (isPause) {
 						Umeng.Analytics.onPause ();
 				} else {
 						Umeng.Analytics.onResume (Umeng.Analytics.AppKey, Umeng.Analytics.ChannelId);
 				}
-
-				isPause = !isPause;
 		}
 	
 		void OnApplicationQuit ()

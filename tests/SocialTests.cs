@@ -119,7 +119,7 @@ public class SocialTests : IDisposable
     }
 
     [Fact]
-    public void TheAnalyticsManagerIsOneHoweverOftenTheMapIsEntered()
+    public void TheAnalyticsManagerIsOneHoweverOftenTheMapIsEnteredAndFollowsPauseAndResume()
     {
         GameHost.Boot();
         foreach (string scene in new[] { "init", "enterMap", "enterMap" })
@@ -127,8 +127,17 @@ public class SocialTests : IDisposable
             Engine.LoadScene(scene);
             Engine.Run(1f);
         }
-        Assert.NotNull(Engine.FindObject("UmengManager"));
+        GameObject umeng = Engine.FindObject("UmengManager");
+        Assert.NotNull(umeng);
         Assert.Null(Engine.FindObject("UmengManager#2"));
+        // A resume with no pause before it (as at a phone's start), then a pause.
+        System.IO.TextWriter stderr = Console.Error;
+        System.IO.StringWriter calls = new System.IO.StringWriter();
+        Console.SetError(calls);
+        umeng.SendMessage("OnApplicationPause", false, SendMessageOptions.RequireReceiver);
+        umeng.SendMessage("OnApplicationPause", true, SendMessageOptions.RequireReceiver);
+        Console.SetError(stderr);
+        Assert.Matches("^Umeng: onResume\\(.*\\)\nUmeng: onPause\\(\\)\n$", calls.ToString().Replace("\r", ""));
     }
 
     [Fact]
