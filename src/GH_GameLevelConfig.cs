@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 public class GH_GameCookLevelInfo
 {
@@ -28,12 +29,11 @@ public class GH_GameCookLevelConfig
             return false;
         }
 
-        // Splitting on both CR and LF leaves empty entries between them, and these are skipped
-        // below.
-        string[] lineInfos= allInfo.Split("\r\n".ToCharArray());
+        // CRLF line endings are read as LF. Empty lines are skipped below.
+        string[] lineInfos= allInfo.Replace("\r\n", "\n").Split("\n".ToCharArray());
         string[] propInfo = null;
 
-        // Rows 0 to 3 are header rows. After splitting on CRLF they count as two header lines.
+        // Rows 0 to 3 are header rows.
         for (int i = 4, length = lineInfos.Length; i < length; ++i)
         {
             if(lineInfos[i].Equals(string.Empty))
@@ -43,8 +43,9 @@ public class GH_GameCookLevelConfig
 
             propInfo = lineInfos[i].Split("\t".ToCharArray());
 
-            // A malformed row throws. float.Parse uses the current culture.
-            AddLevel(int.Parse(propInfo[0]), float.Parse(propInfo[1]), float.Parse(propInfo[2]));
+            // A malformed row throws. Decimals are read with a dot, whatever the device's locale.
+            AddLevel(int.Parse(propInfo[0]), float.Parse(propInfo[1], CultureInfo.InvariantCulture),
+                float.Parse(propInfo[2], CultureInfo.InvariantCulture));
         }
 
         return true;

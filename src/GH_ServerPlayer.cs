@@ -34,7 +34,7 @@ public class GH_ServerConfig
 		{
 			return false;
 		}
-		string[] sLines = sDatas.Split("\r\n".ToCharArray());
+		string[] sLines = sDatas.Replace("\r\n", "\n").Split("\n".ToCharArray());
 		string[] sValue = null;
 		
 		LockInfo li = null;
@@ -49,7 +49,7 @@ public class GH_ServerConfig
 			
 			li.levelId = int.Parse(sValue[0]);
 			li.focusCount = int.Parse(sValue[1]);
-			float val = float.Parse(sValue[2]);
+			float val = float.Parse(sValue[2], System.Globalization.CultureInfo.InvariantCulture);
 			li.focusDelta = (int)(val * 3600);
 			li.needStar = int.Parse(sValue[3]);
 			li.costToken = int.Parse(sValue[4]);
@@ -72,7 +72,7 @@ public class GH_ServerConfig
 		{
 			return false;
 		}
-		string[] sLines = sDatas.Split("\r\n".ToCharArray());
+		string[] sLines = sDatas.Replace("\r\n", "\n").Split("\n".ToCharArray());
 		string[] sValue = null;
 		for(int i=4, iEnd=sLines.Length; i<iEnd; i++)
 		{

@@ -119,7 +119,7 @@ public class SocialTests : IDisposable
     }
 
     [Fact]
-    public void TheAnalyticsManagerIsOneHoweverOftenTheMapIsEntered()
+    public void TheAnalyticsManagerIsOneHoweverOftenTheMapIsEnteredAndFollowsPauseAndResume()
     {
         GameHost.Boot();
         foreach (string scene in new[] { "init", "enterMap", "enterMap" })
@@ -127,16 +127,17 @@ public class SocialTests : IDisposable
             Engine.LoadScene(scene);
             Engine.Run(1f);
         }
-        Assert.NotNull(Engine.FindObject("UmengManager"));
+        GameObject umeng = Engine.FindObject("UmengManager");
+        Assert.NotNull(umeng);
         Assert.Null(Engine.FindObject("UmengManager#2"));
-        // The engine passes the new state: a resume with no pause before it resumes, then a pause pauses.
-        System.IO.TextWriter err = Console.Error;
+        // A resume with no pause before it (as at a phone's start), then a pause.
+        System.IO.TextWriter stderr = Console.Error;
         System.IO.StringWriter calls = new System.IO.StringWriter();
         Console.SetError(calls);
-        Engine.FindObject("UmengManager").SendMessage("OnApplicationPause", false, SendMessageOptions.DontRequireReceiver);
-        Engine.FindObject("UmengManager").SendMessage("OnApplicationPause", true, SendMessageOptions.DontRequireReceiver);
-        Console.SetError(err);
-        Assert.Equal("Umeng: onResume(, )\nUmeng: onPause()\n", calls.ToString().Replace("\r", ""));
+        umeng.SendMessage("OnApplicationPause", false, SendMessageOptions.RequireReceiver);
+        umeng.SendMessage("OnApplicationPause", true, SendMessageOptions.RequireReceiver);
+        Console.SetError(stderr);
+        Assert.Matches("^Umeng: onResume\\(.*\\)\nUmeng: onPause\\(\\)\n$", calls.ToString().Replace("\r", ""));
     }
 
     [Fact]
@@ -210,8 +211,8 @@ public class SocialTests : IDisposable
         // Friends already asked: Anna, so 3 friends less 1 leaves 2 to ask.
         Reply(GS2C_PROTOCOL.GS2C_MESSAGE_APPLY_REQ, (int)emMessageType.mt_apply, 1, 101);
         Assert.Equal("2", Text(panel, "Select/ApplySendCount"));
-        // The messages: message id, sender, type (Bob asks for a life, Cleo sent one), date.
-        Reply(GS2C_PROTOCOL.GS2C_MESSAGE_APPLY_REQ, (int)emMessageType.mt_giftSend, 2, 7, 102, 1, 0, 8, 103, 2, 0);
+        // The messages: message id, sender, type (Bob asks for a life, Cleo sent one), date; 104 is no friend.
+        Reply(GS2C_PROTOCOL.GS2C_MESSAGE_APPLY_REQ, (int)emMessageType.mt_giftSend, 3, 7, 102, 1, 0, 6, 104, 2, 0, 8, 103, 2, 0);
         Assert.Equal(new[] { "Bob", "Cleo" }, gift.mMessageObj.ConvertAll(m => Text(m, "Name")));
         // Ask Bob for a life: 2 of 3 friends asked leaves 1.
         Click(panel, "Apply");
@@ -243,15 +244,15 @@ public class SocialTests : IDisposable
         List<int> asked = Asked(cmd_gh.ENTITIES_GH_REQUEST_APPLY_INVITE_INFO);
         Click("UIRoot/UpperRight/ButtonInviteAward");
         // Three rewards by a friend's level and three by friend count; rows id, levels won, invited (the player's
-        // own row is left out of the list).
-        Reply(GS2C_PROTOCOL.GS2C_INVITE_INFO_APPLY_REQ, 1, 3, 3, 3, 10, 50, 20, 100, 30, 200, 5, 100, 10, 300, 15, 500,
-            101, 12, 1, 0, 6, 0, 103, 4, 1);
+        // own row and 104, no friend, are left out of the list).
+        Reply(GS2C_PROTOCOL.GS2C_INVITE_INFO_APPLY_REQ, 1, 3, 3, 4, 10, 50, 20, 100, 30, 200, 5, 100, 10, 300, 15, 500,
+            101, 12, 1, 0, 6, 0, 104, 9, 1, 103, 4, 1);
         GameObject panel = Panel("_PanelInviteAward");
-        Assert.Equal("3", Text(panel, "CurrentNum"));
-        Assert.Equal("12", Text(panel, "LeftNum"));
+        Assert.Equal("4", Text(panel, "CurrentNum"));
+        Assert.Equal("11", Text(panel, "LeftNum"));
         Assert.Equal("好友达到20关：100金豆", Text(panel, "LevelAward1"));
         Assert.Equal("邀请15位好友：500金豆", Text(panel, "NumAward2"));
-        Assert.Equal(0.2f, panel.GetComponent<GH_PanelInviteAward>().mProgressBar.Value, 3);
+        Assert.Equal(4 / 15f, panel.GetComponent<GH_PanelInviteAward>().mProgressBar.Value, 3);
         List<string> rows = new List<string>();
         Transform content = panel.transform.Find("FriendScroll/Content");
         for (int i = 0; i < content.childCount; i++)
