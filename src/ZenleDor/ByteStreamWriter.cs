@@ -66,7 +66,7 @@ namespace ZenleDor
 			{
 				throw new Exception("string is too long");
 			}
-			if(count+data.Length > BUFF_SIZE-1)
+			if(count+Encoding.UTF8.GetByteCount(data)+2 > BUFF_SIZE-1)
 			{
 				throw new Exception("buffer is full");
 			}
