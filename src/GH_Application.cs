@@ -121,7 +121,8 @@ public class GH_Application
                 strXmlString = ta.text;
             }
         }
-        return strXmlString;
+        // CRLF line endings are read as LF, so every table's rows keep their line indices.
+        return strXmlString.Replace("\r\n", "\n");
     }
 
     /// <summary>

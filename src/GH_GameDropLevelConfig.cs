@@ -21,7 +21,7 @@ public class GH_GameDropLevelConfig
         if (allText.Equals(string.Empty))
             return false;
         // CRLF line endings are read as LF, so the header rows keep their line indices.
-        string[] lines = allText.Replace("\r\n", "\n").Split("\n".ToCharArray());
+        string[] lines = allText.Split("\r\n".ToCharArray());
         string[] words = null;
         int[] tid = null;
         int[] ticount = null;

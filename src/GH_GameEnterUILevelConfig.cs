@@ -40,7 +40,7 @@ public class GH_GameEnterUILevelConfig
 		string allText = GH_Application.LoadTXTFile(path, fileName);
 		if (allText.Equals(string.Empty))
 			return false;
-		string[] lines = allText.Replace("\r\n", "\n").Split("\n".ToCharArray());
+		string[] lines = allText.Split("\r\n".ToCharArray());
 		string[] words = null;
 		for (int i = 4, imax = lines.Length; i < imax; ++i)
 		{

@@ -30,7 +30,7 @@ public class GH_GameCookLevelConfig
         }
 
         // CRLF line endings are read as LF. Empty lines are skipped below.
-        string[] lineInfos= allInfo.Replace("\r\n", "\n").Split("\n".ToCharArray());
+        string[] lineInfos= allInfo.Split("\r\n".ToCharArray());
         string[] propInfo = null;
 
         // Rows 0 to 3 are header rows.

@@ -1592,7 +1592,7 @@ public class GH_GameStageDropDriver
             return false;
         }
 
-        string[] dataPerLines = contents.Replace("\r\n", "\n").Split("\n".ToCharArray());
+        string[] dataPerLines = contents.Split("\r\n".ToCharArray());
 
         string[] dataPerTile = null;
 
@@ -1757,7 +1757,7 @@ public class GH_GameStageDropDriver
             return false;
         }
 
-        string[] dataPerLines = contents.Replace("\r\n", "\n").Split("\n".ToCharArray());
+        string[] dataPerLines = contents.Split("\r\n".ToCharArray());
 
         string[] dataPerTile = null;
 

@@ -33,7 +33,7 @@ public class GH_ObjDefineManager
 			return false;
 		}
 		// CRLF line endings are read as LF; the loop skips empty lines.
-		string[] lines = content.Replace("\r\n", "\n").Split("\n".ToCharArray());
+		string[] lines = content.Split("\r\n".ToCharArray());
 		string[] fields = null;
 		// The first four lines are headers.
 		for (int i = 4, count = lines.Length; i < count; i++)

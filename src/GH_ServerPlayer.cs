@@ -34,7 +34,7 @@ public class GH_ServerConfig
 		{
 			return false;
 		}
-		string[] sLines = sDatas.Replace("\r\n", "\n").Split("\n".ToCharArray());
+		string[] sLines = sDatas.Split("\r\n".ToCharArray());
 		string[] sValue = null;
 		
 		LockInfo li = null;
@@ -72,7 +72,7 @@ public class GH_ServerConfig
 		{
 			return false;
 		}
-		string[] sLines = sDatas.Replace("\r\n", "\n").Split("\n".ToCharArray());
+		string[] sLines = sDatas.Split("\r\n".ToCharArray());
 		string[] sValue = null;
 		for(int i=4, iEnd=sLines.Length; i<iEnd; i++)
 		{
