@@ -143,7 +143,7 @@ public class GH_GameStageDropDriver
 
         if (newSkill)
         {
-            Vector3 pos = GH_RandomWTF.instance.transform.position;
+            Vector3 pos = GH_NextTypePreview.instance.transform.position;
 
             pos.x -= 20.0f;
             pos.y += 20.0f;
@@ -158,7 +158,7 @@ public class GH_GameStageDropDriver
         mNextTypePre = mBox.IntelligentRandomDropType(IsObjTargetFinished(emDropObjecType.dot_tile_0), IsObjTargetFinished(emDropObjecType.dot_tile_1)
             , IsObjTargetFinished(emDropObjecType.dot_tile_2), IsObjTargetFinished(emDropObjecType.dot_tile_3));
 
-        GH_RandomWTF.instance.DoMove(true,mNextTypePre);
+        GH_NextTypePreview.instance.DoMove(true,mNextTypePre);
     }
 
     public static GH_LevelCount mLevelCount = null;
@@ -530,7 +530,7 @@ public class GH_GameStageDropDriver
 
         if (GH_LocalPlayer.Instance().maxLevelID == 1)
         {
-            GH_XXXXXXXX.Post(GH_Application.mOpenID, emXXXType.FirstDrop);
+            GH_EventLog.Post(GH_Application.mOpenID, emEventLogType.FirstDrop);
         }
 
         mDropFlag = true;

@@ -31,7 +31,7 @@ public class GH_LoginScreen : MonoBehaviour
 		}
 		
 		// 数据
-		GH_XXXXXXXX.Post(GH_Application.mOpenID, emXXXType.OpenWin);
+		GH_EventLog.Post(GH_Application.mOpenID, emEventLogType.OpenWin);
 		
 		// 网络状态
 		NetworkReachability current = Application.internetReachability;
@@ -122,7 +122,7 @@ public class GH_LoginScreen : MonoBehaviour
 	{
 		// Only the first quit request is cancelled; a later one closes the application.
 		if (!mSendClose) {
-			GH_XXXXXXXX.Post(GH_Application.mOpenID, emXXXType.LoadingClose);
+			GH_EventLog.Post(GH_Application.mOpenID, emEventLogType.LoadingClose);
 			mSendClose = true;
 			Application.CancelQuit();
 		}

@@ -65,7 +65,7 @@ public class GH_PanelNetRetry : MonoBehaviour
                 // Storing C2GS_end means a following failure will not match and will not escalate
                 // to 101.
                 GH_Application.mLastEmptyMsg = C2GS_PROTOCOL.C2GS_end;
-                GH_XXXXXXXX.PostErrBoxLog(GH_Application.mPlayerID + "", GH_Application.mOpenID, 0, 4, int.Parse(info));
+                GH_EventLog.PostErrBoxLog(GH_Application.mPlayerID + "", GH_Application.mOpenID, 0, 4, int.Parse(info));
                 break;
         }
 

@@ -63,7 +63,7 @@ public class Net_Response
             {
                 OnErrorMessage(protocol, error);
 
-                GH_XXXXXXXX.PostErrBoxLog(string.Empty + GH_Application.mPlayerID, GH_Application.mOpenID, (int)deltaTime, protocol, 0);
+                GH_EventLog.PostErrBoxLog(string.Empty + GH_Application.mPlayerID, GH_Application.mOpenID, (int)deltaTime, protocol, 0);
             }
             
             return false;
@@ -74,7 +74,7 @@ public class Net_Response
             {
                 OnEmptyMessage(protocol);
 
-                GH_XXXXXXXX.PostErrBoxLog(string.Empty + GH_Application.mPlayerID, GH_Application.mOpenID, (int)deltaTime, protocol, (int)1);
+                GH_EventLog.PostErrBoxLog(string.Empty + GH_Application.mPlayerID, GH_Application.mOpenID, (int)deltaTime, protocol, (int)1);
             }
 
             Debug.Log("Empty message.");
@@ -132,7 +132,7 @@ public class Net_Response
             
         }
 
-        GH_XXXXXXXX.Post(GH_Application.mOpenID, emXXXType.WebErr);
+        GH_EventLog.Post(GH_Application.mOpenID, emEventLogType.WebErr);
     }
 
     public static void OnEmptyMessage(byte protocol)
@@ -1128,7 +1128,7 @@ public class Net_Response
         Net_Post.OnApplyLevelLockInfo((int)emLockLevelOp.lho_loadLockInfo, 0);//lockinfo
         GH_Application.mLogin = true;
 
-        GH_XXXXXXXX.Post(GH_Application.mOpenID, emXXXType.LoginSuc);
+        GH_EventLog.Post(GH_Application.mOpenID, emEventLogType.LoginSuc);
 		
 		GH_GameObject_Ref.instance.mArrow1.SetLevel(_maxLevelID);
 

@@ -1,5 +1,5 @@
-// Event kinds for GH_XXXXXXXX.Post.
-public enum emXXXType
+// Event kinds for GH_EventLog.Post.
+public enum emEventLogType
 {
 	WebErr = 0,
 	LoginSuc,

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class GH_XXXXXXXX {
+public class GH_EventLog {
 
     private static long mLoadingTime = 0;
     private static long mMainSceneTime = 0;
@@ -8,7 +8,7 @@ public class GH_XXXXXXXX {
 	/// <summary>
 	/// Does nothing.
 	/// </summary>
-	public static void Post(string openid, emXXXType type) {
+	public static void Post(string openid, emEventLogType type) {
 	}
 
 	public static void PostErrBoxLog(string playerid, string openid, int nDeltaTime,

@@ -4,7 +4,7 @@ using UnityEngine;
 /// A single scene instance, reachable through the static instance field, that tweens an icon across
 /// the screen.
 /// </summary>
-public class GH_RandomWTF : MonoBehaviour {
+public class GH_NextTypePreview : MonoBehaviour {
     public GH_TweenPosition mTweenPosition;
     public tk2dSprite mIcon;
     public tk2dSpriteAnimator mFaceAni;
@@ -12,7 +12,7 @@ public class GH_RandomWTF : MonoBehaviour {
     protected bool mEnableDown;
     protected bool mDir = true;
 
-    public static GH_RandomWTF instance = null;
+    public static GH_NextTypePreview instance = null;
 
 	void Awake() {
         // The last instance to wake replaces any earlier one.
