@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using ZenleDor;
 using UnityEngine;
-using MPLib.MPNet.Http;
 
 // 本地服务器模拟消息处理
 public class GH_LocalServerSimulateProcess

@@ -1,7 +1,6 @@
 using UnityEngine;
 using ZenleDor;
 using System.Collections.Generic;
-using SA;
 
 public class Net_Response
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using ZenleDor;
-using Roommate;
 /// <summary>
 /// 平台消息对应的返回函数
 /// </summary>
