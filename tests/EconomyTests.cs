@@ -1,4 +1,4 @@
-// The economy jobs (issue 8) through the scenes as the program joins them: shop, item buy, backpack, buy life, the
+// The economy through the scenes as the program joins them: shop, item buy, backpack, buy life, the
 // real-money offers (unpaid, and paid when a test makes the pay stand-in say so), unlocking a level, and in a level
 // the continue and add-score offers.
 using System;

@@ -1,4 +1,4 @@
-// Playing a level (issue 7): entered from the map as a player does, played through the example host. Where a
+// Playing a level: entered from the map as a player does, played through the example host. Where a
 // test needs a known board it puts its own tables in the data folder's version folder, which the game reads
 // before the shipped ones (GH_Application.LoadTXTFile).
 using System;

@@ -1,4 +1,4 @@
-// The start-up and the level map (issue 6), played through the example host as a player would.
+// The start-up and the level map, played through the example host as a player would.
 using System;
 using System.IO;
 using Xunit;

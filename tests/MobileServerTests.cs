@@ -1,4 +1,4 @@
-// Issue 9: sign-in, login reward, lucky wheel and level sync, each played in the example host against the mobile
+// Sign-in, login reward, lucky wheel and level sync, each played in the example host against the mobile
 // server stand-in, started here on a free loopback port; the game is pointed at it through its own `system` table,
 // a copy in the data folder's version folder naming the stand-in's address.
 using System;

@@ -1,4 +1,4 @@
-// The QQ social panels (issues 10, 14): the heads on the map, friend rank, level rank, gifts, invite award, blue
+// The QQ social panels: the heads on the map, friend rank, level rank, gifts, invite award, blue
 // diamond. The platform and the game server can't be had: the platform's player info and friend list replies are
 // fed to Platform_Response.OnResponse as the program's platform client hands them on, and each panel's reply to
 // Net_Response.OnResponse, in the layout its reader defines, on the map scene loaded in this process.
