@@ -68,7 +68,7 @@ public class EconomyTests
         string rows = string.Join("\n", head, 0, 4) + "\n1\t8000\t2\tshop_8000\t0\t5\n";
         for (int i = 2; i <= 11; i++)
             rows += i + "\t8001\t2\tshop_8001\t0\t0\n";
-        File.WriteAllText(Path.Combine(data, "1.1.x", "ShowShopGoods.txt"), rows);
+        File.WriteAllText(Path.Combine(data, GH_Application.mVersionBufferFolderName, "ShowShopGoods.txt"), rows);
         string output = GameHost.Play("wait 6\nclick UIRoot/LowerLeft/ShangCheng\nclick " + Shop + "TabYouHui\nwait 0.1\n" +
             "click " + Shop + "Grid/ItemTemplate(Clone)/Buy\nwait 0.1\nclick " + ItemBuy + "Add\nclick " + ItemBuy + "Add\n" +
             "click " + ItemBuy + "Add\nclick " + ItemBuy + "Add\nclick " + ItemBuy + "Buy\nwait 0.1\n" +

@@ -17,9 +17,9 @@ static class GameHost
         free.Start();
         int port = ((System.Net.IPEndPoint)free.LocalEndpoint).Port;
         free.Stop();
-        Directory.CreateDirectory(Path.Combine(data, "1.1.x"));
+        Directory.CreateDirectory(Path.Combine(data, GH_Application.mVersionBufferFolderName));
         string table = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "system.txt"));
-        File.WriteAllText(Path.Combine(data, "1.1.x", "system.txt"), table.Replace("127.0.0.1:8090", "127.0.0.1:" + port));
+        File.WriteAllText(Path.Combine(data, GH_Application.mVersionBufferFolderName, "system.txt"), table.Replace("127.0.0.1:8090", "127.0.0.1:" + port));
         return data;
     }
 

@@ -29,7 +29,7 @@ public class LevelTests
     // overflow line.
     static void Level(string data, int id, int steps, int rowDelta, int target, int count, string kinds, params string[] rows)
     {
-        string dir = Path.Combine(data, "1.1.x");
+        string dir = Path.Combine(data, GH_Application.mVersionBufferFolderName);
         Directory.CreateDirectory(dir);
         string[] lines = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "Resources", "gd_level_config.txt"));
         for (int i = 0; i < lines.Length; i++)
@@ -107,7 +107,7 @@ public class LevelTests
         string data = Player(2, 30);
         foreach (string table in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Resources"), "*.txt"))
         {
-            string copy = Path.Combine(data, "1.1.x", Path.GetFileName(table));
+            string copy = Path.Combine(data, GH_Application.mVersionBufferFolderName, Path.GetFileName(table));
             File.WriteAllText(copy, File.ReadAllText(File.Exists(copy) ? copy : table).Replace("\n", "\r\n"));
         }
         string output = GameHost.Play("wait 3\nclick DragMap/Items/Level2/Entry\nwait 0.5\nshow " + Pre, data);
@@ -120,7 +120,7 @@ public class LevelTests
     [Fact]
     public void TablesDecimalsReadAsWrittenUnderACommaLocale()
     {
-        string dir = Path.Combine(GameHost.Boot(), "1.1.x");
+        string dir = Path.Combine(GameHost.Boot(), GH_Application.mVersionBufferFolderName);
         File.WriteAllText(Path.Combine(dir, "cook.txt"), "h\nh\nh\nh\n7\t0.5\t1.25\n");
         File.WriteAllText(Path.Combine(dir, "scene.txt"), "h\n3\t1.5\t-2.5\t0.75\tTrue\n");
         File.WriteAllText(Path.Combine(dir, "lock.txt"), "h\nh\nh\nh\n4\t3\t0.5\t6\t20\n");
