@@ -250,7 +250,7 @@ public class Net_Response
                 // stays as it was.
                 if (_successFlag2 < 0)
                 {
-                    if (GH_NoticeTextLuancher.instance.Luanch(Vector2.zero, "Receive\x20failed!", ref _tipsTextBox))
+                    if (GH_NoticeTextLuancher.instance.Luanch(Vector2.zero, "Receive failed!", ref _tipsTextBox))
                     {
                         return true;
                     }
@@ -324,7 +324,7 @@ public class Net_Response
             GameObject _obj = null;
             if (_ret == -1)
             {
-                GH_NoticeTextLuancher.instance.Luanch(Vector2.zero, "Invalid\x20apply!", ref _obj);
+                GH_NoticeTextLuancher.instance.Luanch(Vector2.zero, "Invalid apply!", ref _obj);
             }
             else if (_ret == -2)
             {
@@ -553,7 +553,7 @@ public class Net_Response
                     }
                     else
                     {
-                        GH_NoticeTextLuancher.instance.Luanch(Vector2.zero, "Purchase\x20faild!", ref _obj);
+                        GH_NoticeTextLuancher.instance.Luanch(Vector2.zero, "Purchase faild!", ref _obj);
                     }
                 }
                 else
@@ -1329,7 +1329,7 @@ public class Net_Response
             GameObject _tipsTextBox = null;
             if (_operateType == 0)
             {
-                GH_NoticeTextLuancher.instance.Luanch(Vector2.zero, "Invalid\x20level\x20id!", ref _tipsTextBox);
+                GH_NoticeTextLuancher.instance.Luanch(Vector2.zero, "Invalid level id!", ref _tipsTextBox);
             }
             else if (_operateType == -1)
             {
@@ -1348,7 +1348,7 @@ public class Net_Response
             }
             else
             {
-                GH_NoticeTextLuancher.instance.Luanch(Vector2.zero, "Error\x20unkonw!", ref _tipsTextBox);
+                GH_NoticeTextLuancher.instance.Luanch(Vector2.zero, "Error unkonw!", ref _tipsTextBox);
             }
             Debug.Log("Cann't enter the level. Net_Response::OnLevelEnterResponse");
         }
@@ -1656,12 +1656,12 @@ public class Net_Response
                 // 1-based wheel slot, so AddItem gets slot minus one.
                 if (_opRet2 == -1)
                 {
-                    GH_NoticeTextLuancher.instance.Luanch(Vector2.zero, "Not\x20engough\x20times!", ref _tipsTextBox2);
+                    GH_NoticeTextLuancher.instance.Luanch(Vector2.zero, "Not engough times!", ref _tipsTextBox2);
                     return false;
                 }
                 else if (_opRet2 == -2)
                 {
-                    GH_NoticeTextLuancher.instance.Luanch(Vector2.zero, "Not\x20engough\x20money!", ref _tipsTextBox2);
+                    GH_NoticeTextLuancher.instance.Luanch(Vector2.zero, "Not engough money!", ref _tipsTextBox2);
                     return false;
                 }
 
@@ -2294,7 +2294,7 @@ public class Net_Response
         }
         else
         {
-            GH_NoticeTextLuancher.instance.Luanch(Vector2.zero, "Unkonw\x20error!", ref _errorTextBox);
+            GH_NoticeTextLuancher.instance.Luanch(Vector2.zero, "Unkonw error!", ref _errorTextBox);
 
             // Any unknown result resends the level-finished post with the current score and sync
             // id, then hides the add-score panel.
