@@ -1272,28 +1272,28 @@ public class GH_GameStageDropDriver
             GH_DropTile.mTilesSkill.Remove(skillInfo);
         }
 
-        int tempNum = 0;
+        int triggerCount = 0;
 
         switch (skillInfo.mSkillType)
         {
             case emSkillType.st_bomb:
-                tempNum = DoBomb(skillInfo.mTile);
+                triggerCount = DoBomb(skillInfo.mTile);
                 break;
 
             case emSkillType.st_star:
-                tempNum = DoStar(skillInfo.mType, skillInfo.mTile);
+                triggerCount = DoStar(skillInfo.mType, skillInfo.mTile);
                 break;
 
             case emSkillType.st_bomb_star:
-                tempNum = DoRowClearIM(skillInfo.mTile);
+                triggerCount = DoRowClearIM(skillInfo.mTile);
                 break;
 
             case emSkillType.st_rowonly:
-                tempNum = DoRowOnlyIM(skillInfo.mTile);
+                triggerCount = DoRowOnlyIM(skillInfo.mTile);
                 break;
 
             case emSkillType.st_colonly:
-                tempNum = DoColClearIM(skillInfo.mTile);
+                triggerCount = DoColClearIM(skillInfo.mTile);
                 break;
 
             case emSkillType.st_clearlayer:
@@ -1303,12 +1303,12 @@ public class GH_GameStageDropDriver
                 return false;
         }
 
-        if (tempNum == 0)
+        if (triggerCount == 0)
         {
             Debug.Log("empty skill...");
         }
 
-        return tempNum > 0;
+        return triggerCount > 0;
     }
 
     public void ShowFinalBonus()
@@ -2333,11 +2333,11 @@ public class GH_GameStageDropDriver
 
         tileTemp = tile;
 
-        int temp = 0;
+        int rowsLeft = 0;
 
         for (int i = 0; i < GH_DropTilesBox.BOX_WIDTH; ++i)
         {
-            temp = rowCount;
+            rowsLeft = rowCount;
 
             for (int j = 0; j < GH_DropTilesBox.BOX_HEIGHT; ++j)
             {
@@ -2345,9 +2345,9 @@ public class GH_GameStageDropDriver
                 {
                     if (tileTemp.TileType == emTileType.tt_normal)
                     {
-                        temp--;
+                        rowsLeft--;
 
-                        if (temp >= 0)
+                        if (rowsLeft >= 0)
                         {
                             tileTemp.DoTrigger(mSerialNumber, true, emSkillType.st_default, true, 0.0f, true);
                         }
@@ -3120,14 +3120,14 @@ public class GH_GameStageDropDriver
         }
         else
         {
-            int state2 = 0;
+            int result = 0;
 
             if (eType == emPopupType.pt_overtile)
             {
-                state2 = -1;
+                result = -1;
             }
 
-            Net_Post.OnSendLevelLog(state2, mLevelCount.mLevelID, 0, 0, 0, 0);
+            Net_Post.OnSendLevelLog(result, mLevelCount.mLevelID, 0, 0, 0, 0);
 
             mLevelCount.mTotalScore = GH_DropScore.instance.score;
             mLevelCount.mLevelResult = 0;

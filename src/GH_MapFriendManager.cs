@@ -21,22 +21,22 @@ public class GH_MapFriendManager
 			return;
 		}
 
-		GH_MapFriendHead pre = null;
+		GH_MapFriendHead newHead = null;
 		GH_MapFriendHead current = null;
 		
-		pre = new GH_MapFriendHead();
+		newHead = new GH_MapFriendHead();
 		
-		pre.mLZType = lzType;
-		pre.mLZLvl = lzLvl;
-		pre.mHeadUrl = url;
+		newHead.mLZType = lzType;
+		newHead.mLZLvl = lzLvl;
+		newHead.mHeadUrl = url;
 
 		if (mMapFriendHead.ContainsKey(levelID)) {
 			// Later friends on the same level are appended to the end of the list, and no extra
 			// portrait is made for them.
 			current = GH_MapFriendHead.GetEnd(mMapFriendHead[levelID]);
-			current.mNext = pre;
+			current.mNext = newHead;
 		} else {
-			current = pre;
+			current = newHead;
 			mMapFriendHead[levelID] = current;
 			
 			GameObject obj = Resources.Load("_MapPortrait") as GameObject;
