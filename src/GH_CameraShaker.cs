@@ -8,10 +8,10 @@ public class GH_CameraShaker : MonoBehaviour
     protected float mShakeTime = 0f;
     protected bool mRun = false;
 
-    protected float[] mParam = new float[4];
+    protected float[] mSpeed = new float[4];
     protected Vector2[] mDir = new Vector2[4];
     protected Vector2 mOffset = new Vector2();
-    protected float[] mTimeDelta = new float[4];
+    protected float[] mPhase = new float[4];
 
     protected Vector3 mOldPosition = new Vector3();
     protected Vector3 mOffsetTemp = new Vector3();
@@ -22,14 +22,14 @@ public class GH_CameraShaker : MonoBehaviour
     /// </summary>
     void Start()
     {
-        mParam[0] = 2.2f;
-        mParam[1] = 0.9f;
-        mParam[2] = 0.4f;
-        mParam[3] = 1.7f;
-        for(int i = 0, imax = mParam.Length; i < imax; i++)
+        mSpeed[0] = 2.2f;
+        mSpeed[1] = 0.9f;
+        mSpeed[2] = 0.4f;
+        mSpeed[3] = 1.7f;
+        for(int i = 0, imax = mSpeed.Length; i < imax; i++)
         {
             // The speeds are scaled to three quarters; for example 2.2 becomes 1.65.
-            mParam[i] *= 0.75f;
+            mSpeed[i] *= 0.75f;
         }
         mDir[0] = new Vector2(1, 0);
         mDir[1] = new Vector2(0, 1);
@@ -77,15 +77,15 @@ public class GH_CameraShaker : MonoBehaviour
         if (mRun)
         {
             mOffset.x = mOffset.y = 0;
-            float out_param = 0;
+            float wave = 0;
 
             for (int i = 0; i < 4; i++)
             {
                 // The phases are never reset, so each shake starts where the last one stopped.
-                mTimeDelta[i] += Time.fixedDeltaTime * mParam[i] * 50;
-                out_param = Mathf.Sin(mTimeDelta[i]);
-                mOffset.x += mDir[i].x * out_param;
-                mOffset.y += mDir[i].y * out_param;
+                mPhase[i] += Time.fixedDeltaTime * mSpeed[i] * 50;
+                wave = Mathf.Sin(mPhase[i]);
+                mOffset.x += mDir[i].x * wave;
+                mOffset.y += mDir[i].y * wave;
             }
 
             // Each axis sums two opposite sines, so the offset stays within about plus or minus 5
