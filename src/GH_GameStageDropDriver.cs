@@ -602,10 +602,6 @@ public class GH_GameStageDropDriver
 
         bool triggerFlag = false;
 
-        GameObject aniDeath = null;
-
-        int tempNum = 0;
-
         bool enableMaterDropObject = true;
 
         foreach (KeyValuePair<int, List<GH_DropTile>> kvp in GH_DropTile.mTilesMarked)
@@ -617,8 +613,6 @@ public class GH_GameStageDropDriver
             // A group must have at least 3 tiles to clear.
             if (lstCount > 2)
             {
-                tempNum = 0;
-
                 skillType = mBox.GetGenSkill(lst);
 
                 for (int i = 0; i < lstCount; ++i)
@@ -649,7 +643,7 @@ public class GH_GameStageDropDriver
                             enableMaterDropObject = true;
                         }
 
-                        tempNum += lst[i].DoTrigger(mSerialNumber, enableMaterDropObject);
+                        lst[i].DoTrigger(mSerialNumber, enableMaterDropObject);
                     }
                     else if (lst[i].dropObject != null)
                     {
@@ -1249,8 +1243,6 @@ public class GH_GameStageDropDriver
     {
         mTilesSkillRowClear.Clear();
 
-        bool accident = false;
-
         for (int i = 0, icount = GH_DropTile.mTilesSkill.Count; i < icount; ++i)
         {
             if (GH_DropTile.mTilesSkill[i].mSkillType == emSkillType.st_bomb_star)
@@ -1596,9 +1588,6 @@ public class GH_GameStageDropDriver
 
         string[] dataPerTile = null;
 
-
-        emDropTargetType[] targetTypes = null;
-
         for (int lineIndex = 4, lineCount = dataPerLines.Length; lineIndex < lineCount; ++lineIndex)
         {
             if (dataPerLines[lineIndex].Equals(string.Empty))
@@ -1761,9 +1750,6 @@ public class GH_GameStageDropDriver
 
         string[] dataPerTile = null;
 
-
-        emDropTargetType[] targetTypes = null;
-
         for (int lineIndex = 4, lineCount = dataPerLines.Length; lineIndex < lineCount; ++lineIndex)
         {
             if (dataPerLines[lineIndex].Equals(string.Empty))
@@ -1843,14 +1829,6 @@ public class GH_GameStageDropDriver
         string[] dataPerLines = contents.Split("\r\n".ToCharArray());
 
         string[] dataPerTile = null;
-
-
-        int[] floor = null;
-        int[] layer = null;
-        emDropTargetType[] targetTypes = null;
-
-        int protectTempLine = 0;
-
 
         string[] dataCurrentObject = null;
 
@@ -2240,14 +2218,6 @@ public class GH_GameStageDropDriver
         GH_DropElectricityLine.mType = type;
 
         GameObject newObj = null;
-
-        GameObject starObj = null;
-
-        Vector3 dstPos;
-
-        Vector3 lastPos;
-
-        GH_DropElectricityLine line = null;
 
         GH_DropSkillStar skillStar = null;
 

@@ -19,7 +19,6 @@ public class GH_YuMiFace : MonoBehaviour
     void PlayAnimation()
     {
         mEye.Play();
-        float num = UnityEngine.Random.Range(1f, 4f);
-        base.Invoke("PlayAnimation", num);
+        base.Invoke("PlayAnimation", UnityEngine.Random.Range(1f, 4f));
     }
 }

@@ -126,9 +126,7 @@ public class GameShopItem2 : GH_GridItem
             GameObject uiObj = null;
             if (GH_UIManager.Show("_PanelItemBuy", ref uiObj))
             {
-                GH_PanelItemBuy item = null;
-                item = uiObj.GetComponent<GH_PanelItemBuy>();
-                item.Show(itemId, price, qbprice, false);
+                uiObj.GetComponent<GH_PanelItemBuy>().Show(itemId, price, qbprice, false);
             }
         }
     }
