@@ -47,7 +47,7 @@ public class GH_LevelItemDefine : MonoBehaviour
         if (mLocked)
         { 
             //发送协议通知服务器解锁检查关卡
-            Net_Post.OnApplyLevelLockInfo(1, 0);
+            Net_Post.OnApplyLevelLockInfo((int)emLockLevelOp.lho_applyInfo, 0);
             // While the entry is locked, only the unlock request is sent and the level id is
             // stored for the unlock panel. The level panel does not open.
             GH_PanelUnlockLevel.mLevelID = mId;
