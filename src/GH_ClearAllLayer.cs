@@ -39,7 +39,6 @@ public class GH_ClearAllLayer : MonoBehaviour
         //爆炸特效
         GH_GameStageDropDriver.instance.LuanchAnimation(Vector3.zero, "clearalllayer", -30, false);
 
-        // The argument 10 is passed as it stands.
         GH_GameStageDropDriver.instance.UpdateEmptyTiles(10);
         GH_NewbieGuide.instance.OnHideEvent(GH_NG_Event.emNG_Hide_Event.ONCLICK_TILEOBJECT);
     }

@@ -33,7 +33,7 @@ public class GH_DropObjectFallEffect : MonoBehaviour {
 	}
 
     /// <summary>
-    /// Presumably invoked as a tween callback; restores the captured position before telling the
+    /// Called when the fall tween finishes; restores the captured position before telling the
     /// drop object the fall ended.
     /// </summary>
     void OnFallEnd()
