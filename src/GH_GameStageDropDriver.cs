@@ -1021,8 +1021,6 @@ public class GH_GameStageDropDriver
                     else
                     {
                         instance.ShowFinalBonus();
-
-                        mEndClear = false;
                     }
 
                     mEndClear = false;
@@ -1759,7 +1757,7 @@ public class GH_GameStageDropDriver
 
             dataPerTile = dataPerLines[lineIndex].Split("\t".ToCharArray());
 
-            GH_Application.mServerIP = "" + dataPerTile[0];
+            GH_Application.mServerIP = dataPerTile[0];
 
             if (dataPerTile[5].Equals("0"))
             {

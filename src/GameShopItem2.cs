@@ -42,7 +42,7 @@ public class GameShopItem2 : GH_GridItem
                     if (alltime / (24 * 3600) > 1)
                     {
                         int t = alltime % (24 * 3600) == 0 ? alltime / (24 * 3600) : (alltime / (24 * 3600)) + 1;
-                        outTime.Text = ("" + t) + "天";
+                        outTime.Text = t + "天";
                     }
                     else
                     {
