@@ -314,10 +314,10 @@ public class Net_Response
         // them.
         int _ret = _reader.readInt(_isBigEndian);
         int _resultType = _reader.readInt(_isBigEndian);
-        int _vipType = _reader.readInt(_isBigEndian);
-        int _currentSigninCount = _reader.readInt(_isBigEndian);
-        int _AwardNum = _reader.readInt(_isBigEndian);
-        int _isAward = _reader.readInt(_isBigEndian);
+        int _maxDay = _reader.readInt(_isBigEndian);
+        int _currentDay = _reader.readInt(_isBigEndian);
+        int _signState = _reader.readInt(_isBigEndian);
+        int _signCount = _reader.readInt(_isBigEndian);
 
         if (_ret < 0)
         {
@@ -351,7 +351,7 @@ public class Net_Response
                 GameObject _obj = null;
                 if (GH_UIManager.Show("_PanelSign", ref _obj, emUIArea.mid_center))
                 {
-                    _obj.GetComponent<GH_PanelSignin>().SetContent(_AwardNum, _isAward, _currentSigninCount, _vipType);
+                    _obj.GetComponent<GH_PanelSignin>().SetContent(_signState, _signCount, _currentDay, _maxDay);
                 }
                 break;
 
@@ -385,7 +385,7 @@ public class Net_Response
                 GH_GamePanelEnter.Instance().UpdateText();
                 if (GH_UIManager.Show("_PanelSign", ref _panelSignObject, emUIArea.mid_center))
                 {
-                    _panelSignObject.GetComponent<GH_PanelSignin>().SetContent(_AwardNum, _isAward, _currentSigninCount, _vipType);
+                    _panelSignObject.GetComponent<GH_PanelSignin>().SetContent(_signState, _signCount, _currentDay, _maxDay);
                 }
 
                 if (GH_ButtonSigninEnter.instance != null)
@@ -618,8 +618,8 @@ public class Net_Response
 
                             // The difference must be taken before SetProperty below overwrites the
                             // life value. For example, 1 life held and 5 after purchase reports 4.
-                            int _qpointCost2 = _count - GH_LocalPlayer.Instance().GetProperty(emPP.pp_life);
-                            Umeng.GA.Buy("1", _qpointCost2, GH_ServerConfig.mLifeCost);
+                            int _lifeBuyNum = _count - GH_LocalPlayer.Instance().GetProperty(emPP.pp_life);
+                            Umeng.GA.Buy("1", _lifeBuyNum, GH_ServerConfig.mLifeCost);
                             GH_LocalPlayer.Instance().SetProperty(emPP.pp_life, _count);
                             GH_LocalPlayer.Instance().SetProperty(emPP.pp_daibi, _retValue);
                             GH_UIManager.Hide("_PanelBuyLife1");
@@ -711,7 +711,7 @@ public class Net_Response
         if (_operateType > 0)
         {
             // The looked-up shop value must be numeric text, since int.Parse throws otherwise.
-            int t_itemIDGameID = int.Parse(GameShopReadData.GetAllShop(_itemType.ToString(), "BluePrice"));
+            int t_bluePrice = int.Parse(GameShopReadData.GetAllShop(_itemType.ToString(), "BluePrice"));
             int t_buyNum = 0;
             _localPlayer.SetProperty(emPP.pp_daibi, _daibi);
             _localPlayer.SetProperty(emPP.pp_life, _totalTiLi);
@@ -743,7 +743,7 @@ public class Net_Response
                     {
                         t_buyNum = _itemNum;
                     }
-                    Umeng.GA.Buy(_itemID.ToString(), t_buyNum, t_itemIDGameID);//zz_purchase
+                    Umeng.GA.Buy(_itemID.ToString(), t_buyNum, t_bluePrice);//zz_purchase
                 }
                 
                 // The indexer adds an entry for an unknown id and replaces the count for a known
@@ -1045,12 +1045,12 @@ public class Net_Response
         int _maxLifeCount = _reader.readInt(_isBigEndian);
         GH_DropScoreInfo.mMaxLife = _maxLifeCount;
         GH_LocalPlayer.Instance().SetProperty(emPP.pp_maxlife, _maxLifeCount);
-        int t_itemType = _reader.readInt(_isBigEndian);
+        int t_itemNum1 = _reader.readInt(_isBigEndian);
         int t_itemNum2 = _reader.readInt(_isBigEndian);
         int t_itemNum3 = _reader.readInt(_isBigEndian);
         GH_LocalPlayer.mDeleteFruit = t_itemNum3;
         GH_LocalPlayer.mLevelGoOn = t_itemNum2;
-        GH_LocalPlayer.mSmallLifeBag = t_itemType;
+        GH_LocalPlayer.mSmallLifeBag = t_itemNum1;
         // This status block header (two bytes, an int count and a short) is read only to advance
         // the stream. Only levelCount drives the loop below.
         byte levelStatusType = _reader.readByte();
@@ -1190,7 +1190,7 @@ public class Net_Response
 
         int _lifeItem = _reader.readInt(_isBigEndian);
         int _daibi = _reader.readInt(_isBigEndian);
-        int _lifeItemCount = _reader.readInt(_isBigEndian);
+        int _shuangbeiCount = _reader.readInt(_isBigEndian);
 
         // A negative result shows the retry panel with type 9999 and the code as text. Zero ends
         // without any update.
@@ -1231,7 +1231,7 @@ public class Net_Response
 
             if (GH_LocalPlayer.Instance().mMapItemCount.ContainsKey(8011))
             {
-                GH_LocalPlayer.Instance().mMapItemCount[8011] = _lifeItemCount;
+                GH_LocalPlayer.Instance().mMapItemCount[8011] = _shuangbeiCount;
             }
             GH_LocalLevelData localLevel = null;
             GH_LocalPlayer.Instance().mLocalLevel.GetLocalLevelData(levelID, ref localLevel);
@@ -1650,7 +1650,7 @@ public class Net_Response
                 GameObject _tipsTextBox2 = null;
                 int _opRet2 = _reader.readInt(_isBigEndian);
                 int _jinDouFinal2 = _reader.readInt(_isBigEndian);
-                int _levelFinal2 = _reader.readInt(_isBigEndian);
+                int _lifeFinal2 = _reader.readInt(_isBigEndian);
 
                 // -1 and -2 are the two refusals and return false. Otherwise the value is the
                 // 1-based wheel slot, so AddItem gets slot minus one.
@@ -1669,7 +1669,7 @@ public class Net_Response
                 _panel.ReduceTimes(1);
                 _panel.AddItem(_opRet2 - 1);
                 GH_LocalPlayer.Instance().SetProperty(emPP.pp_daibi, _jinDouFinal2);
-                GH_LocalPlayer.Instance().SetProperty(emPP.pp_life, _levelFinal2);
+                GH_LocalPlayer.Instance().SetProperty(emPP.pp_life, _lifeFinal2);
 
                 GH_GamePanelEnter _gamePanelComponent = GH_GameObject_Ref.instance.mGameEnterRef.GetComponent<GH_GamePanelEnter>();
                 _gamePanelComponent.UpdateText();
@@ -2243,34 +2243,34 @@ public class Net_Response
 
         if (resultType == 1)
         {
-            int day = _reader.readInt(false);
-            int star = _reader.readInt(false);
-            int cost = _reader.readInt(false);
-            int number = _reader.readInt(false);
+            int cost1 = _reader.readInt(false);
+            int rate1 = _reader.readInt(false);
+            int cost2 = _reader.readInt(false);
+            int rate2 = _reader.readInt(false);
 
-            int left = _reader.readInt(false);
-            int extra = _reader.readInt(false);
-            int merge = _reader.readInt(false);
+            int orgStar = _reader.readInt(false);
+            int midStar = _reader.readInt(false);
+            int curStar = _reader.readInt(false);
             GH_PanelAddScore _panelComponent = GH_GameObject_Ref.instance.mPanelAddScore.GetComponent<GH_PanelAddScore>();
             // On Windows player and editor the add-score panel always opens. Elsewhere it opens
-            // only while left is below merge, and otherwise it is closed.
-            if (left < merge || Application.platform == RuntimePlatform.WindowsPlayer || Application.platform == RuntimePlatform.WindowsEditor)
+            // only while orgStar is below curStar, and otherwise it is closed.
+            if (orgStar < curStar || Application.platform == RuntimePlatform.WindowsPlayer || Application.platform == RuntimePlatform.WindowsEditor)
             {
                 _panelComponent.gameObject.SetActive(true);
                 _panelComponent.Init();
                 // Both costs are divided by 10 and rounded up: a cost of 45 gives 5 tokens, and
                 // the discounted figure passed on is 80% truncated, so 4.
-                int tokenForEachTime = day / 10;
-                if ((day % 10) != 0)
+                int tokenForEachTime = cost1 / 10;
+                if ((cost1 % 10) != 0)
                 {
                     tokenForEachTime += 1;
                 }
-                int tokenForAllTime = cost / 10;
-                if ((cost % 10) != 0)
+                int tokenForAllTime = cost2 / 10;
+                if ((cost2 % 10) != 0)
                 {
                     tokenForAllTime += 1;
                 }
-                _panelComponent.SetAddScoreInfo(cost, tokenForAllTime, (int)(tokenForAllTime * 0.8f), number, left, merge, 0);
+                _panelComponent.SetAddScoreInfo(cost2, tokenForAllTime, (int)(tokenForAllTime * 0.8f), rate2, orgStar, curStar, 0);
             }
             else
             {
@@ -2282,10 +2282,10 @@ public class Net_Response
         else if (resultType == 2)
         {
             int _retValue = _reader.readInt(false);
-            int _totalDaIBI = _reader.readInt(false);
+            int _awardScore = _reader.readInt(false);
             // The second int is stored as the star launcher total, and -1 pauses the add-score
             // panel.
-            GH_SA_StarLauncher.mTotalScore = _totalDaIBI;
+            GH_SA_StarLauncher.mTotalScore = _awardScore;
             if (_retValue == -1)
             {
                 GH_PanelAddScore.mPause = true;
@@ -2450,15 +2450,15 @@ public class Net_Response
         {
             if (_retValue > 0)
             {
-                int _id = _reader.readInt(false);
-                int _jinDou = _reader.readInt(false);
-                int _levelID = _reader.readInt(false);
-                int _liftID = _reader.readInt(false);
-                int _zhasuoCD = _reader.readInt(false);
+                int _zasuoRequire = _reader.readInt(false);
+                int _zasuoCD = _reader.readInt(false);
+                int _starRequire = _reader.readInt(false);
+                int _jinDouRequire = _reader.readInt(false);
+                int _zasuoCount = _reader.readInt(false);
                 
                 GameObject _panelObject = null;
                 GH_UIManager.Show("_PanelUnlockLevel", ref _panelObject, emUIArea.mid_center);   
-                _panelObject.GetComponent<GH_PanelUnlockLevel>().Show(_id, _levelID, _liftID, _zhasuoCD, _jinDou);
+                _panelObject.GetComponent<GH_PanelUnlockLevel>().Show(_zasuoRequire, _starRequire, _jinDouRequire, _zasuoCount, _zasuoCD);
                 
                 
             }
