@@ -361,7 +361,7 @@ public class GH_Application
             GH_GameObject_Ref.instance.mMaskLayer.SetActive(false);
         }
 
-        GameShopReadData.Instance();
+        GameShopReadData.Load();
         GameShop.LoadShopData("2");
 
         // mServerIP must be set before Init and end with the separator, since "td/do" is appended

@@ -37,7 +37,7 @@ public class GameShopReadData
     /// Must be called before any count query; the count methods dereference the tables without a
     /// null check.
     /// </summary>
-    public static void Instance()
+    public static void Load()
     {
         m_allTable = new TabFile();
         m_allTable.Load(GH_URL.ConfigFilePath + "", "GoodsData");
