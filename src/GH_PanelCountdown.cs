@@ -16,7 +16,7 @@ public class GH_PanelCountdown : MonoBehaviour {
 	protected GH_GameObjectAllocater mProgressNodeAllocater;
 	protected int mLuanchIndex = 0;//起飞通知节点索引
 	protected bool mEnablePrenotice = false;
-	protected float mTestDelta;
+	protected float mNoticeDelta;
 	public bool mPause = true;
 	public float mPreNoticeTime = 5;
 	protected List<GH_NoticeNode> mNoticeNode = new List<GH_NoticeNode>();
@@ -34,7 +34,7 @@ public class GH_PanelCountdown : MonoBehaviour {
 		if (mPause)
 			return;
 
-		mTestDelta += Time.deltaTime;
+		mNoticeDelta += Time.deltaTime;
 
 		if (mEnablePrenotice) {
 			if (mNoticeNode.Count == 0) {
@@ -43,10 +43,10 @@ public class GH_PanelCountdown : MonoBehaviour {
 				// Nodes are visited in list order and wrap back to the first, so each mTime is the
 				// gap since the previous node fired.
 				GH_NoticeNode node = mNoticeNode[mLuanchIndex];
-				if (mTestDelta >= node.mTime) {
+				if (mNoticeDelta >= node.mTime) {
 					// Subtracting rather than zeroing keeps the overshoot, so late frames do not
 					// push later notices back.
-					mTestDelta -= node.mTime;
+					mNoticeDelta -= node.mTime;
 
 					//该节点已经完毕
 					if (node.mID == -1) {
@@ -99,9 +99,9 @@ public class GH_PanelCountdown : MonoBehaviour {
 			// Starting the accumulator partway makes the first node fire at most mPreNoticeTime
 			// seconds early.
 			if (mNoticeNode[0].mTime < mPreNoticeTime) {
-				mTestDelta = mNoticeNode[0].mTime;
+				mNoticeDelta = mNoticeNode[0].mTime;
 			} else {
-				mTestDelta = mPreNoticeTime;
+				mNoticeDelta = mPreNoticeTime;
 			}
 
 			mEnablePrenotice = true;
