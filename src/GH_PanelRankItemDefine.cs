@@ -117,7 +117,7 @@ public class GH_PanelRankItemDefine : MonoBehaviour
 
     public void OnFriendSelect()
     {
-        GH_PanelGameGift gift = GH_PanelGameGift.mInstance.GetComponent<GH_PanelGameGift>();
+        GH_PanelGameGift gift = GH_PanelGameGift.mInstance;
 
         // Status 0 skips players already applied to; status 1 stops once the send list reaches
         // SendCount.

@@ -40,9 +40,9 @@ public class GameShopReadData
     public static void Load()
     {
         m_allTable = new TabFile();
-        m_allTable.Load(GH_URL.ConfigFilePath + "", "GoodsData");
+        m_allTable.Load(GH_URL.ConfigFilePath, "GoodsData");
         m_showTable = new TabFile();
-        m_showTable.Load(GH_URL.ConfigFilePath + "", "ShowShopGoods");
+        m_showTable.Load(GH_URL.ConfigFilePath, "ShowShopGoods");
     } 
     
 	public static int AllShopCount()
@@ -60,8 +60,8 @@ public class GameShopReadData
 		string output = null;
         if (m_showTable != null)
 		{
-            int nRowId = m_showTable.GetRowID(_rowId.ToString());
-            int nColId = m_showTable.GetColID(_colId.ToString());
+            int nRowId = m_showTable.GetRowID(_rowId);
+            int nColId = m_showTable.GetColID(_colId);
             // Missing cells in the show table yield an empty string.
             m_showTable.GetString(nRowId, nColId, "", out output);
 		}
@@ -74,8 +74,8 @@ public class GameShopReadData
         string output = null;
         if (m_allTable != null)
         {
-            int nRowId = m_allTable.GetRowID(_rowId.ToString());
-            int nColId = m_allTable.GetColID(_colId.ToString());
+            int nRowId = m_allTable.GetRowID(_rowId);
+            int nColId = m_allTable.GetColID(_colId);
             // Missing cells in the goods table yield "0", so parsing a missing id gives 0 and does
             // not throw.
             m_allTable.GetString(nRowId, nColId, "0", out output);

@@ -73,7 +73,7 @@ public class Net_Response
             {
                 OnEmptyMessage(protocol);
 
-                GH_EventLog.PostErrBoxLog(string.Empty + GH_Application.mPlayerID, GH_Application.mOpenID, (int)deltaTime, protocol, (int)1);
+                GH_EventLog.PostErrBoxLog(string.Empty + GH_Application.mPlayerID, GH_Application.mOpenID, (int)deltaTime, protocol, 1);
             }
 
             Debug.Log("Empty message.");
@@ -1557,7 +1557,7 @@ public class Net_Response
                     int _tempFriendID = _reader.readInt(_isBigEndian);
                     int _rank = _reader.readInt(_isBigEndian);
                     int _score = _reader.readInt(_isBigEndian);
-                    if (_tempFriendID != _localplayer.GetProperty((emPP.pp_id)) && _localplayer.GetFriend(_tempFriendID, ref _tempInfo))
+                    if (_tempFriendID != _localplayer.GetProperty(emPP.pp_id) && _localplayer.GetFriend(_tempFriendID, ref _tempInfo))
                     {
                         GH_MapFriendManager.AddFriendHead(_score, MapPortrait.GetLanZuanType(_tempInfo.bIsVip, _tempInfo.bIsVipYear, _tempInfo.bIsVipLuxury), _tempInfo.btVipLevel,  string.Empty + _tempFriendID, _tempInfo.strHeadIconUrl, _tempInfo.strName);
                     }
