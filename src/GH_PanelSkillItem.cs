@@ -140,7 +140,6 @@ public class GH_PanelSkillItem : MonoBehaviour {
 	/// </summary>
 	public void  PlayAssignBumpEffect()
 	{
-		System.Collections.Generic.List<int> arrShowID = new System.Collections.Generic.List<int>();
 		GH_GameDropLevelTarget gls = GH_GameStageDropDriver.instance.currentLevel.mTarget;
 		if(gls != null)
 		{

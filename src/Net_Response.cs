@@ -1058,8 +1058,6 @@ public class Net_Response
         int levelCount = _reader.readInt(_isBigEndian);
         int levelFreeCount = _reader.readShort(_isBigEndian);
 
-        GH_LocalPlayer _reocrds = GH_LocalPlayer.Instance();
-
         int _tempLevelID = 0;
         int _tempScore = 0;
         int _tempStar = 0;
@@ -1070,11 +1068,11 @@ public class Net_Response
             _tempStar = _reader.readInt(_isBigEndian);
 
             // A failed SetScore is only logged; the star count is still tried for the same id.
-            if (!_reocrds.mLocalLevel.SetScore(_tempLevelID, _tempScore))
+            if (!_localPlayer.mLocalLevel.SetScore(_tempLevelID, _tempScore))
             {
                 Debug.LogError("invalid level id. " + _tempLevelID);
             }
-            if (_reocrds.mLocalLevel.SetStarCount(_tempLevelID, _tempStar))
+            if (_localPlayer.mLocalLevel.SetStarCount(_tempLevelID, _tempStar))
             {
                 GH_DragMap.instance.SetStarCount(_tempLevelID, _tempStar);
             }
@@ -2258,13 +2256,8 @@ public class Net_Response
             {
                 _panelComponent.gameObject.SetActive(true);
                 _panelComponent.Init();
-                // Both costs are divided by 10 and rounded up: a cost of 45 gives 5 tokens, and
+                // cost2 is divided by 10 and rounded up: a cost of 45 gives 5 tokens, and
                 // the discounted figure passed on is 80% truncated, so 4.
-                int tokenForEachTime = cost1 / 10;
-                if ((cost1 % 10) != 0)
-                {
-                    tokenForEachTime += 1;
-                }
                 int tokenForAllTime = cost2 / 10;
                 if ((cost2 % 10) != 0)
                 {
