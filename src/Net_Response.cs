@@ -1548,7 +1548,7 @@ public class Net_Response
         // own id is skipped.
         if (GH_DragMap.mFriendRankForMap)
         {
-            if (_rankType == 2)
+            if (_rankType == (int)emRankType.rt_friend)
             {
                 for (int i = 0; i < _totalCount; ++i)
                 {
