@@ -250,10 +250,7 @@ public class Net_Response
                 // stays as it was.
                 if (_successFlag2 < 0)
                 {
-                    if (GH_NoticeTextLuancher.instance.Luanch(Vector2.zero, "Receive failed!", ref _tipsTextBox))
-                    {
-                        return true;
-                    }
+                    GH_NoticeTextLuancher.instance.Luanch(Vector2.zero, "Receive failed!", ref _tipsTextBox);
                     return true;
                 }
 
