@@ -354,7 +354,7 @@ public class GH_DropObject : UnityEngine.MonoBehaviour
 		
 		string sprName = String.Empty;
 		GH_ObjDefine mImageDefine = null;
-		mImageDefine = GetSpriteName(type);
+		mImageDefine = GetObjDefine(type);
 		if(mImageDefine == null)
 		{
 			return false;
@@ -721,7 +721,7 @@ public class GH_DropObject : UnityEngine.MonoBehaviour
 			{
 				
 				GH_ObjDefine mImageDefine = null;
-				mImageDefine = GetSpriteName(mType);
+				mImageDefine = GetObjDefine(mType);
 				if(mEnableRandomFace && mImageDefine != null)
 				{
 					mFaceAni.Play(mImageDefine.mFearRes);
@@ -750,7 +750,7 @@ public class GH_DropObject : UnityEngine.MonoBehaviour
 		if(mTile != null && mTile.IsDangerous())
 		{
 			GH_ObjDefine mImageDefine = null;
-			mImageDefine = GetSpriteName(mType);
+			mImageDefine = GetObjDefine(mType);
 			if(mEnableRandomFace && mImageDefine != null)
 			{
 				mFaceAni.Play(mImageDefine.mFearRes);
@@ -927,7 +927,7 @@ public class GH_DropObject : UnityEngine.MonoBehaviour
 		}
 	}
 	
-	public static GH_ObjDefine GetSpriteName(emDropObjecType type)
+	public static GH_ObjDefine GetObjDefine(emDropObjecType type)
 	{
 		GH_ObjDefine mImageDefine = null;
 		GH_ObjDefineManager.instance.Get((int)type,ref mImageDefine);

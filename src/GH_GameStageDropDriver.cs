@@ -2013,7 +2013,7 @@ public class GH_GameStageDropDriver
 
         dropObject.mSkillLight.gameObject.SetActive(false);
 
-        GH_ObjDefine rDefine = GH_DropObject.GetSpriteName(mNextType);
+        GH_ObjDefine rDefine = GH_DropObject.GetObjDefine(mNextType);
 
         dropObject.SetInfo(mNextType, emSkillType.st_default);
         

@@ -29,7 +29,7 @@ public class GH_NextTypePreview : MonoBehaviour {
     /// </summary>
     public void DoMove(bool flag, emDropObjecType objType) {
         if (flag) {
-            GH_ObjDefine define = GH_DropObject.GetSpriteName(objType);
+            GH_ObjDefine define = GH_DropObject.GetObjDefine(objType);
             mIcon.SetSprite(define.mBaseRes);  
             mFaceAni.Play (define.mNormalRes);
         }
