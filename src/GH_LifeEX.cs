@@ -6,8 +6,8 @@ using UnityEngine;
 public class GH_LifeEX 
 {
 	protected static	GH_LifeEX	mInstance = null;
-	public		float		mTime1 = 0;	//使用生命盒子剩余时间
-	public		int			mVal1 = 0;	//生命值
+	public		float		mLifeBoxTime = 0;	//使用生命盒子剩余时间
+	public		int			mLifeBoxLife = 0;	//生命值
 	public static GH_LifeEX Instance()
 	{
 		if(mInstance == null)
@@ -19,15 +19,15 @@ public class GH_LifeEX
 
 	public void Update(float timeDelta)
 	{
-		if(mTime1 > 0)
+		if(mLifeBoxTime > 0)
 		{
-			mTime1 -= timeDelta;
-			// When the box time ends, its bonus comes off the max life just once, because mTime1
+			mLifeBoxTime -= timeDelta;
+			// When the box time ends, its bonus comes off the max life just once, because mLifeBoxTime
 			// is clamped to 0.
-			if(mTime1 <= 0)
+			if(mLifeBoxTime <= 0)
 			{
-				mTime1 = 0;
-				GH_DropScoreInfo.mMaxLife -= mVal1;
+				mLifeBoxTime = 0;
+				GH_DropScoreInfo.mMaxLife -= mLifeBoxLife;
 				if(GH_GamePanelEnter.Instance())
 				{
 					GH_GamePanelEnter.Instance().Life = GH_LocalPlayer.Instance().GetProperty(emPP.pp_life);

@@ -544,8 +544,8 @@ public class GH_LocalServerSimulateProcess
 	                sp.daibi -= totalCost;
 	                // The bundle refills life to maximum and restarts its 10-day timer at the
 	                // current time. It also adds 2 of item 8012 for each unit bought.
-	                GH_LifeEX.Instance().mVal1 = 10;
-	                GH_LifeEX.Instance().mTime1 = 864000;
+	                GH_LifeEX.Instance().mLifeBoxLife = 10;
+	                GH_LifeEX.Instance().mLifeBoxTime = 864000;
 	                sp.changWanTime = sp.UnixTime();
 	                sp.life = sp.maxLife;
 	                sp.GetItemInfo(8012, ref sp_itemInfo);
