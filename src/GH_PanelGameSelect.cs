@@ -42,15 +42,15 @@ public class GH_PanelGameSelect : MonoBehaviour
 		GH_UILevelInfo uiLevel = GH_GameEnterUILevelConfig.Instance ().GetUILevelInfoById (mPageIndex + 1);
 		mPageText.Text = uiLevel.mBigLevelName;
 		// Maximum stars is three per small level. For example, levels 16..30 give 15 * 3 = 45.
-		int levelCount = (uiLevel.mSmallLevelEnd - uiLevel.mSmallLevelStart + 1)*3;
+		int maxStars = (uiLevel.mSmallLevelEnd - uiLevel.mSmallLevelStart + 1)*3;
 		//如果该关卡没有被打过，本地服务器记录不到，就显示0颗星
 		if(GH_GamePanelEnter.Instance().GetListBigLevelStar().Count <= mPageIndex)
 		{
-			mLevelStarNum.Text = 0 + "/" + levelCount;	
+			mLevelStarNum.Text = 0 + "/" + maxStars;	
 		}
 		else
 		{
-			mLevelStarNum.Text = GH_GamePanelEnter.Instance().GetListBigLevelStar()[mPageIndex].mStar + "/" + levelCount;
+			mLevelStarNum.Text = GH_GamePanelEnter.Instance().GetListBigLevelStar()[mPageIndex].mStar + "/" + maxStars;
 		}
 	}
 
@@ -71,14 +71,14 @@ public class GH_PanelGameSelect : MonoBehaviour
 		//获得大关信息，设置当前关卡名和玩家在该关卡获得的星星数
 		GH_UILevelInfo uiLevel = GH_GameEnterUILevelConfig.Instance ().GetUILevelInfoById (mPageIndex + 1);
 		mPageText.Text = uiLevel.mBigLevelName;
-		int levelCount = (uiLevel.mSmallLevelEnd - uiLevel.mSmallLevelStart + 1)*3;
+		int maxStars = (uiLevel.mSmallLevelEnd - uiLevel.mSmallLevelStart + 1)*3;
 		if(GH_GamePanelEnter.Instance().GetListBigLevelStar().Count > mPageIndex)
 		{
-			mLevelStarNum.Text = GH_GamePanelEnter.Instance().GetListBigLevelStar()[mPageIndex].mStar + "/" + levelCount;
+			mLevelStarNum.Text = GH_GamePanelEnter.Instance().GetListBigLevelStar()[mPageIndex].mStar + "/" + maxStars;
 		}
 		else
 		{
-			mLevelStarNum.Text = 0 + "/" + levelCount;	
+			mLevelStarNum.Text = 0 + "/" + maxStars;	
 		}
 	}
 }
