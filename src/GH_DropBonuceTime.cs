@@ -242,10 +242,10 @@ public class GH_DropBonuceTime
                 {
                     // Time is converted to steps, rounding up. For example, 12 s gives 2.4, which
                     // becomes 3 steps.
-                    float timer1 = GH_DropLevelLimit.instance.currentTime /5.0f ;
-                    if (timer1 % 1 > 0)
-                        timer1 += 1.0f;
-                    this.mStep = (int)timer1;
+                    float steps = GH_DropLevelLimit.instance.currentTime /5.0f ;
+                    if (steps % 1 > 0)
+                        steps += 1.0f;
+                    this.mStep = (int)steps;
                 }
 
                 // With no steps left, the bonus is skipped and empty tiles are refreshed instead.
