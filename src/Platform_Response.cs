@@ -227,8 +227,8 @@ public class Platform_Response
         reader.readByte();
         // Unlike the other replies, this length is an int rather than a short, and it is read with
         // a different flag.
-        int uinLen = reader.readInt(true);
-        GH_Application.mPFKey = reader.readString(uinLen, true);
+        int keyLen = reader.readInt(true);
+        GH_Application.mPFKey = reader.readString(keyLen, true);
         // Only the key's length is logged, never the key itself.
         Debug.Log("pfkey received, length: " + (GH_Application.mPFKey == null ? 0 : GH_Application.mPFKey.Length));
         return true;
