@@ -25,8 +25,8 @@ public class GH_PanelHelp : MonoBehaviour
 	private bool isTools = false;
 
 	private int mTotalPageCunt = 1;
-	private int mCunt = 1;
-	private int mPreCunt = 1;
+	private int mPageNumber = 1;
+	private int mPrePageNumber = 1;
 
 	private Transform mCurrentText;
 	private Transform mPreText;
@@ -55,8 +55,8 @@ public class GH_PanelHelp : MonoBehaviour
 		isTools = false;
 		isBarriers = false;
 		isGoals = false;
-		mPreCunt = 1;
-		mCunt = 1;
+		mPrePageNumber = 1;
+		mPageNumber = 1;
 		// The page count is written both as text and as mTotalPageCunt; keep the two in step.
 		mTotalPage.GetComponent<tk2dTextMesh>().text = "3";
 		mCurrentPage.GetComponent<tk2dTextMesh>().text = "1";
@@ -73,8 +73,8 @@ public class GH_PanelHelp : MonoBehaviour
 		isTools = false;
 		isBarriers = false;
 		isGoals = true;
-		mPreCunt = 1;
-		mCunt = 1;
+		mPrePageNumber = 1;
+		mPageNumber = 1;
 		mTotalPage.GetComponent<tk2dTextMesh>().text = "9";
 		mCurrentPage.GetComponent<tk2dTextMesh>().text = "1";
 		mTotalPageCunt = 9;
@@ -90,8 +90,8 @@ public class GH_PanelHelp : MonoBehaviour
 		isTools = false;
 		isBarriers = true;
 		isGoals = false;
-		mPreCunt = 1;
-		mCunt = 1;
+		mPrePageNumber = 1;
+		mPageNumber = 1;
 		mTotalPage.GetComponent<tk2dTextMesh>().text = "4";
 		mCurrentPage.GetComponent<tk2dTextMesh>().text = "1";
 		mTotalPageCunt = 4;
@@ -107,8 +107,8 @@ public class GH_PanelHelp : MonoBehaviour
 		isTools = true;
 		isBarriers = false;
 		isGoals = false;
-		mPreCunt = 1;
-		mCunt = 1;
+		mPrePageNumber = 1;
+		mPageNumber = 1;
 		mTotalPage.GetComponent<tk2dTextMesh>().text = "3";
 		mCurrentPage.GetComponent<tk2dTextMesh>().text = "1";
 		mTotalPageCunt = 3;
@@ -147,34 +147,34 @@ public class GH_PanelHelp : MonoBehaviour
 	}
 
 	/// <summary>
-	/// mPreCunt is set before clamping, so at the last page it points one past the end.
+	/// mPrePageNumber is set before clamping, so at the last page it points one past the end.
 	/// </summary>
 	private void TurnNextPage()
 	{
-		mCunt++;
-		mPreCunt = mCunt - 1;
+		mPageNumber++;
+		mPrePageNumber = mPageNumber - 1;
 
-		// The clamp at the end keeps mCunt within 1..total; mPreCunt can still name a page that
+		// The clamp at the end keeps mPageNumber within 1..total; mPrePageNumber can still name a page that
 		// does not exist.
-		if (mCunt >= mTotalPageCunt) {
-			mCunt = mTotalPageCunt;
+		if (mPageNumber >= mTotalPageCunt) {
+			mPageNumber = mTotalPageCunt;
 			mCurrentPage.GetComponent<tk2dTextMesh>().text = mTotalPageCunt.ToString();
 		} else {
-			mCurrentPage.GetComponent<tk2dTextMesh>().text = mCunt.ToString();
+			mCurrentPage.GetComponent<tk2dTextMesh>().text = mPageNumber.ToString();
 		}
 	}
 
 	private void TurnPrePage()
 	{
-		// Mirrors TurnNextPage: going back from page 1 leaves mPreCunt at 1.
-		mCunt--;
-		mPreCunt = mCunt + 1;
+		// Mirrors TurnNextPage: going back from page 1 leaves mPrePageNumber at 1.
+		mPageNumber--;
+		mPrePageNumber = mPageNumber + 1;
 
-		if (mCunt <= 1) {
+		if (mPageNumber <= 1) {
 			mCurrentPage.GetComponent<tk2dTextMesh>().text = "1";
-			mCunt = 1;
+			mPageNumber = 1;
 		} else {
-			mCurrentPage.GetComponent<tk2dTextMesh>().text = mCunt.ToString();
+			mCurrentPage.GetComponent<tk2dTextMesh>().text = mPageNumber.ToString();
 		}
 	}
 
@@ -193,11 +193,11 @@ public class GH_PanelHelp : MonoBehaviour
 			for (int i = 0; i < this.mToolText.Length; i++) {
 				mToolText[i].SetActive(false);
 			}
-			if (mCunt >= 1 && mCunt <= 3) {
-				mCurrentText = mRuls.transform.FindChild("text" + mCunt.ToString());
+			if (mPageNumber >= 1 && mPageNumber <= 3) {
+				mCurrentText = mRuls.transform.FindChild("text" + mPageNumber.ToString());
 				// Hides the previous page only when it differs from the current one.
-				if (mCunt != mPreCunt) {
-					mPreText = mRuls.transform.FindChild("text" + mPreCunt.ToString());
+				if (mPageNumber != mPrePageNumber) {
+					mPreText = mRuls.transform.FindChild("text" + mPrePageNumber.ToString());
 					mPreText.gameObject.SetActive(false);
 				}
 				mCurrentText.gameObject.SetActive(true);
@@ -214,10 +214,10 @@ public class GH_PanelHelp : MonoBehaviour
 			for (int i = 0; i < this.mToolText.Length; i++) {
 				mToolText[i].SetActive(false);
 			}
-			if (mCunt >= 1 && mCunt <= 9) {
-				mCurrentText = mGoals.transform.FindChild("text" + mCunt.ToString());
-				if (mCunt != mPreCunt) {
-					mPreText = mGoals.transform.FindChild("text" + mPreCunt.ToString());
+			if (mPageNumber >= 1 && mPageNumber <= 9) {
+				mCurrentText = mGoals.transform.FindChild("text" + mPageNumber.ToString());
+				if (mPageNumber != mPrePageNumber) {
+					mPreText = mGoals.transform.FindChild("text" + mPrePageNumber.ToString());
 					mPreText.gameObject.SetActive(false);
 				}
 				mCurrentText.gameObject.SetActive(true);
@@ -234,10 +234,10 @@ public class GH_PanelHelp : MonoBehaviour
 			for (int i = 0; i < this.mToolText.Length; i++) {
 				mToolText[i].SetActive(false);
 			}
-			if (mCunt >= 1 && mCunt <= 4) {
-				mCurrentText = mBarrier.transform.FindChild("text" + mCunt.ToString());
-				if (mCunt != mPreCunt) {
-					mPreText = mBarrier.transform.FindChild("text" + mPreCunt.ToString());
+			if (mPageNumber >= 1 && mPageNumber <= 4) {
+				mCurrentText = mBarrier.transform.FindChild("text" + mPageNumber.ToString());
+				if (mPageNumber != mPrePageNumber) {
+					mPreText = mBarrier.transform.FindChild("text" + mPrePageNumber.ToString());
 					mPreText.gameObject.SetActive(false);
 				}
 				mCurrentText.gameObject.SetActive(true);
@@ -254,10 +254,10 @@ public class GH_PanelHelp : MonoBehaviour
 			for (int i = 0; i < this.mRulsText.Length; i++) {
 				mRulsText[i].SetActive(false);
 			}
-			if (mCunt >= 1 && mCunt <= 3) {
-				mCurrentText = mTools.transform.FindChild("text" + mCunt.ToString());
-				if (mCunt != mPreCunt) {
-					mPreText = mTools.transform.FindChild("text" + mPreCunt.ToString());
+			if (mPageNumber >= 1 && mPageNumber <= 3) {
+				mCurrentText = mTools.transform.FindChild("text" + mPageNumber.ToString());
+				if (mPageNumber != mPrePageNumber) {
+					mPreText = mTools.transform.FindChild("text" + mPrePageNumber.ToString());
 					mPreText.gameObject.SetActive(false);
 				}
 				mCurrentText.gameObject.SetActive(true);
