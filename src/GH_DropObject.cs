@@ -74,7 +74,7 @@ public class GH_DropObject : UnityEngine.MonoBehaviour
 	protected string mFaceAniName = String.Empty;
 	protected bool mPlayFaceAni = false;
 	
-	protected float mRotateTemp;
+	protected float mRotateSwings;
 	
 	protected Transform mTransTemp;
 	
@@ -213,11 +213,11 @@ public class GH_DropObject : UnityEngine.MonoBehaviour
 		if(mRotateRun)
 		{
 			mRotateTimeDelta += Time.deltaTime * 20.0f;
-			// The sine swing loses amplitude linearly and stops after mRotateTemp half-periods:
+			// The sine swing loses amplitude linearly and stops after mRotateSwings half-periods:
 			// with the default 10 and 20 radians per second, it lasts about 1.57 seconds.
-			if(mRotateTimeDelta >= Mathf.PI * mRotateTemp)
+			if(mRotateTimeDelta >= Mathf.PI * mRotateSwings)
 			{
-				mRotateTimeDelta = Mathf.PI * mRotateTemp;
+				mRotateTimeDelta = Mathf.PI * mRotateSwings;
 				mRotateRun = false;
 				mRotateTimeDelta = 0.0f;
 				if(mPlayFaceAni)
@@ -227,14 +227,14 @@ public class GH_DropObject : UnityEngine.MonoBehaviour
 				}
 			}
 			
-			float factor = 1.0f - (mRotateTimeDelta / (Mathf.PI * mRotateTemp));
+			float factor = 1.0f - (mRotateTimeDelta / (Mathf.PI * mRotateSwings));
 			mTransTemp.localRotation = Quaternion.AngleAxis(20.0f * Mathf.Sin(mRotateTimeDelta) * factor,Vector3.forward);
 		}
 	}
 	
-	public void DoRotate(float temp=10.0f)
+	public void DoRotate(float swings=10.0f)
 	{
-		mRotateTemp = temp;
+		mRotateSwings = swings;
 		mRotateRun = true;
 	}
 	
