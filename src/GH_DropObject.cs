@@ -82,7 +82,7 @@ public class GH_DropObject : UnityEngine.MonoBehaviour
 	protected bool mClickAble = true;
 	protected bool mClickFlag = false;
 	
-	public static int mHoverFlag = 0;
+	public static int mHoverCount = 0;
 	
 	public static int mScaleCount = 0;
 	
@@ -804,7 +804,7 @@ public class GH_DropObject : UnityEngine.MonoBehaviour
 			return;
 		}
 		
-		mHoverFlag ++;
+		mHoverCount ++;
 		
 		GH_GameStageDropDriver.instance.ShowNext(false);
 		if(mHoverMark != null)
@@ -822,18 +822,18 @@ public class GH_DropObject : UnityEngine.MonoBehaviour
 			return;
 		}
 		
-		mHoverFlag --;
+		mHoverCount --;
 		if(mHoverMark)
 		{
 			mHoverMark.gameObject.SetActive(false);
 		}
 		// Hover counts are shared by all pieces, so moving between two pieces does not bring the
 		// next-piece preview back; a click made during the hover stops it from being restored.
-		if(mHoverFlag > 0)
+		if(mHoverCount > 0)
 		{
 			return;
 		}
-		mHoverFlag = 0;
+		mHoverCount = 0;
 		if(!mClickFlag)
 		{
 			GH_GameStageDropDriver.instance.ShowNext();

@@ -1921,7 +1921,7 @@ public class GH_GameStageDropDriver
             return;
         }
 
-        GH_DropObject.mHoverFlag = 0;
+        GH_DropObject.mHoverCount = 0;
 
         mNextDrop.SetActive(show);
 
