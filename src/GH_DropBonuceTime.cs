@@ -41,7 +41,7 @@ public class GH_DropBonuceTime
 					GH_DropTile tile = null;
 					GH_DropTilesBox box = GH_DropTilesBox.Instance();
 					tile = this.mTilesEmpty[0];
-					int score = (int)GH_DropScoreInfo.mSpaceFillScore;
+					int score = GH_DropScoreInfo.mSpaceFillScore;
 					GH_DropScore.instance.AddScore(score);
 					Vector3 localPos = GH_DropTilesBox.Instance().GetTilePoint(tile.mIndex);
 					localPos.y += GH_DropTilesBox.TILE_SIZE.y * 0.5f;
