@@ -38,11 +38,10 @@ public class GH_PanelResult : MonoBehaviour {
 		set
 		{
 			if(value < 0 || value > 5) return;
-			int count = value;
 			
 			for(int i = 0; i < 5; i++)
 			{
-				if(i < count)
+				if(i < value)
 				{
 					mStar[i].color = Color.white;
 				}

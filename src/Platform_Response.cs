@@ -150,8 +150,7 @@ public class Platform_Response
             // Friend names pass through TextFilter; head icon URLs are kept as read.
             one.strName = GH_Application.TextFilter(one.strName);
             int lenHeadIcon = reader.readShort(false);
-            string strHeadIcon = reader.readString(lenHeadIcon, true);
-            one.strHeadIconUrl = strHeadIcon;
+            one.strHeadIconUrl = reader.readString(lenHeadIcon, true);
 
             // All six per-friend bytes must be read, even for skipped entries, or the next friend
             // is misread.

@@ -129,9 +129,7 @@ namespace ZenleDor
 
         private byte[] PickByteData(WWW www)
         {
-            byte[] data = null;
-            data = www.bytes;
-            return data;
+            return www.bytes;
         }
     }
 }
