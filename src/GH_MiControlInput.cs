@@ -7,12 +7,12 @@ using UnityEngine;
 public class GH_MiControlInput : MonoBehaviour
 {
 	//KeyCode.LeftArrow|RightArrow|UpArrow|DownArrow
-	public int mKeyCodeLeft = 276;
-	public int mKeyCodeRight= 275;
-	public int mKeyCodeUp	= 273;
-	public int mKeyCodeDown	= 274;
-	public int mKeyCodeEnter= 32;
-	public int mKeyCodeBack	= 8;
+	public int mKeyCodeLeft = (int)KeyCode.LeftArrow;
+	public int mKeyCodeRight= (int)KeyCode.RightArrow;
+	public int mKeyCodeUp	= (int)KeyCode.UpArrow;
+	public int mKeyCodeDown	= (int)KeyCode.DownArrow;
+	public int mKeyCodeEnter= (int)KeyCode.Space;
+	public int mKeyCodeBack	= (int)KeyCode.Backspace;
 	
 	protected int mCurrentKeyCode			= -1;
 	protected emMiKey mCurrentMiKey 		= emMiKey.mk_default;

@@ -51,12 +51,12 @@ public class GH_TileSide : MonoBehaviour {
         
         if (mUpCenter != emSideCondition.sc_default) {
             if (mUpCenter == emSideCondition.sc_default_opacity) {
-                if (tile.mNearby[1] != null && !tile.mNearby[1].IsBGNull()) {
+                if (tile.mNearby[(int)TileNearby.tn_top] != null && !tile.mNearby[(int)TileNearby.tn_top].IsBGNull()) {
                     flag = false;
                 }
             }
             if (mUpCenter == emSideCondition.sc_tile) {
-                if (tile.mNearby[1] == null || tile.mNearby[1].IsBGNull()) {
+                if (tile.mNearby[(int)TileNearby.tn_top] == null || tile.mNearby[(int)TileNearby.tn_top].IsBGNull()) {
                     flag = false;
                 }
             }
@@ -116,12 +116,12 @@ public class GH_TileSide : MonoBehaviour {
         
         if (mLowCenter != emSideCondition.sc_default) {
             if (mLowCenter == emSideCondition.sc_default_opacity) {
-                if (tile.mNearby[5] != null && !tile.mNearby[5].IsBGNull()) {
+                if (tile.mNearby[(int)TileNearby.tn_bottom] != null && !tile.mNearby[(int)TileNearby.tn_bottom].IsBGNull()) {
                     flag = false;
                 }
             }
             if (mLowCenter == emSideCondition.sc_tile) {
-                if (tile.mNearby[5] == null || tile.mNearby[5].IsBGNull()) {
+                if (tile.mNearby[(int)TileNearby.tn_bottom] == null || tile.mNearby[(int)TileNearby.tn_bottom].IsBGNull()) {
                     flag = false;
                 }
             }

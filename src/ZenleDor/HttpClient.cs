@@ -77,7 +77,7 @@ namespace ZenleDor
                 if (www.isDone && www.error == null)
                 {
                     data = PickByteData(www);
-                    StorageHeader(www, protocol == 1);
+                    StorageHeader(www, protocol == (byte)go_gh.GO_GH_FLAG_PASSPORT);
                     // The start time must be read before RemoveAt; after that, index points at a
                     // different entry.
                     startTime = mWWWList[index]._time;
