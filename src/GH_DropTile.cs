@@ -826,7 +826,7 @@ public class GH_DropTile
         {
             if (mMarkTemp[i].dropObject != null)
             {
-                obj = mMarkTemp[i].dropObject.GetComponent<GH_DropObject>();
+                obj = mMarkTemp[i].dropObject;
                 if (obj != null)
                 {
                     obj.StopJump();
@@ -846,7 +846,7 @@ public class GH_DropTile
         {
             if (mMarkTemp[i].dropObject != null)
             {
-                obj = mMarkTemp[i].dropObject.GetComponent<GH_DropObject>();
+                obj = mMarkTemp[i].dropObject;
                 if (obj != null)
                 {
                     obj.StopJump();
@@ -862,7 +862,7 @@ public class GH_DropTile
         {
             for (int i = 0, icnt = mMarkTemp.Count; i < icnt; i++)
             {
-                mMarkTemp[i].dropObject.GetComponent<GH_DropObject>().DoJump();
+                mMarkTemp[i].dropObject.DoJump();
                 // Temp flags are reset here so the next preview can visit these cells again.
                 mMarkTemp[i].mTempSearchFlag = false;
             }

@@ -123,7 +123,7 @@ public class GH_Loading : MonoBehaviour {
 	
 	void AppleMove()
 	{
-		mApple.gameObject.SetActive(true);
+		mApple.SetActive(true);
 		GH_Tweener[] m_tweener = null;
 		// Restarts every tweener on the fruit object, whatever kinds it has.
 		m_tweener = mApple.GetComponents<GH_Tweener>();
@@ -140,7 +140,7 @@ public class GH_Loading : MonoBehaviour {
 
 	void PearMove()
 	{
-		mPear.gameObject.SetActive(true);
+		mPear.SetActive(true);
 		GH_Tweener[] m_tweener = null;
 		m_tweener = mPear.GetComponents<GH_Tweener>();
 
@@ -160,7 +160,7 @@ public class GH_Loading : MonoBehaviour {
 
 	void BlueBerryMove()
 	{
-		mBlueBerry.gameObject.SetActive(true);
+		mBlueBerry.SetActive(true);
 		GH_Tweener[] m_tweener = null;
 		m_tweener = mBlueBerry.GetComponents<GH_Tweener>();
 

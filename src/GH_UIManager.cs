@@ -101,7 +101,7 @@ public class GH_UIManager
 		ui = UnityEngine.Object.Instantiate(Resources.Load(name, typeof(GameObject))) as GameObject;
 		if (ui != null)
 		{
-			ui.gameObject.SetActive(true);
+			ui.SetActive(true);
 			mUIDic.Add(name, ui);
 			gb = ui;
 			if (area == emUIArea.mid_center)
