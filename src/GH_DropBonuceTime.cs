@@ -51,7 +51,7 @@ public class GH_DropBonuceTime
 					
 					this.mTilesEmpty.RemoveAt(0);
 					GameObject scoreGameObject = null;
-					GH_NoticeTextLuancher.instance.LuanchScore(localPos, ""+ score.ToString(), ref scoreGameObject, tile.GetTileColor(), false, 15f);
+					GH_NoticeTextLuancher.instance.LuanchScore(localPos, score.ToString(), ref scoreGameObject, tile.GetTileColor(), false, 15f);
 				}
 				else
 				{
@@ -108,7 +108,7 @@ public class GH_DropBonuceTime
                     GH_DropScore.instance.AddScore(score);
                     GameObject scoreGameObject = null;
                     Vector3 localPos = GH_PanelScore.instance.mScroePosition.position;
-                    GH_NoticeTextLuancher.instance.LuanchScore(localPos, "" + score.ToString(), ref scoreGameObject, Color.yellow, true, 15f);
+                    GH_NoticeTextLuancher.instance.LuanchScore(localPos, score.ToString(), ref scoreGameObject, Color.yellow, true, 15f);
                     this.mStep = 0;
                     GH_DropLevelLimit.instance.SetStep(this.mStep);
                 }
@@ -145,7 +145,6 @@ public class GH_DropBonuceTime
     /// </summary>
     public bool RandomTurnSkill()
     {
-        bool result = false;
         GH_DropTilesBox box = GH_DropTilesBox.Instance();
 		GH_DropTile tile = null;
 		this.mTilesUnEmpty = box.GetAllTileUnEmpty();

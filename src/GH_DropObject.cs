@@ -992,9 +992,6 @@ public class GH_DropObject : UnityEngine.MonoBehaviour
 			mProtectLayer = value;
 			if(mProtectLayer >= 0)
 			{
-				// This reads back the value just set, so it does not change it; a negative value
-				// stays as given and the mask is left as it was.
-				mProtectLayer = protectLayer;
 				if(mProtectLayer > 0)
 				{
 					mProtectLayerAnimator.gameObject.SetActive(true);

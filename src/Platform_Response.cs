@@ -101,9 +101,6 @@ public class Platform_Response
         byte gender = reader.readByte();
         byte param2 = reader.readByte();
 
-
-        _lp.headurl = strHeadUrl;
-
         _lp.SetProperty(emPP.pp_isvip, isVip);
         _lp.SetProperty(emPP.pp_isvipyear, isVipYear);
         _lp.SetProperty(emPP.pp_isvipluxury, isVipLuxury);
@@ -154,9 +151,9 @@ public class Platform_Response
 
             // All six per-friend bytes must be read, even for skipped entries, or the next friend
             // is misread.
-            one.bIsVip = reader.readByte() == 0 ? false : true;
-            one.bIsVipYear = reader.readByte() == 0 ? false : true;
-            one.bIsVipLuxury = reader.readByte() == 0 ? false : true;
+            one.bIsVip = reader.readByte() != 0;
+            one.bIsVipYear = reader.readByte() != 0;
+            one.bIsVipLuxury = reader.readByte() != 0;
             
             one.btVipLevel = reader.readByte();
             one.btParam1 = reader.readByte();
