@@ -281,8 +281,8 @@ public class GH_DropBonuceTime
 	#endregion
 
     protected static GH_DropBonuceTime _instance = null;
-    protected System.Collections.Generic.List<GH_DropTile> mTilesEmpty = new System.Collections.Generic.List<GH_DropTile>();
-    protected System.Collections.Generic.List<GH_DropTile> mTilesUnEmpty = new System.Collections.Generic.List<GH_DropTile>();
+    protected List<GH_DropTile> mTilesEmpty = new List<GH_DropTile>();
+    protected List<GH_DropTile> mTilesUnEmpty = new List<GH_DropTile>();
     protected float mTimeDelta;
     protected bool mEnableAutoFillEmpty;
     protected bool mEnableAutoTurnSkill;

@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using UnityEngine;
 
-public class GH_DropObject : UnityEngine.MonoBehaviour
+public class GH_DropObject : MonoBehaviour
 {
 	public delegate void DropEndDelegate();
 	

@@ -50,7 +50,7 @@ public class Platform_Response
             }
             else
             {
-                Debug.LogError(("Invalid response func. Platform_Response::OnResponse [" + bytes[0]) + "]");
+                Debug.LogError("Invalid response func. Platform_Response::OnResponse [" + bytes[0] + "]");
             }
         }
         else
@@ -66,7 +66,7 @@ public class Platform_Response
     /// </summary>
     public static bool OnApplyPlatformInfoResponse(byte[] bytes)
     {
-        if (!(GH_Application.mEnablePlatform))
+        if (!GH_Application.mEnablePlatform)
         {
             return false;
         }
@@ -123,7 +123,7 @@ public class Platform_Response
     /// </summary>
     public static bool OnApplyPlatformFriendResponse(byte[] bytes)
     {
-        if (!(GH_Application.mEnableNet))
+        if (!GH_Application.mEnableNet)
         {
             return false;
         }
