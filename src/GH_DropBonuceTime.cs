@@ -41,7 +41,7 @@ public class GH_DropBonuceTime
 					GH_DropTile tile = null;
 					GH_DropTilesBox box = GH_DropTilesBox.Instance();
 					tile = this.mTilesEmpty[0];
-					int score = (int)GH_DropScoreInfo.mSpaceFillScore;
+					int score = GH_DropScoreInfo.mSpaceFillScore;
 					GH_DropScore.instance.AddScore(score);
 					Vector3 localPos = GH_DropTilesBox.Instance().GetTilePoint(tile.mIndex);
 					localPos.y += GH_DropTilesBox.TILE_SIZE.y * 0.5f;
@@ -51,7 +51,7 @@ public class GH_DropBonuceTime
 					
 					this.mTilesEmpty.RemoveAt(0);
 					GameObject scoreGameObject = null;
-					GH_NoticeTextLuancher.instance.LuanchScore(localPos, ""+ score.ToString(), ref scoreGameObject, tile.GetTileColor(), false, 15f);
+					GH_NoticeTextLuancher.instance.LuanchScore(localPos, score.ToString(), ref scoreGameObject, tile.GetTileColor(), false, 15f);
 				}
 				else
 				{
@@ -108,7 +108,7 @@ public class GH_DropBonuceTime
                     GH_DropScore.instance.AddScore(score);
                     GameObject scoreGameObject = null;
                     Vector3 localPos = GH_PanelScore.instance.mScroePosition.position;
-                    GH_NoticeTextLuancher.instance.LuanchScore(localPos, "" + score.ToString(), ref scoreGameObject, Color.yellow, true, 15f);
+                    GH_NoticeTextLuancher.instance.LuanchScore(localPos, score.ToString(), ref scoreGameObject, Color.yellow, true, 15f);
                     this.mStep = 0;
                     GH_DropLevelLimit.instance.SetStep(this.mStep);
                 }
@@ -145,7 +145,6 @@ public class GH_DropBonuceTime
     /// </summary>
     public bool RandomTurnSkill()
     {
-        bool result = false;
         GH_DropTilesBox box = GH_DropTilesBox.Instance();
 		GH_DropTile tile = null;
 		this.mTilesUnEmpty = box.GetAllTileUnEmpty();
@@ -242,10 +241,10 @@ public class GH_DropBonuceTime
                 {
                     // Time is converted to steps, rounding up. For example, 12 s gives 2.4, which
                     // becomes 3 steps.
-                    float timer1 = GH_DropLevelLimit.instance.currentTime /5.0f ;
-                    if (timer1 % 1 > 0)
-                        timer1 += 1.0f;
-                    this.mStep = (int)timer1;
+                    float steps = GH_DropLevelLimit.instance.currentTime /5.0f ;
+                    if (steps % 1 > 0)
+                        steps += 1.0f;
+                    this.mStep = (int)steps;
                 }
 
                 // With no steps left, the bonus is skipped and empty tiles are refreshed instead.
@@ -282,8 +281,8 @@ public class GH_DropBonuceTime
 	#endregion
 
     protected static GH_DropBonuceTime _instance = null;
-    protected System.Collections.Generic.List<GH_DropTile> mTilesEmpty = new System.Collections.Generic.List<GH_DropTile>();
-    protected System.Collections.Generic.List<GH_DropTile> mTilesUnEmpty = new System.Collections.Generic.List<GH_DropTile>();
+    protected List<GH_DropTile> mTilesEmpty = new List<GH_DropTile>();
+    protected List<GH_DropTile> mTilesUnEmpty = new List<GH_DropTile>();
     protected float mTimeDelta;
     protected bool mEnableAutoFillEmpty;
     protected bool mEnableAutoTurnSkill;

@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using UnityEngine;
 
-public class GH_DropObject : UnityEngine.MonoBehaviour
+public class GH_DropObject : MonoBehaviour
 {
 	public delegate void DropEndDelegate();
 	
@@ -74,7 +74,7 @@ public class GH_DropObject : UnityEngine.MonoBehaviour
 	protected string mFaceAniName = String.Empty;
 	protected bool mPlayFaceAni = false;
 	
-	protected float mRotateTemp;
+	protected float mRotateSwings;
 	
 	protected Transform mTransTemp;
 	
@@ -82,7 +82,7 @@ public class GH_DropObject : UnityEngine.MonoBehaviour
 	protected bool mClickAble = true;
 	protected bool mClickFlag = false;
 	
-	public static int mHoverFlag = 0;
+	public static int mHoverCount = 0;
 	
 	public static int mScaleCount = 0;
 	
@@ -213,11 +213,11 @@ public class GH_DropObject : UnityEngine.MonoBehaviour
 		if(mRotateRun)
 		{
 			mRotateTimeDelta += Time.deltaTime * 20.0f;
-			// The sine swing loses amplitude linearly and stops after mRotateTemp half-periods:
+			// The sine swing loses amplitude linearly and stops after mRotateSwings half-periods:
 			// with the default 10 and 20 radians per second, it lasts about 1.57 seconds.
-			if(mRotateTimeDelta >= Mathf.PI * mRotateTemp)
+			if(mRotateTimeDelta >= Mathf.PI * mRotateSwings)
 			{
-				mRotateTimeDelta = Mathf.PI * mRotateTemp;
+				mRotateTimeDelta = Mathf.PI * mRotateSwings;
 				mRotateRun = false;
 				mRotateTimeDelta = 0.0f;
 				if(mPlayFaceAni)
@@ -227,14 +227,14 @@ public class GH_DropObject : UnityEngine.MonoBehaviour
 				}
 			}
 			
-			float factor = 1.0f - (mRotateTimeDelta / (Mathf.PI * mRotateTemp));
+			float factor = 1.0f - (mRotateTimeDelta / (Mathf.PI * mRotateSwings));
 			mTransTemp.localRotation = Quaternion.AngleAxis(20.0f * Mathf.Sin(mRotateTimeDelta) * factor,Vector3.forward);
 		}
 	}
 	
-	public void DoRotate(float temp=10.0f)
+	public void DoRotate(float swings=10.0f)
 	{
-		mRotateTemp = temp;
+		mRotateSwings = swings;
 		mRotateRun = true;
 	}
 	
@@ -354,7 +354,7 @@ public class GH_DropObject : UnityEngine.MonoBehaviour
 		
 		string sprName = String.Empty;
 		GH_ObjDefine mImageDefine = null;
-		mImageDefine = GetSpriteName(type);
+		mImageDefine = GetObjDefine(type);
 		if(mImageDefine == null)
 		{
 			return false;
@@ -721,7 +721,7 @@ public class GH_DropObject : UnityEngine.MonoBehaviour
 			{
 				
 				GH_ObjDefine mImageDefine = null;
-				mImageDefine = GetSpriteName(mType);
+				mImageDefine = GetObjDefine(mType);
 				if(mEnableRandomFace && mImageDefine != null)
 				{
 					mFaceAni.Play(mImageDefine.mFearRes);
@@ -750,7 +750,7 @@ public class GH_DropObject : UnityEngine.MonoBehaviour
 		if(mTile != null && mTile.IsDangerous())
 		{
 			GH_ObjDefine mImageDefine = null;
-			mImageDefine = GetSpriteName(mType);
+			mImageDefine = GetObjDefine(mType);
 			if(mEnableRandomFace && mImageDefine != null)
 			{
 				mFaceAni.Play(mImageDefine.mFearRes);
@@ -804,7 +804,7 @@ public class GH_DropObject : UnityEngine.MonoBehaviour
 			return;
 		}
 		
-		mHoverFlag ++;
+		mHoverCount ++;
 		
 		GH_GameStageDropDriver.instance.ShowNext(false);
 		if(mHoverMark != null)
@@ -822,18 +822,18 @@ public class GH_DropObject : UnityEngine.MonoBehaviour
 			return;
 		}
 		
-		mHoverFlag --;
+		mHoverCount --;
 		if(mHoverMark)
 		{
 			mHoverMark.gameObject.SetActive(false);
 		}
 		// Hover counts are shared by all pieces, so moving between two pieces does not bring the
 		// next-piece preview back; a click made during the hover stops it from being restored.
-		if(mHoverFlag > 0)
+		if(mHoverCount > 0)
 		{
 			return;
 		}
-		mHoverFlag = 0;
+		mHoverCount = 0;
 		if(!mClickFlag)
 		{
 			GH_GameStageDropDriver.instance.ShowNext();
@@ -927,7 +927,7 @@ public class GH_DropObject : UnityEngine.MonoBehaviour
 		}
 	}
 	
-	public static GH_ObjDefine GetSpriteName(emDropObjecType type)
+	public static GH_ObjDefine GetObjDefine(emDropObjecType type)
 	{
 		GH_ObjDefine mImageDefine = null;
 		GH_ObjDefineManager.instance.Get((int)type,ref mImageDefine);
@@ -992,9 +992,6 @@ public class GH_DropObject : UnityEngine.MonoBehaviour
 			mProtectLayer = value;
 			if(mProtectLayer >= 0)
 			{
-				// This reads back the value just set, so it does not change it; a negative value
-				// stays as given and the mask is left as it was.
-				mProtectLayer = protectLayer;
 				if(mProtectLayer > 0)
 				{
 					mProtectLayerAnimator.gameObject.SetActive(true);

@@ -1897,7 +1897,7 @@ public class GH_GameStageDropDriver
             return;
         }
 
-        GH_DropObject.mHoverFlag = 0;
+        GH_DropObject.mHoverCount = 0;
 
         mNextDrop.SetActive(show);
 
@@ -1989,7 +1989,7 @@ public class GH_GameStageDropDriver
 
         dropObject.mSkillLight.gameObject.SetActive(false);
 
-        GH_ObjDefine rDefine = GH_DropObject.GetSpriteName(mNextType);
+        GH_ObjDefine rDefine = GH_DropObject.GetObjDefine(mNextType);
 
         dropObject.SetInfo(mNextType, emSkillType.st_default);
         

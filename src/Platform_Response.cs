@@ -50,7 +50,7 @@ public class Platform_Response
             }
             else
             {
-                Debug.LogError(("Invalid response func. Platform_Response::OnResponse [" + bytes[0]) + "]");
+                Debug.LogError("Invalid response func. Platform_Response::OnResponse [" + bytes[0] + "]");
             }
         }
         else
@@ -66,7 +66,7 @@ public class Platform_Response
     /// </summary>
     public static bool OnApplyPlatformInfoResponse(byte[] bytes)
     {
-        if (!(GH_Application.mEnablePlatform))
+        if (!GH_Application.mEnablePlatform)
         {
             return false;
         }
@@ -101,9 +101,6 @@ public class Platform_Response
         byte gender = reader.readByte();
         byte param2 = reader.readByte();
 
-
-        _lp.headurl = strHeadUrl;
-
         _lp.SetProperty(emPP.pp_isvip, isVip);
         _lp.SetProperty(emPP.pp_isvipyear, isVipYear);
         _lp.SetProperty(emPP.pp_isvipluxury, isVipLuxury);
@@ -126,7 +123,7 @@ public class Platform_Response
     /// </summary>
     public static bool OnApplyPlatformFriendResponse(byte[] bytes)
     {
-        if (!(GH_Application.mEnableNet))
+        if (!GH_Application.mEnableNet)
         {
             return false;
         }
@@ -150,14 +147,13 @@ public class Platform_Response
             // Friend names pass through TextFilter; head icon URLs are kept as read.
             one.strName = GH_Application.TextFilter(one.strName);
             int lenHeadIcon = reader.readShort(false);
-            string strHeadIcon = reader.readString(lenHeadIcon, true);
-            one.strHeadIconUrl = strHeadIcon;
+            one.strHeadIconUrl = reader.readString(lenHeadIcon, true);
 
             // All six per-friend bytes must be read, even for skipped entries, or the next friend
             // is misread.
-            one.bIsVip = reader.readByte() == 0 ? false : true;
-            one.bIsVipYear = reader.readByte() == 0 ? false : true;
-            one.bIsVipLuxury = reader.readByte() == 0 ? false : true;
+            one.bIsVip = reader.readByte() != 0;
+            one.bIsVipYear = reader.readByte() != 0;
+            one.bIsVipLuxury = reader.readByte() != 0;
             
             one.btVipLevel = reader.readByte();
             one.btParam1 = reader.readByte();
@@ -227,8 +223,8 @@ public class Platform_Response
         reader.readByte();
         // Unlike the other replies, this length is an int rather than a short, and it is read with
         // a different flag.
-        int uinLen = reader.readInt(true);
-        GH_Application.mPFKey = reader.readString(uinLen, true);
+        int keyLen = reader.readInt(true);
+        GH_Application.mPFKey = reader.readString(keyLen, true);
         // Only the key's length is logged, never the key itself.
         Debug.Log("pfkey received, length: " + (GH_Application.mPFKey == null ? 0 : GH_Application.mPFKey.Length));
         return true;
