@@ -48,36 +48,36 @@ public class GH_LocalServerSimulateProcess
 	{
 		GH_ServerPlayer sp = GH_ServerPlayer.Instance();
 		
-		bool takeAlways = false;
+		bool asc = false;
         ZenleDor.ByteStreamWriter sw = new ZenleDor.ByteStreamWriter();
         sw.writeByte((sbyte)EnumServerProtocol.ID_S2C_LOGIN_CMD);        
         
         int uid = 0;
-        sw.writeInt(uid, takeAlways);
+        sw.writeInt(uid, asc);
         int remoteMaxLevelID = sp.currentLevelId;
-        sw.writeInt(remoteMaxLevelID, takeAlways);
+        sw.writeInt(remoteMaxLevelID, asc);
         int daibi = sp.daibi;
-        sw.writeInt(daibi, takeAlways);
+        sw.writeInt(daibi, asc);
         int life = sp.life;
-        sw.writeInt(life, takeAlways);
+        sw.writeInt(life, asc);
         int totalStar = sp.totalStar;
-        sw.writeInt(totalStar, takeAlways);
+        sw.writeInt(totalStar, asc);
         int dalata = sp.nextRefreshDelta;
-		sw.writeInt(dalata, takeAlways);  
+		sw.writeInt(dalata, asc);  
 		int currentNewbieLevel = sp.currentNewbieLevel;
-        sw.writeInt(currentNewbieLevel, takeAlways);
+        sw.writeInt(currentNewbieLevel, asc);
         
         // 转盘信息
         int tmpStorge = 0;
-        sw.writeInt(tmpStorge, takeAlways);
+        sw.writeInt(tmpStorge, asc);
         
         // 奖励状态
         int nowAward = 0;
-        sw.writeInt(nowAward, takeAlways);
+        sw.writeInt(nowAward, asc);
         
         // 转盘次数
         int turnStopTimes = 0;
-        sw.writeInt(turnStopTimes, takeAlways);
+        sw.writeInt(turnStopTimes, asc);
         
         // 总体状态
         int Turn1Time = GH_ServerPlayer.Instance().whellStatus;
@@ -93,17 +93,17 @@ public class GH_LocalServerSimulateProcess
         tmpAll += currentAward;
         tmpAll <<= 1;
         tmpAll += Turn1Time;
-        sw.writeInt(tmpAll, takeAlways);
+        sw.writeInt(tmpAll, asc);
         
         int currentMaxLife = GH_ServerPlayer.Instance().maxLife;
-        sw.writeInt(currentMaxLife, takeAlways);
+        sw.writeInt(currentMaxLife, asc);
         
         int item8013BuyCount = sp.GetItemBuyCountToday(8013);
-        sw.writeInt(item8013BuyCount, takeAlways);
+        sw.writeInt(item8013BuyCount, asc);
         int item8010BuyCount = sp.GetItemBuyCountToday(8010);
-        sw.writeInt(item8010BuyCount, takeAlways);
+        sw.writeInt(item8010BuyCount, asc);
         int item8000BuyCount = sp.GetItemBuyCountToday(8000);
-        sw.writeInt(item8000BuyCount, takeAlways);
+        sw.writeInt(item8000BuyCount, asc);
         
         // 关卡头
         byte levelVer = 0;
@@ -113,9 +113,9 @@ public class GH_LocalServerSimulateProcess
 		
         // 关卡
 	    int levelNum = sp.currentLevelId;
-        sw.writeInt(levelNum, takeAlways);  
+        sw.writeInt(levelNum, asc);  
         short levelExtend = (short)0;
-        sw.writeShort(levelExtend, takeAlways);  
+        sw.writeShort(levelExtend, asc);  
 		        
         int levelID = 1;
         int maxScore = 0;
@@ -138,9 +138,9 @@ public class GH_LocalServerSimulateProcess
                 maxStar = 0;
             }   
             
-            sw.writeInt(levelID, takeAlways);
-	        sw.writeInt(maxScore, takeAlways);
-	        sw.writeInt(maxStar, takeAlways);  
+            sw.writeInt(levelID, asc);
+	        sw.writeInt(maxScore, asc);
+	        sw.writeInt(maxStar, asc);  
 	        
 	        ++levelID;
         }
@@ -153,15 +153,15 @@ public class GH_LocalServerSimulateProcess
         
         List<GH_SP_ItemInfo> itemList = sp.GetAllItem();
         levelNum = itemList.Count;   
-        sw.writeInt(levelNum, takeAlways);  
+        sw.writeInt(levelNum, asc);  
         levelExtend = (short)0;
-        sw.writeShort(levelExtend, takeAlways); 
+        sw.writeShort(levelExtend, asc); 
         
         // 物品
         for(int i = 0, num = itemList.Count; i < num; ++i)
         {
-            sw.writeInt(itemList[i].mItemId, takeAlways);
-            sw.writeInt(itemList[i].mItemCount, takeAlways);  
+            sw.writeInt(itemList[i].mItemId, asc);
+            sw.writeInt(itemList[i].mItemCount, asc);  
         }
 		
 		var buff = sw.getBuffer();
@@ -176,7 +176,7 @@ public class GH_LocalServerSimulateProcess
 	/// </summary>
 	public static bool OnLevelEnter(byte[] bytes)
 	{
-        bool takeAlways = false;
+        bool asc = false;
 	    GH_ServerPlayer sp = GH_ServerPlayer.Instance();
 		ZenleDor.ByteStreamWriter sw = new ZenleDor.ByteStreamWriter();
         sw.writeByte((sbyte)EnumServerProtocol.ID_S2C_LEVEL_ENTER_CMD);
@@ -190,15 +190,15 @@ public class GH_LocalServerSimulateProcess
         {
             sp.life -= 3;
         }
-        sw.writeInt(result, takeAlways);  
+        sw.writeInt(result, asc);  
         int effectActivity = 0;
-        sw.writeInt(effectActivity, takeAlways);  
+        sw.writeInt(effectActivity, asc);  
         int life = sp.life;
-        sw.writeInt(life, takeAlways);  
+        sw.writeInt(life, asc);  
         int nextLifeDelta = sp.nextRefreshDelta;
-        sw.writeInt(nextLifeDelta, takeAlways);  
+        sw.writeInt(nextLifeDelta, asc);  
         int totalEnter = 1;
-        sw.writeInt(totalEnter, takeAlways);   
+        sw.writeInt(totalEnter, asc);   
         
         var buff = sw.getBuffer();
         GH_LocalServerSimulate.PostMessage(buff);   
@@ -214,7 +214,7 @@ public class GH_LocalServerSimulateProcess
 	public static bool OnBonusInfo(byte[] bytes)
 	{
 		GH_ServerPlayer sp = GH_ServerPlayer.Instance();
-        bool takeAlways = false;
+        bool asc = false;
 	    
 	    ZenleDor.ByteStreamReader sr = new ZenleDor.ByteStreamReader(bytes);
 	    // Skips the two leading header bytes, the same as in every other reader in this file.
@@ -229,7 +229,7 @@ public class GH_LocalServerSimulateProcess
 		ZenleDor.ByteStreamWriter sw = new ZenleDor.ByteStreamWriter();
         sw.writeByte((sbyte)EnumServerProtocol.ID_S2C_APPLY_BONUS_CMD);
         
-        sw.writeInt(bonusStatus, takeAlways);  
+        sw.writeInt(bonusStatus, asc);  
         switch(bonusStatus)
         {
         	case 1:
@@ -266,14 +266,14 @@ public class GH_LocalServerSimulateProcess
 				int mediumAS = GH_ServerPlayer.GetStarCount(levelId, (int)(score * (1 + appreciatedRate1 * 0.01f)));
 				int adsAS = GH_ServerPlayer.GetStarCount(levelId, (int)(score * (1 + appreciatedRate2 * 0.01f)));
 				
-				sw.writeInt(bonusCost, takeAlways);  
-				sw.writeInt(appreciatedRate1, takeAlways);  
-				sw.writeInt(bonus2Cost, takeAlways);  
-				sw.writeInt(appreciatedRate2, takeAlways);  
+				sw.writeInt(bonusCost, asc);  
+				sw.writeInt(appreciatedRate1, asc);  
+				sw.writeInt(bonus2Cost, asc);  
+				sw.writeInt(appreciatedRate2, asc);  
 				
-				sw.writeInt(normalAS, takeAlways);  
-				sw.writeInt(mediumAS, takeAlways);  
-				sw.writeInt(adsAS, takeAlways);  
+				sw.writeInt(normalAS, asc);  
+				sw.writeInt(mediumAS, asc);  
+				sw.writeInt(adsAS, asc);  
 				
         	}
         	break;
@@ -297,8 +297,8 @@ public class GH_LocalServerSimulateProcess
 	            // sent even when no item was consumed, and itemUseSuccess then stays -1.
 	            rightAwardCount = (int)(score * (GH_ServerPlayer.mLastASRate2 * 0.01f));
         		
-				sw.writeInt(itemUseSuccess, takeAlways);  
-				sw.writeInt(rightAwardCount, takeAlways);   
+				sw.writeInt(itemUseSuccess, asc);  
+				sw.writeInt(rightAwardCount, asc);   
         	}  
         	break;
         }
@@ -335,7 +335,7 @@ public class GH_LocalServerSimulateProcess
 	    {
 	        return false;
 	    }
-        bool takeAlways = false;
+        bool asc = false;
         
         GH_ServerPlayer sp = GH_ServerPlayer.Instance();
 		ZenleDor.ByteStreamWriter sw = new ZenleDor.ByteStreamWriter();
@@ -383,21 +383,21 @@ public class GH_LocalServerSimulateProcess
             }
         }
         
-        sw.writeInt(result, takeAlways);  
-        sw.writeInt(isFirstHighScore, takeAlways);  
-        sw.writeInt(isFirstComplete, takeAlways);  
-        sw.writeInt(maxScore, takeAlways);  
-        sw.writeInt(current_score, takeAlways);  
-        sw.writeInt(star, takeAlways);  
+        sw.writeInt(result, asc);  
+        sw.writeInt(isFirstHighScore, asc);  
+        sw.writeInt(isFirstComplete, asc);  
+        sw.writeInt(maxScore, asc);  
+        sw.writeInt(current_score, asc);  
+        sw.writeInt(star, asc);  
         // Token and life rewards are applied before being echoed, so the later fields report the
         // totals after the reward.
         sp.daibi += token; 
-        sw.writeInt(token, takeAlways);  
+        sw.writeInt(token, asc);  
         sp.life += life;
         int currentLife = sp.life;
-        sw.writeInt(currentLife, takeAlways);  
+        sw.writeInt(currentLife, asc);  
         int totalStar = sp.totalStar;
-        sw.writeInt(totalStar, takeAlways);  
+        sw.writeInt(totalStar, asc);  
         int nextLevelId = GH_LocalPlayer.Instance().maxLevelID;
         // The next level opens only when the level just cleared is the current highest. Replaying
         // an earlier level leaves maxLevelID and currentLevelId unchanged.
@@ -407,10 +407,10 @@ public class GH_LocalServerSimulateProcess
             nextLevelId = GH_LocalPlayer.Instance().maxLevelID;
             sp.currentLevelId = nextLevelId;
         }
-        sw.writeInt(nextLevelId, takeAlways);  
-        sw.writeInt(life, takeAlways);   
+        sw.writeInt(nextLevelId, asc);  
+        sw.writeInt(life, asc);   
         int currentTokenCount = sp.daibi;
-        sw.writeInt(currentTokenCount, takeAlways);   
+        sw.writeInt(currentTokenCount, asc);   
         
         int shuangbeiCount = 0;
         GH_SP_ItemInfo shuangbeiItem = null;
@@ -418,7 +418,7 @@ public class GH_LocalServerSimulateProcess
         // checked.
         sp.GetItemInfo((int)EnumItemType.shuangbei, ref shuangbeiItem);
         shuangbeiCount = shuangbeiItem.mItemCount;
-        sw.writeInt(shuangbeiCount, takeAlways);   
+        sw.writeInt(shuangbeiCount, asc);   
         
         var buff = sw.getBuffer();
         GH_LocalServerSimulate.PostMessage(buff);   
@@ -435,7 +435,7 @@ public class GH_LocalServerSimulateProcess
 	    sr.readByte();
 	    sr.readByte();
 	    
-        bool takeAlways = false;
+        bool asc = false;
         
         GH_ServerPlayer sp = GH_ServerPlayer.Instance();
 	    int itemType = sr.readInt(false); 
@@ -662,7 +662,7 @@ public class GH_LocalServerSimulateProcess
 	    ZenleDor.ByteStreamReader sr = new ZenleDor.ByteStreamReader(bytes);
 	    sr.readByte();
 	    sr.readByte();
-        bool takeAlways = false;
+        bool asc = false;
         
         GH_ServerPlayer sp = GH_ServerPlayer.Instance();
 	    int itemType = sr.readInt(false);  
@@ -709,15 +709,15 @@ public class GH_LocalServerSimulateProcess
 	    
 		ZenleDor.ByteStreamWriter sw = new ZenleDor.ByteStreamWriter();
         sw.writeByte((sbyte)EnumServerProtocol.ID_S2C_ITEM_USE_CMD);
-        sw.writeInt(result, takeAlways);  
-        sw.writeInt(itemType, takeAlways);  
-        sw.writeInt(itemLeft, takeAlways);  
+        sw.writeInt(result, asc);  
+        sw.writeInt(itemType, asc);  
+        sw.writeInt(itemLeft, asc);  
         int currentTokenCount = sp.daibi;
-        sw.writeInt(currentTokenCount, takeAlways); 
+        sw.writeInt(currentTokenCount, asc); 
         int currentLife = sp.life;
-        sw.writeInt(currentLife, takeAlways); 
+        sw.writeInt(currentLife, asc); 
         int currentMaxLife = sp.maxLife;
-        sw.writeInt(currentMaxLife, takeAlways); 
+        sw.writeInt(currentMaxLife, asc); 
 
         var buff = sw.getBuffer();
         GH_LocalServerSimulate.PostMessage(buff);   
@@ -727,7 +727,7 @@ public class GH_LocalServerSimulateProcess
 	
 	public static bool OnItemInfoApply(byte[] bytes)
 	{	    
-        bool takeAlways = false;
+        bool asc = false;
         
 	    ZenleDor.ByteStreamReader sr = new ZenleDor.ByteStreamReader(bytes);
 	    sr.readByte();
@@ -743,8 +743,8 @@ public class GH_LocalServerSimulateProcess
 	    
 		ZenleDor.ByteStreamWriter sw = new ZenleDor.ByteStreamWriter();
         sw.writeByte((sbyte)EnumServerProtocol.ID_S2C_ITEM_INFO_APPLY_CMD);        
-        sw.writeInt(itemId, takeAlways);  
-        sw.writeInt(cost, takeAlways);   
+        sw.writeInt(itemId, asc);  
+        sw.writeInt(cost, asc);   
         
         var buff = sw.getBuffer();
         GH_LocalServerSimulate.PostMessage(buff);   
@@ -758,15 +758,15 @@ public class GH_LocalServerSimulateProcess
 	public static bool OnLifeRecover(byte[] bytes)
 	{
 		GH_ServerPlayer sp = GH_ServerPlayer.Instance();
-        bool takeAlways = false;
+        bool asc = false;
         
 		ZenleDor.ByteStreamWriter sw = new ZenleDor.ByteStreamWriter();
         sw.writeByte((sbyte)EnumServerProtocol.ID_S2C_LIFE_RECOVER_CMD);        
         int life = sp.life;
-        sw.writeInt(life, takeAlways);  
+        sw.writeInt(life, asc);  
         
         int nextLifeDelta = sp.nextRefreshDelta;
-        sw.writeInt(nextLifeDelta, takeAlways);  
+        sw.writeInt(nextLifeDelta, asc);  
         
         var buff = sw.getBuffer();
         GH_LocalServerSimulate.PostMessage(buff);  
@@ -790,7 +790,7 @@ public class GH_LocalServerSimulateProcess
         int delta = 0;
 	    int status = 0;
 	    int extend = 0;
-	    bool takeAlways = false;
+	    bool asc = false;
         switch ((EnumPurchaseOpType)type)
         {
             // Info queries only report configured prices. They change no player state and return
@@ -804,26 +804,26 @@ public class GH_LocalServerSimulateProcess
 							status = 4;
 					        sw1.writeByte((sbyte)EnumServerProtocol.ID_S2C_PURCHASE_CMD);
 					        sw1.writeByte((sbyte)type);
-					        sw1.writeInt(subType, takeAlways);  
-					        sw1.writeInt(status, takeAlways);  
-					        sw1.writeInt(delta, takeAlways);  
-					        sw1.writeInt(extend, takeAlways);  
+					        sw1.writeInt(subType, asc);  
+					        sw1.writeInt(status, asc);  
+					        sw1.writeInt(delta, asc);  
+					        sw1.writeInt(extend, asc);  
 					        
-					        sw1.writeInt(GH_ServerConfig.mTokenCount1, takeAlways);  
-					        sw1.writeInt(GH_ServerConfig.mTokenCost1, takeAlways);  
-					        sw1.writeInt(0, takeAlways);  
+					        sw1.writeInt(GH_ServerConfig.mTokenCount1, asc);  
+					        sw1.writeInt(GH_ServerConfig.mTokenCost1, asc);  
+					        sw1.writeInt(0, asc);  
 					        
-					        sw1.writeInt(GH_ServerConfig.mTokenCount2, takeAlways);  
-					        sw1.writeInt(GH_ServerConfig.mTokenCost2, takeAlways);  
-					        sw1.writeInt(0, takeAlways);  
+					        sw1.writeInt(GH_ServerConfig.mTokenCount2, asc);  
+					        sw1.writeInt(GH_ServerConfig.mTokenCost2, asc);  
+					        sw1.writeInt(0, asc);  
 					        
-					        sw1.writeInt(GH_ServerConfig.mTokenCount3, takeAlways);  
-					        sw1.writeInt(GH_ServerConfig.mTokenCost3, takeAlways);  
-					        sw1.writeInt(0, takeAlways);  
+					        sw1.writeInt(GH_ServerConfig.mTokenCount3, asc);  
+					        sw1.writeInt(GH_ServerConfig.mTokenCost3, asc);  
+					        sw1.writeInt(0, asc);  
 					        
-					        sw1.writeInt(GH_ServerConfig.mTokenCount4, takeAlways);  
-					        sw1.writeInt(GH_ServerConfig.mTokenCost4, takeAlways);  
-					        sw1.writeInt(0, takeAlways);  
+					        sw1.writeInt(GH_ServerConfig.mTokenCount4, asc);  
+					        sw1.writeInt(GH_ServerConfig.mTokenCost4, asc);  
+					        sw1.writeInt(0, asc);  
 					        
 					        var buff1 = sw1.getBuffer();
 					        GH_LocalServerSimulate.PostMessage(buff1);   	
@@ -835,14 +835,14 @@ public class GH_LocalServerSimulateProcess
 							status = 1;
 					        sw1.writeByte((sbyte)EnumServerProtocol.ID_S2C_PURCHASE_CMD);
 					        sw1.writeByte((sbyte)type);
-					        sw1.writeInt(subType, takeAlways);  
-					        sw1.writeInt(status, takeAlways);  
-					        sw1.writeInt(delta, takeAlways);  
-					        sw1.writeInt(extend, takeAlways);  
+					        sw1.writeInt(subType, asc);  
+					        sw1.writeInt(status, asc);  
+					        sw1.writeInt(delta, asc);  
+					        sw1.writeInt(extend, asc);  
 					        
-					        sw1.writeInt(1, takeAlways);  
-					        sw1.writeInt(GH_ServerConfig.mLifeCost, takeAlways);  
-					        sw1.writeInt(0, takeAlways);  
+					        sw1.writeInt(1, asc);  
+					        sw1.writeInt(GH_ServerConfig.mLifeCost, asc);  
+					        sw1.writeInt(0, asc);  
 					        
 					        var buff1 = sw1.getBuffer();
 					        GH_LocalServerSimulate.PostMessage(buff1);   	
@@ -880,10 +880,10 @@ public class GH_LocalServerSimulateProcess
 						ZenleDor.ByteStreamWriter sw = new ZenleDor.ByteStreamWriter();
 				        sw.writeByte((sbyte)EnumServerProtocol.ID_S2C_PURCHASE_CMD);
 				        sw.writeByte((sbyte)type);
-				        sw.writeInt(subType, takeAlways);  
-				        sw.writeInt(totalPrice, takeAlways);  
-				        sw.writeInt(delta, takeAlways);  
-				        sw.writeInt(extend, takeAlways);  
+				        sw.writeInt(subType, asc);  
+				        sw.writeInt(totalPrice, asc);  
+				        sw.writeInt(delta, asc);  
+				        sw.writeInt(extend, asc);  
 				        
 				        var buff = sw.getBuffer();
 				        GH_LocalServerSimulate.PostMessage(buff);      
@@ -904,10 +904,10 @@ public class GH_LocalServerSimulateProcess
 						ZenleDor.ByteStreamWriter sw1 = new ZenleDor.ByteStreamWriter();
 				        sw1.writeByte((sbyte)EnumServerProtocol.ID_S2C_PURCHASE_CMD);
 				        sw1.writeByte((sbyte)type);
-				        sw1.writeInt(subType, takeAlways);  
-				        sw1.writeInt(totalPrice, takeAlways);  
-				        sw1.writeInt(delta, takeAlways);  
-				        sw1.writeInt(extend, takeAlways);  
+				        sw1.writeInt(subType, asc);  
+				        sw1.writeInt(totalPrice, asc);  
+				        sw1.writeInt(delta, asc);  
+				        sw1.writeInt(extend, asc);  
 				        
 				        var buff1 = sw1.getBuffer();
 				        GH_LocalServerSimulate.PostMessage(buff1);     
@@ -927,10 +927,10 @@ public class GH_LocalServerSimulateProcess
 						ZenleDor.ByteStreamWriter sw2 = new ZenleDor.ByteStreamWriter();
 				        sw2.writeByte((sbyte)EnumServerProtocol.ID_S2C_PURCHASE_CMD);
 				        sw2.writeByte((sbyte)type);
-				        sw2.writeInt(subType, takeAlways);  
-				        sw2.writeInt(totalPrice, takeAlways);  
-				        sw2.writeInt(delta, takeAlways);  
-				        sw2.writeInt(extend, takeAlways);  
+				        sw2.writeInt(subType, asc);  
+				        sw2.writeInt(totalPrice, asc);  
+				        sw2.writeInt(delta, asc);  
+				        sw2.writeInt(extend, asc);  
 				        
 				        var buff2 = sw2.getBuffer();
 				        GH_LocalServerSimulate.PostMessage(buff2);     
@@ -953,10 +953,10 @@ public class GH_LocalServerSimulateProcess
 						ZenleDor.ByteStreamWriter sw3 = new ZenleDor.ByteStreamWriter();
 				        sw3.writeByte((sbyte)EnumServerProtocol.ID_S2C_PURCHASE_CMD);
 				        sw3.writeByte((sbyte)type);
-				        sw3.writeInt(subType, takeAlways);  
-				        sw3.writeInt(totalPrice, takeAlways);  
-				        sw3.writeInt(delta, takeAlways);  
-				        sw3.writeInt(extend, takeAlways);  
+				        sw3.writeInt(subType, asc);  
+				        sw3.writeInt(totalPrice, asc);  
+				        sw3.writeInt(delta, asc);  
+				        sw3.writeInt(extend, asc);  
 				        
 				        var buff3 = sw3.getBuffer();
 				        GH_LocalServerSimulate.PostMessage(buff3);     
@@ -1034,7 +1034,7 @@ public class GH_LocalServerSimulateProcess
 	                }
 	            }
 	            // The flag passed here is the local result, which is false, the same value the
-	            // other handlers pass as takeAlways.
+	            // other handlers pass as asc.
 	            sw.writeInt(type, result); 
 	            sw.writeInt(nextShowLevel, result); 
 	            if(nextShowLevel == 1)
@@ -1225,7 +1225,7 @@ public class GH_LocalServerSimulateProcess
 	/// </summary>
 	public static bool OnNewbieFinished(byte[] bytes)
 	{
-		bool takeAlways = false;
+		bool asc = false;
 	    ZenleDor.ByteStreamReader sr = new ZenleDor.ByteStreamReader(bytes);
 	    sr.readByte();
 	    sr.readByte();
@@ -1236,7 +1236,7 @@ public class GH_LocalServerSimulateProcess
 	    ZenleDor.ByteStreamWriter sw = new ZenleDor.ByteStreamWriter();
 	    sw.writeByte((sbyte)EnumServerProtocol.ID_S2C_NEWBIE_FINISHED_CMD);
 	    int result = 1;
-	    sw.writeInt(result, takeAlways);  
+	    sw.writeInt(result, asc);  
 	    
         var buff1 = sw.getBuffer();
         GH_LocalServerSimulate.PostMessage(buff1); 
@@ -1246,7 +1246,7 @@ public class GH_LocalServerSimulateProcess
 	
 	public static bool OnApplyShopStatusInfo(byte[] bytes)
 	{
-        bool takeAlways = false;
+        bool asc = false;
 	    ZenleDor.ByteStreamReader sr = new ZenleDor.ByteStreamReader(bytes);
 	    sr.readByte();
 	    sr.readByte();
@@ -1264,14 +1264,14 @@ public class GH_LocalServerSimulateProcess
         {
             leftSec = 864000 - leftSec;
         }
-	    sw.writeInt(0, takeAlways);
-	    sw.writeInt(leftSec, takeAlways);
+	    sw.writeInt(0, asc);
+	    sw.writeInt(leftSec, asc);
         int item8013BuyCount = sp.GetItemBuyCountToday(8013);
-        sw.writeInt(item8013BuyCount, takeAlways);
+        sw.writeInt(item8013BuyCount, asc);
         int item8010BuyCount = sp.GetItemBuyCountToday(8010);
-        sw.writeInt(item8010BuyCount, takeAlways);
+        sw.writeInt(item8010BuyCount, asc);
         int item8000BuyCount = sp.GetItemBuyCountToday(8000);
-        sw.writeInt(item8000BuyCount, takeAlways);
+        sw.writeInt(item8000BuyCount, asc);
 	    
         var buff1 = sw.getBuffer();
         GH_LocalServerSimulate.PostMessage(buff1); 
