@@ -80,20 +80,20 @@ public class GH_LocalServerSimulateProcess
         sw.writeInt(turnStopTimes, asc);
         
         // 总体状态
-        int Turn1Time = GH_ServerPlayer.Instance().whellStatus;
-        int currentAward = GH_ServerPlayer.Instance().awardStatus;
-        int Login1 = GH_ServerPlayer.Instance().loginStatus;
+        int wheelStatus = GH_ServerPlayer.Instance().whellStatus;
+        int awardStatus = GH_ServerPlayer.Instance().awardStatus;
+        int loginStatus = GH_ServerPlayer.Instance().loginStatus;
         
         // Packs three statuses into one int, with login in bit 2, award in bit 1 and wheel in bit
         // 0. For example, login 1, award 0 and wheel 1 give 0b101 = 5. Each status fits in its own
         // bit only while it is 0 or 1.
-        int tmpAll = 0;
-        tmpAll += Login1;  
-        tmpAll <<= 1;
-        tmpAll += currentAward;
-        tmpAll <<= 1;
-        tmpAll += Turn1Time;
-        sw.writeInt(tmpAll, asc);
+        int statusBits = 0;
+        statusBits += loginStatus;  
+        statusBits <<= 1;
+        statusBits += awardStatus;
+        statusBits <<= 1;
+        statusBits += wheelStatus;
+        sw.writeInt(statusBits, asc);
         
         int currentMaxLife = GH_ServerPlayer.Instance().maxLife;
         sw.writeInt(currentMaxLife, asc);

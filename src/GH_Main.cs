@@ -27,26 +27,26 @@ public class GH_Main : MonoBehaviour {
 
 	void Start () {
 		GH_GameDropLevelInfo level = GH_GameStageDropDriver.instance.currentLevel;
-		GH_DropTemplate_Ref temp = GH_DropTemplate_Ref.instance;
+		GH_DropTemplate_Ref templates = GH_DropTemplate_Ref.instance;
 
 		// The pools outlive the scene: their old objects are forgotten and each gets this scene's
 		// template and parent.
 		GH_GameObjectManager.Instance().ClearAll();
-		AddAllocater(GH_AllocaterName.DropObject, temp.mDropObject, new GH_GOM_Func_Common());
-		AddAllocater(GH_AllocaterName.DropStar, temp.mDropStar, new GH_GOM_Func_Common());
-		AddAllocater(GH_AllocaterName.DropTileObject, temp.mDropTileObject, new GH_GOM_Func_Common());
-		AddAllocater(GH_AllocaterName.DropSceneMoveable, temp.mDropSceneMoveable, new GH_GOM_Func_Common());
-		AddAllocater(GH_AllocaterName.DropBulletObject, temp.mDropBulletObject, new GH_GOM_Func_Common());
-		AddAllocater(GH_AllocaterName.UpDownBubble, temp.mUpDownBubble, new GH_GOM_Func_Common());
-		AddAllocater(GH_AllocaterName.RowLight, temp.mRowLight, new GH_GOM_Func_Common());
-		AddAllocater(GH_AllocaterName.ColumnLight, temp.mColumnLight, new GH_GOM_Func_Common());
-		AddAllocater(GH_AllocaterName.BombExplode, temp.mBombExplode, new GH_GOM_Func_Common());
-		AddAllocater(GH_AllocaterName.Tk2dSpriteAnimation, temp.mTk2dSpriteAnimation, new GH_GOM_Func_Common());
-		AddAllocater(GH_AllocaterName.NoticeSprite, temp.mNoticeSprite, new GH_GOM_Func_Common());
-		AddAllocater(GH_AllocaterName.NoticeScore, temp.mNoticeScore, new GH_GOM_Func_Common());
-		AddAllocater(GH_AllocaterName.ComboNotice, temp.mComboNotice, new GH_GOM_Func_Common());
-		AddAllocater(GH_AllocaterName.DeadObj, temp.mDeadObj, new GH_GOM_Func_Common());
-		AddAllocater(GH_AllocaterName.BezierSprite, temp.mBezierSprite, new GH_GOM_Func_BezierSprite());
+		AddAllocater(GH_AllocaterName.DropObject, templates.mDropObject, new GH_GOM_Func_Common());
+		AddAllocater(GH_AllocaterName.DropStar, templates.mDropStar, new GH_GOM_Func_Common());
+		AddAllocater(GH_AllocaterName.DropTileObject, templates.mDropTileObject, new GH_GOM_Func_Common());
+		AddAllocater(GH_AllocaterName.DropSceneMoveable, templates.mDropSceneMoveable, new GH_GOM_Func_Common());
+		AddAllocater(GH_AllocaterName.DropBulletObject, templates.mDropBulletObject, new GH_GOM_Func_Common());
+		AddAllocater(GH_AllocaterName.UpDownBubble, templates.mUpDownBubble, new GH_GOM_Func_Common());
+		AddAllocater(GH_AllocaterName.RowLight, templates.mRowLight, new GH_GOM_Func_Common());
+		AddAllocater(GH_AllocaterName.ColumnLight, templates.mColumnLight, new GH_GOM_Func_Common());
+		AddAllocater(GH_AllocaterName.BombExplode, templates.mBombExplode, new GH_GOM_Func_Common());
+		AddAllocater(GH_AllocaterName.Tk2dSpriteAnimation, templates.mTk2dSpriteAnimation, new GH_GOM_Func_Common());
+		AddAllocater(GH_AllocaterName.NoticeSprite, templates.mNoticeSprite, new GH_GOM_Func_Common());
+		AddAllocater(GH_AllocaterName.NoticeScore, templates.mNoticeScore, new GH_GOM_Func_Common());
+		AddAllocater(GH_AllocaterName.ComboNotice, templates.mComboNotice, new GH_GOM_Func_Common());
+		AddAllocater(GH_AllocaterName.DeadObj, templates.mDeadObj, new GH_GOM_Func_Common());
+		AddAllocater(GH_AllocaterName.BezierSprite, templates.mBezierSprite, new GH_GOM_Func_BezierSprite());
 
 		GH_GameStageDropDriver.mLevelCount = new GH_LevelCount();
 		GH_GameStageDropDriver.mLevelCount.mLevelID = level.mLevelID;

@@ -24,7 +24,7 @@ public class GH_SpriteNumber : MonoBehaviour {
         }
         int len = 0;
         len = GetNumLength(num);
-        int a = 0;
+        int digit = 0;
         float totalLen = 0.0f;
         float boundsLen = 0.0f;
         // Goes from the highest slot down, so digits are laid out left to right. Example: 307
@@ -32,8 +32,8 @@ public class GH_SpriteNumber : MonoBehaviour {
         for (int i = mSprs.Length - 1; i >= 0; --i) {
             if (i < len) {
                 mSprs[i].gameObject.SetActive(true);
-                a = num % (int)Mathf.Pow(10, i + 1) / (int)Mathf.Pow(10, i);
-                mSprs[i].SetSprite(mPrefix + string.Empty + a);                
+                digit = num % (int)Mathf.Pow(10, i + 1) / (int)Mathf.Pow(10, i);
+                mSprs[i].SetSprite(mPrefix + string.Empty + digit);                
                 boundsLen = mSprs[i].CurrentSprite.GetBounds().size.x;
                 mSprs[i].gameObject.transform.localPosition = new Vector3(totalLen, 0.0f, 0.0f);
                 totalLen += boundsLen + mTextPadding;

@@ -184,7 +184,7 @@ public class Mobile_Response
     }
 	
     /// <summary>
-    /// Layout: command byte, result, item type, sign param, total, content, count. The mask is
+    /// Layout: command byte, result, result type, sign param, total, content, count. The mask is
     /// lowered first so that error replies leave the UI usable.
     /// </summary>
     public static bool OnSigninResponse(byte[] bytes)
@@ -194,8 +194,8 @@ public class Mobile_Response
         bool asc = false;
         reader.readByte();//mProtocol
 
-        int wheelSpinResult = reader.readInt(asc);
-        int item_type = reader.readInt(asc);
+        int signResult = reader.readInt(asc);
+        int resultType = reader.readInt(asc);
         int signParam = reader.readInt(asc);
         int signTotal = reader.readInt(asc);
         int signContent = reader.readInt(asc);
@@ -203,14 +203,14 @@ public class Mobile_Response
 
         // -1 shows a notice and -2 requests purchase info; any other negative result is ignored
         // silently.
-        if(wheelSpinResult < 0)
+        if(signResult < 0)
         {
             GameObject ref_obj_error = null;
-            if(wheelSpinResult == -1)
+            if(signResult == -1)
             {
                 GH_NoticeTextLuancher.instance.Luanch(Vector2.zero, "Invalid apply!", ref ref_obj_error);
             }
-            else if (wheelSpinResult == -2)
+            else if (signResult == -2)
             {
                 Net_Post.OnPurchaseInfoApply((int)emNAT.nat_daibi);
             }
@@ -218,7 +218,7 @@ public class Mobile_Response
         }
 
         GameObject ref_obj = null;
-        switch ((emSigninResultType)item_type)
+        switch ((emSigninResultType)resultType)
         {
             case emSigninResultType.rt_no_award:
 
@@ -291,7 +291,7 @@ public class Mobile_Response
                 if (GH_ButtonSigninEnter.instance != null)
                     GH_ButtonSigninEnter.instance.mBumpEffect.enableEffect = false;
                 break;
-            // For an unknown item type nothing is shown and false is returned.
+            // For an unknown result type nothing is shown and false is returned.
             default:
                 return false;
         }
