@@ -71,7 +71,6 @@ public class GH_BulletObject : MonoBehaviour {
 	{
 		// Deactivates first so the bullet returns to the free state before the skill fires.
 		this.gameObject.SetActive(false);
-		bool isFire = false;
 		
 		// The skill acts on whatever tile is in focus, so the target tile is set as focus before
 		// firing.
@@ -81,11 +80,11 @@ public class GH_BulletObject : MonoBehaviour {
 		int bomb = UnityEngine.Random.Range(0,2);
 		if(bomb == 0)
 		{
-			isFire = GH_DropSkillClick.FireSkillItem(8003, true, true);
+			GH_DropSkillClick.FireSkillItem(8003, true, true);
 		}
 		else
 		{
-			isFire = GH_DropSkillClick.FireSkillItem(8001, true, true);
+			GH_DropSkillClick.FireSkillItem(8001, true, true);
 		}
 		
 	

@@ -75,7 +75,6 @@ public class GH_PanelGameRank : MonoBehaviour
 
     public void CalculateScrollContentLength()
     {
-        int index = GH_LocalPlayer.Instance().mMapFriendInfo.Count;
         tk2dUIScrollableArea cs = mScrollObj.GetComponent<tk2dUIScrollableArea>();
         cs.MeasureContentLength();
     }

@@ -48,9 +48,6 @@ public class GH_PanelStep : MonoBehaviour {
             step = mMax;
         }
 
-        Vector3 pos = Vector3.zero;
-        bool set = false;
-
         for (int i = 0; i < mMax; ++i)
         {
             if (i < step)
@@ -91,12 +88,6 @@ public class GH_PanelStep : MonoBehaviour {
 			else
 			{
                 mActiveStep[i].SetActive(false);
-
-                if (!set)
-                {
-                    pos = mActiveStep[i].transform.localPosition;
-                    set = true;
-                }
 			}
         }
     }

@@ -45,7 +45,6 @@ public class MobilePay : MonoBehaviour
 	//充值成功后
 	public static void AddItemToPlayer()
 	{
-		GH_LocalPlayer lp = GH_LocalPlayer.Instance();
 		GH_ServerPlayer sp = GH_ServerPlayer.Instance();
 		GH_LocalPlayer localPlayer = GH_LocalPlayer.Instance();
 		GH_SP_ItemInfo ii = null;

@@ -250,7 +250,6 @@ public class Mobile_Response
 
                 int awardDaibi = reader.readInt(asc);
                 int awardItemID = reader.readInt(asc);
-                UnityEngine.GameObject ref_getaward = null;
                 GH_LocalPlayer lc = null;
                 lc = GH_LocalPlayer.Instance();
                 // Values from 8000 up are item ids and add one of that item to both server and
