@@ -1018,7 +1018,7 @@ public class GH_LocalServerSimulateProcess
 	    int nextShowLevel = 0;
 	    switch(type)
 	    {
-	        case 1:
+	        case (int)emLockLevelOp.lho_applyInfo:
 	        {
 	            int currentTryLevel = sp.currentLevelId;
 	            LockInfo li = null;
@@ -1060,7 +1060,7 @@ public class GH_LocalServerSimulateProcess
 	            GH_LocalServerSimulate.PostMessage(buff); 
 	        }
 	            break;
-	        case 2:
+	        case (int)emLockLevelOp.lho_opLifeUnlock:
 	        {
 	            int currentTryLevel = sp.currentLevelId;
 	            nextShowLevel = 0;
@@ -1080,7 +1080,7 @@ public class GH_LocalServerSimulateProcess
 	            {
 		            switch(unLockType)
 		            {
-		                case 1:
+		                case (int)emLockLevelInfo.li_unlockOp:
 		                    // Unlock way 1 counts one attempt per elapsed cooldown. Reaching
 		                    // focusCount unlocks the level and resets the counter and timer. Below
 		                    // that count the cooldown restarts and the wait is reported in
@@ -1114,7 +1114,7 @@ public class GH_LocalServerSimulateProcess
 		                        nextShowLevel = 0;
 		                    }
 		                    break;
-		                case 2:
+		                case (int)emLockLevelInfo.li_platformUnlock:
 		                    // Unlock way 2 needs totalStar at least needStar. Stars are checked
 		                    // but not spent.
 		                    if(sp.totalStar < li.needStar)
@@ -1131,7 +1131,7 @@ public class GH_LocalServerSimulateProcess
 				                sp.lastZasuoTime = 0;
 				            }
 		                    break;
-		                case 3:
+		                case (int)emLockLevelInfo.li_jinDouUnlock:
 		                    // Unlock way 3 spends costToken tokens. needToken then reports the
 		                    // balance left, whether or not the unlock succeeded.
 		                    if(sp.daibi >= li.costToken)
@@ -1172,7 +1172,7 @@ public class GH_LocalServerSimulateProcess
 	            GH_LocalServerSimulate.PostMessage(buff); 
 	        }
 	        break;
-	        case 3:
+	        case (int)emLockLevelOp.lho_loadLockInfo:
 	        {
 	            nextShowLevel = 0;
 		        sw.writeInt(type, result); 

@@ -41,16 +41,16 @@ public class GH_PanelNetRetry : MonoBehaviour
 
         switch (realType)
         {
-            case 1:
+            case (int)C2GS_PROTOCOL.C2GS_LOGIN:
                 mTextMesh.Text = "登陆失败，点击重试 -" + GH_Application.mPlayerID + " -" + realType;
                 break;
-            case 26:
+            case (int)C2GS_PROTOCOL.C2GS_BONUS_INFO_REQ:
                 mTextMesh.Text = "服务器未响应，点击重试 -" + GH_Application.mPlayerID + " -" + realType;
                 break;
-            case 3:
+            case (int)C2GS_PROTOCOL.C2GS_LEVEL_ENTER_REQ:
                 mTextMesh.Text = "服务器未响应，点击重试 -" + GH_Application.mPlayerID + " -" + realType;
                 break;
-            case 4:
+            case (int)C2GS_PROTOCOL.C2GS_LEVEL_FINISHED_REQ:
                 mTextMesh.Text = "服务器未响应，点击重试 -" + GH_Application.mPlayerID + " -" + realType;
                 break;
             case 101: // 断线重连
@@ -78,7 +78,7 @@ public class GH_PanelNetRetry : MonoBehaviour
     {
         switch ((int)mType)
         {
-            case 1:// login
+            case (int)C2GS_PROTOCOL.C2GS_LOGIN:// login
                 string strFlag = "";
                 // The device id is sent only when no platform login is enabled.
                 if (!GH_Application.mEnablePlatform)
@@ -90,14 +90,14 @@ public class GH_PanelNetRetry : MonoBehaviour
                 GH_GameObject_Ref.instance.mMaskLayer.SetActive(true);
                 GH_GameObject_Ref.instance.mLoadingInfo.SetActive(true);
                 break;
-            case 26:
+            case (int)C2GS_PROTOCOL.C2GS_BONUS_INFO_REQ:
                 GH_LocalPlayer player = GH_LocalPlayer.Instance();
                 Net_Post.OnRequestBonusInfo(player.mCurrentLevelID, GH_DropScore.instance.score, 1);
                 break;
-            case 3: // level_enter
+            case (int)C2GS_PROTOCOL.C2GS_LEVEL_ENTER_REQ: // level_enter
                 Net_Post.OnLevelEnter(0, GH_PanelPre.mLevelID);
                 break;
-            case 4:
+            case (int)C2GS_PROTOCOL.C2GS_LEVEL_FINISHED_REQ:
                 Net_Post.OnLevelFinished(GH_LocalPlayer.Instance().mCurrentLevelID, GH_DropScore.instance.score, GH_Application.mSynId, GH_AddScoreItem.mLastIndex, 1);
                 break;
             case 0:

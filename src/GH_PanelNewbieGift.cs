@@ -15,7 +15,7 @@ public class GH_PanelNewbieGift : MonoBehaviour
     //领取
     void OnClickLingQu()
     {
-        Net_Post.ApplyPaymentInfo(0, 0, 12, 1);
+        Net_Post.ApplyPaymentInfo(0, 0, (int)GH_GameDefine.emItemSpecialID.newbieGift, 1);
         GH_UIManager.Hide("_PanelNewbieGift");
     }
     void OnClickClose()

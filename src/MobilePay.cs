@@ -50,23 +50,23 @@ public class MobilePay : MonoBehaviour
 		GH_SP_ItemInfo ii = null;
 		switch(mIndex)
 		{
-		case 1:
-		case 2:
-		case 3:
-		case 4:
-			if(mIndex == 1)
+		case (int)emGOODS_INDEX.gi_token1:
+		case (int)emGOODS_INDEX.gi_token2:
+		case (int)emGOODS_INDEX.gi_token3:
+		case (int)emGOODS_INDEX.gi_token4:
+			if(mIndex == (int)emGOODS_INDEX.gi_token1)
 			{
 				sp.daibi += GH_ServerConfig.mTokenCount1;
 				//增加法币
 				Umeng.GA.Pay(6, Umeng.GA.PaySource.AppStore, 6.0 * 100);			
 			}
-			else if(mIndex == 2)
+			else if(mIndex == (int)emGOODS_INDEX.gi_token2)
 			{
 				sp.daibi += GH_ServerConfig.mTokenCount2;
 				//增加法币
 				Umeng.GA.Pay(10, Umeng.GA.PaySource.AppStore, 10.0 * 100);			
 			}
-			else if(mIndex == 3)
+			else if(mIndex == (int)emGOODS_INDEX.gi_token3)
 			{
 				sp.daibi += GH_ServerConfig.mTokenCount3;
 				//增加法币
@@ -161,48 +161,48 @@ public class MobilePay : MonoBehaviour
 				GH_GameObject_Ref.instance.mPanelSkill.GetComponent<GH_PanelSkillItem>().UpdateItemCount();
 			}
 			break;
-		case 12://新手大礼包购买成功
+		case (int)GH_GameDefine.emItemSpecialID.newbieGift://新手大礼包购买成功
 			GH_ServerPlayer.Instance().newbieGifeFlag = 0;
 			//增加法币
 			Umeng.GA.Pay(15, Umeng.GA.PaySource.AppStore, 15.0 * 100);
-			if(sp.GetItemInfo(8013, ref ii))
+			if(sp.GetItemInfo((int)GH_GameDefine.emItemSpecialID.bag, ref ii))
 			{
 				ii.mItemCount += 5;
-				sp.SetItemCount(8013, ii.mItemCount);
-				localPlayer.mMapItemCount[8013] = ii.mItemCount;
+				sp.SetItemCount((int)GH_GameDefine.emItemSpecialID.bag, ii.mItemCount);
+				localPlayer.mMapItemCount[(int)GH_GameDefine.emItemSpecialID.bag] = ii.mItemCount;
 			}
-			if(sp.GetItemInfo(8004, ref ii))
+			if(sp.GetItemInfo((int)GH_GameDefine.emItemSpecialID.shit, ref ii))
 			{
 				ii.mItemCount += 5;
-				sp.SetItemCount(8004, ii.mItemCount);
-				localPlayer.mMapItemCount[8004] = ii.mItemCount;
+				sp.SetItemCount((int)GH_GameDefine.emItemSpecialID.shit, ii.mItemCount);
+				localPlayer.mMapItemCount[(int)GH_GameDefine.emItemSpecialID.shit] = ii.mItemCount;
 			}
-			if(sp.GetItemInfo(8000, ref ii))
+			if(sp.GetItemInfo((int)GH_GameDefine.emItemSpecialID.delete, ref ii))
 			{
 				ii.mItemCount += 5;
-				sp.SetItemCount(8000, ii.mItemCount);
-				localPlayer.mMapItemCount[8000] = ii.mItemCount;
+				sp.SetItemCount((int)GH_GameDefine.emItemSpecialID.delete, ii.mItemCount);
+				localPlayer.mMapItemCount[(int)GH_GameDefine.emItemSpecialID.delete] = ii.mItemCount;
 			}
-			if(sp.GetItemInfo(8010, ref ii))
+			if(sp.GetItemInfo((int)GH_GameDefine.emItemSpecialID.goon, ref ii))
 			{
 				ii.mItemCount += 5;
-				sp.SetItemCount(8010, ii.mItemCount);
-				localPlayer.mMapItemCount[8010] = ii.mItemCount;
+				sp.SetItemCount((int)GH_GameDefine.emItemSpecialID.goon, ii.mItemCount);
+				localPlayer.mMapItemCount[(int)GH_GameDefine.emItemSpecialID.goon] = ii.mItemCount;
 			}
 			sp.daibi += 500;
 			localPlayer.IncreaseDaibi(500);
 			GH_GameObject_Ref.instance.mButtonNewbieGift.SetActive(false);
 			GH_GamePanelEnter.Instance().UpdateText();
 			break;
-		case 14: //关卡续命
+		case (int)GH_GameDefine.emItemSpecialID.levelContinue: //关卡续命
 			GH_ServerPlayer.Instance().levelContinueFlag = 0;
 			//增加法币
 			Umeng.GA.Pay(2, Umeng.GA.PaySource.AppStore, 2 * 100);
-			if(sp.GetItemInfo(8010, ref ii))
+			if(sp.GetItemInfo((int)GH_GameDefine.emItemSpecialID.goon, ref ii))
 			{
 				ii.mItemCount += 5;
-				sp.SetItemCount(8010, ii.mItemCount);
-				localPlayer.mMapItemCount[8010] = ii.mItemCount;
+				sp.SetItemCount((int)GH_GameDefine.emItemSpecialID.goon, ii.mItemCount);
+				localPlayer.mMapItemCount[(int)GH_GameDefine.emItemSpecialID.goon] = ii.mItemCount;
 				GH_GameObject_Ref.instance.mPanelPopup.GetComponent<GH_PanelPopup>().DoShow();
 			}
 			break;

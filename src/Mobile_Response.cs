@@ -17,15 +17,15 @@ public class Mobile_Response
     /// </summary>
     public static void Init()
     {
-        func[1] += OnLoginResponse;
-        func[30] += OnShopStatusResponse;
-        func[31] += OnLevelDataResponse;
+        func[(int)GS2C_PROTOCOL.GS2C_LOGIN] += OnLoginResponse;
+        func[(int)GS2C_PROTOCOL.GS2C_SHOP_STATUS_REQ] += OnShopStatusResponse;
+        func[(int)GS2C_PROTOCOL.GS2C_LEVEL_SEND_DATA_REQ] += OnLevelDataResponse;
         func[32] += OnMobileLevelResponse;
-        func[33] += OnPayFlagResponse;
+        func[(int)GS2C_PROTOCOL.GS2C_MOBILE_PAYMENT_FLAG_REQ] += OnPayFlagResponse;
 
-        func[11] += OnSigninResponse;
-        func[16] += OnLuckyWheelResponse;
-        func[10] += OnLoginRewardResponse;
+        func[(int)GS2C_PROTOCOL.GS2C_SIGNIN_REQ] += OnSigninResponse;
+        func[(int)GS2C_PROTOCOL.GS2C_LUCKY_WHEEL_REQ] += OnLuckyWheelResponse;
+        func[(int)GS2C_PROTOCOL.GS2C_LOGIN_BONUS_REQ] += OnLoginRewardResponse;
     }
     /// <summary>
     /// Only non-empty replies are dispatched, and an unknown command byte still returns true.
@@ -490,12 +490,12 @@ public class Mobile_Response
                 // the day is still marked as claimed.
                 switch (i_type)
                 {
-                    case 2:
+                    case (int)emBonusType.bt_daibi:
                         GH_ServerPlayer.Instance().daibi += i_ctn;
                         GH_LocalPlayer.Instance().IncreaseDaibi(i_ctn);
                         GH_PopTips.Show("金豆  +" + i_ctn, 0.75f);
                         break;
-                    case 3:
+                    case (int)emBonusType.bt_tili:
                         GH_ServerPlayer.Instance().life += i_ctn;
                         GH_LocalPlayer.Instance().IncreaseTiLi(i_ctn);
                         GH_PopTips.Show("生命  +" + i_ctn, 0.75f);
