@@ -1014,7 +1014,7 @@ public class GH_LocalServerSimulateProcess
 	    sw.writeByte((sbyte)EnumServerProtocol.ID_S2C_APPLY_LEVEL_LOCK_CMD);
 	    GH_ServerPlayer sp = GH_ServerPlayer.Instance();
 	    
-	    bool result = false;
+	    bool asc = false;
 	    int nextShowLevel = 0;
 	    switch(type)
 	    {
@@ -1033,10 +1033,9 @@ public class GH_LocalServerSimulateProcess
 	                    break;
 	                }
 	            }
-	            // The flag passed here is the local result, which is false, the same value the
-	            // other handlers pass as asc.
-	            sw.writeInt(type, result); 
-	            sw.writeInt(nextShowLevel, result); 
+	            // The flag passed here is asc, which is false, as in the other handlers.
+	            sw.writeInt(type, asc); 
+	            sw.writeInt(nextShowLevel, asc); 
 	            if(nextShowLevel == 1)
 	            {
 	                // Remaining wait before the next unlock attempt. For example, focusDelta 3600
@@ -1050,11 +1049,11 @@ public class GH_LocalServerSimulateProcess
 	                {
 	                    timeDelta = li.focusDelta - timeDelta;
 	                }
-	                sw.writeInt(li.focusCount, result); 
-	                sw.writeInt(timeDelta, result); 
-	                sw.writeInt(li.needStar, result); 
-	                sw.writeInt(li.costToken, result);
-	                sw.writeInt(sp.currentZasuoCount, result);
+	                sw.writeInt(li.focusCount, asc); 
+	                sw.writeInt(timeDelta, asc); 
+	                sw.writeInt(li.needStar, asc); 
+	                sw.writeInt(li.costToken, asc);
+	                sw.writeInt(sp.currentZasuoCount, asc);
 	            }
 	            var buff = sw.getBuffer();
 	            GH_LocalServerSimulate.PostMessage(buff); 
@@ -1156,16 +1155,16 @@ public class GH_LocalServerSimulateProcess
 		                    return false;
 		            }
 		            
-		            sw.writeInt(type, result); 
-		            sw.writeInt(nextShowLevel, result); 
-		            sw.writeInt(unLockType, result); 
-		            sw.writeInt(needToken, result); 
-		            sw.writeInt(needCount, result); 
+		            sw.writeInt(type, asc); 
+		            sw.writeInt(nextShowLevel, asc); 
+		            sw.writeInt(unLockType, asc); 
+		            sw.writeInt(needToken, asc); 
+		            sw.writeInt(needCount, asc); 
 	            }
 	            else
 	            {
-		            sw.writeInt(type, result); 
-		            sw.writeInt(nextShowLevel, result); 
+		            sw.writeInt(type, asc); 
+		            sw.writeInt(nextShowLevel, asc); 
 	            }
 
 	            var buff = sw.getBuffer();
@@ -1175,7 +1174,7 @@ public class GH_LocalServerSimulateProcess
 	        case (int)emLockLevelOp.lho_loadLockInfo:
 	        {
 	            nextShowLevel = 0;
-		        sw.writeInt(type, result); 
+		        sw.writeInt(type, asc); 
 	            int currentTryLevel = sp.currentLevelId;
 	            LockInfo li = null;  
 	            // Counts the gated levels ahead, plus the current level if it is still locked. The
@@ -1195,18 +1194,18 @@ public class GH_LocalServerSimulateProcess
 	                }
 	            }
 	            
-	            sw.writeInt(nextShowLevel, result); 
+	            sw.writeInt(nextShowLevel, asc); 
 	            for(int i = 0, num = GH_ServerConfig.mLockInfoList.Count; i < num; ++i)
 	            {
 	                li = GH_ServerConfig.mLockInfoList[i];
 	                if(li.levelId > currentTryLevel)
 	                {
-	                    sw.writeInt(li.levelId, result); 
+	                    sw.writeInt(li.levelId, asc); 
 	                }
 	                else if(li.levelId == currentTryLevel && 
 	                        !sp.IsLevelUnLock(currentTryLevel))
 	                {
-	                    sw.writeInt(li.levelId, result); 
+	                    sw.writeInt(li.levelId, asc); 
 	                }
 	            }
 	            var buff1 = sw.getBuffer();
