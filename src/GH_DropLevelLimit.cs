@@ -229,10 +229,6 @@ public class GH_DropLevelLimit : MonoBehaviour {
 
         mTimeLimit -= time;
 
-        if (mTimeLimit <= 15 && showWarning == true)
-        {
-        }
-
     }
 
     public void AddTime(float time)

@@ -43,7 +43,7 @@ public class GH_PanelGameRank : MonoBehaviour
             for (int index = 1; index <= scrollLength; ++index)
             {
                 GameObject item = Instantiate(mRankItem) as GameObject;
-                item.gameObject.SetActive(true);
+                item.SetActive(true);
                 item.transform.parent = mRankScrollContent.transform;
                 // Row n is placed at y = 75 - 50n, so row 1 is at 25 and row 2 at -25.
                 item.transform.localPosition = new Vector3(-12.0f, 75 - index * 50, 0);

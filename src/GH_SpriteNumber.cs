@@ -33,7 +33,7 @@ public class GH_SpriteNumber : MonoBehaviour {
             if (i < len) {
                 mSprs[i].gameObject.SetActive(true);
                 digit = num % (int)Mathf.Pow(10, i + 1) / (int)Mathf.Pow(10, i);
-                mSprs[i].SetSprite(mPrefix + string.Empty + digit);                
+                mSprs[i].SetSprite(mPrefix + digit);                
                 boundsLen = mSprs[i].CurrentSprite.GetBounds().size.x;
                 mSprs[i].gameObject.transform.localPosition = new Vector3(totalLen, 0.0f, 0.0f);
                 totalLen += boundsLen + mTextPadding;

@@ -157,7 +157,7 @@ public class GameShop : MonoBehaviour {
 				data.num = int.Parse(num);
 				data.buyid = int.Parse(id);
 				data.bluePrice = int.Parse(blueprice);
-			    data.isDaze = isDaze == "1"? true:false;
+			    data.isDaze = isDaze == "1";
                 data.isXian = isXian;					
 				list.Add(data);
                 // A repeated goods id keeps the last row's limit.
