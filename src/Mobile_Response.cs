@@ -17,15 +17,15 @@ public class Mobile_Response
     /// </summary>
     public static void Init()
     {
-        func[1] += OnLoginResponse;
-        func[30] += OnShopStatusResponse;
-        func[31] += OnLevelDataResponse;
+        func[(int)GS2C_PROTOCOL.GS2C_LOGIN] += OnLoginResponse;
+        func[(int)GS2C_PROTOCOL.GS2C_SHOP_STATUS_REQ] += OnShopStatusResponse;
+        func[(int)GS2C_PROTOCOL.GS2C_LEVEL_SEND_DATA_REQ] += OnLevelDataResponse;
         func[32] += OnMobileLevelResponse;
-        func[33] += OnPayFlagResponse;
+        func[(int)GS2C_PROTOCOL.GS2C_MOBILE_PAYMENT_FLAG_REQ] += OnPayFlagResponse;
 
-        func[11] += OnSigninResponse;
-        func[16] += OnLuckyWheelResponse;
-        func[10] += OnLoginRewardResponse;
+        func[(int)GS2C_PROTOCOL.GS2C_SIGNIN_REQ] += OnSigninResponse;
+        func[(int)GS2C_PROTOCOL.GS2C_LUCKY_WHEEL_REQ] += OnLuckyWheelResponse;
+        func[(int)GS2C_PROTOCOL.GS2C_LOGIN_BONUS_REQ] += OnLoginRewardResponse;
     }
     /// <summary>
     /// Only non-empty replies are dispatched, and an unknown command byte still returns true.
@@ -184,7 +184,7 @@ public class Mobile_Response
     }
 	
     /// <summary>
-    /// Layout: command byte, result, item type, sign param, total, content, count. The mask is
+    /// Layout: command byte, result, result type, sign param, total, content, count. The mask is
     /// lowered first so that error replies leave the UI usable.
     /// </summary>
     public static bool OnSigninResponse(byte[] bytes)
@@ -194,8 +194,8 @@ public class Mobile_Response
         bool asc = false;
         reader.readByte();//mProtocol
 
-        int wheelSpinResult = reader.readInt(asc);
-        int item_type = reader.readInt(asc);
+        int signResult = reader.readInt(asc);
+        int resultType = reader.readInt(asc);
         int signParam = reader.readInt(asc);
         int signTotal = reader.readInt(asc);
         int signContent = reader.readInt(asc);
@@ -203,14 +203,14 @@ public class Mobile_Response
 
         // -1 shows a notice and -2 requests purchase info; any other negative result is ignored
         // silently.
-        if(wheelSpinResult < 0)
+        if(signResult < 0)
         {
             GameObject ref_obj_error = null;
-            if(wheelSpinResult == -1)
+            if(signResult == -1)
             {
                 GH_NoticeTextLuancher.instance.Luanch(Vector2.zero, "Invalid apply!", ref ref_obj_error);
             }
-            else if (wheelSpinResult == -2)
+            else if (signResult == -2)
             {
                 Net_Post.OnPurchaseInfoApply((int)emNAT.nat_daibi);
             }
@@ -218,7 +218,7 @@ public class Mobile_Response
         }
 
         GameObject ref_obj = null;
-        switch ((emSigninResultType)item_type)
+        switch ((emSigninResultType)resultType)
         {
             case emSigninResultType.rt_no_award:
 
@@ -250,7 +250,6 @@ public class Mobile_Response
 
                 int awardDaibi = reader.readInt(asc);
                 int awardItemID = reader.readInt(asc);
-                UnityEngine.GameObject ref_getaward = null;
                 GH_LocalPlayer lc = null;
                 lc = GH_LocalPlayer.Instance();
                 // Values from 8000 up are item ids and add one of that item to both server and
@@ -291,7 +290,7 @@ public class Mobile_Response
                 if (GH_ButtonSigninEnter.instance != null)
                     GH_ButtonSigninEnter.instance.mBumpEffect.enableEffect = false;
                 break;
-            // For an unknown item type nothing is shown and false is returned.
+            // For an unknown result type nothing is shown and false is returned.
             default:
                 return false;
         }
@@ -491,12 +490,12 @@ public class Mobile_Response
                 // the day is still marked as claimed.
                 switch (i_type)
                 {
-                    case 2:
+                    case (int)emBonusType.bt_daibi:
                         GH_ServerPlayer.Instance().daibi += i_ctn;
                         GH_LocalPlayer.Instance().IncreaseDaibi(i_ctn);
                         GH_PopTips.Show("金豆  +" + i_ctn, 0.75f);
                         break;
-                    case 3:
+                    case (int)emBonusType.bt_tili:
                         GH_ServerPlayer.Instance().life += i_ctn;
                         GH_LocalPlayer.Instance().IncreaseTiLi(i_ctn);
                         GH_PopTips.Show("生命  +" + i_ctn, 0.75f);
