@@ -1033,7 +1033,6 @@ public class GH_LocalServerSimulateProcess
 	                    break;
 	                }
 	            }
-	            // The flag passed here is asc, which is false, as in the other handlers.
 	            sw.writeInt(type, asc); 
 	            sw.writeInt(nextShowLevel, asc); 
 	            if(nextShowLevel == 1)
