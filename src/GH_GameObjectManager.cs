@@ -235,10 +235,10 @@ public class GH_GameObjectManager {
     /// Changes the template and parent for new objects; objects already in the pool stay as they
     /// are.
     /// </summary>
-    public bool Update(string name, GameObject temp, GameObject attach) {
+    public bool Update(string name, GameObject template, GameObject attach) {
         GH_GameObjectAllocater allocater = null;
         if (GetAllocater(name, ref allocater)) {
-            allocater.func.template = temp;
+            allocater.func.template = template;
             allocater.func.attachTo = attach;
             return true;
         }

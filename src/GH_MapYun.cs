@@ -19,19 +19,19 @@ public class GH_MapYun : MonoBehaviour
 	public void OnEnterScene(int minLock)
 	{
 		int LevelID = GH_LocalPlayer.Instance().maxLevelID;
-		float temp = 1500;
+		float extraWidth = 1500;
 		
 		// Thresholds are checked from highest to lowest, so the first match wins.
 		if (LevelID > 87) {
-			mSprite.dimensions = new Vector2(1500 + temp, 800);
+			mSprite.dimensions = new Vector2(1500 + extraWidth, 800);
 		} else if (LevelID > 71) {
-			mSprite.dimensions = new Vector2(2000 + temp, 800);
+			mSprite.dimensions = new Vector2(2000 + extraWidth, 800);
 		} else if (LevelID > 46) {
-			mSprite.dimensions = new Vector2(3000 + temp, 800);
+			mSprite.dimensions = new Vector2(3000 + extraWidth, 800);
 		} else if (LevelID > 34) {
-			mSprite.dimensions = new Vector2(4500 + temp, 800);
+			mSprite.dimensions = new Vector2(4500 + extraWidth, 800);
 		} else  {
-			mSprite.dimensions = new Vector2(5200 + temp, 800);
+			mSprite.dimensions = new Vector2(5200 + extraWidth, 800);
 		} 
 	}
 	

@@ -45,8 +45,8 @@ public class GameShopItem1 : GH_GridItem
         blue = data.bluePrice;
         num.Text = "x" + data.num.ToString();
         // isXian must be numeric; a value above 0 means a purchase limit of that many.
-        int isLimit = int.Parse(data.isXian);
-        bool hasLimit = isLimit > 0 ? true : false;
+        int limit = int.Parse(data.isXian);
+        bool hasLimit = limit > 0 ? true : false;
         xianliang.gameObject.SetActive(hasLimit);
         // A reused cell starts buyable with the plain mark; a reached limit below greys it.
         isBuy = true;
@@ -56,21 +56,21 @@ public class GameShopItem1 : GH_GridItem
             switch (buyId)
             {
                 case 8000:
-                    if (GH_LocalPlayer.mDeleteFruit >= isLimit)
+                    if (GH_LocalPlayer.mDeleteFruit >= limit)
                     {
                         isBuy = false;
                         xianliang.SetSprite("shop_限量灰");
                     }
                     break;
                 case 8010:
-                    if (GH_LocalPlayer.mLevelGoOn >= isLimit)
+                    if (GH_LocalPlayer.mLevelGoOn >= limit)
                     {
                         isBuy = false;
                         xianliang.SetSprite("shop_限量灰");
                     }
                     break;
                 case 8013:
-                    if (GH_LocalPlayer.mSmallLifeBag >= isLimit)
+                    if (GH_LocalPlayer.mSmallLifeBag >= limit)
                     {
                         isBuy = false;
                         xianliang.SetSprite("shop_限量灰");
