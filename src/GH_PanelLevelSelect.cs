@@ -22,7 +22,7 @@ public class GH_PanelLevelSelect : MonoBehaviour
 	}
 	
 	//以alpha渐变的方式关闭
-	public void FadeInSmallPanel ()
+	public void FadeOutSmallPanel ()
 	{
 		setAlpha.from = 1;
 		setAlpha.to = 0;
@@ -36,7 +36,7 @@ public class GH_PanelLevelSelect : MonoBehaviour
 	}
 	
 	//以alpha渐变的方式打开
-	public void FadeOutSmallPanel ()
+	public void FadeInSmallPanel ()
 	{
 		setAlpha.from = 0;
 		setAlpha.to = 1;

@@ -18,7 +18,7 @@ public class GH_ShowBigLevelPanel : MonoBehaviour
 	void OnDown()
 	{
 		mPanelRank.SetActive (true);
-		mSmallLevelPanel.GetComponent<GH_PanelLevelSelect> ().FadeInSmallPanel ();
+		mSmallLevelPanel.GetComponent<GH_PanelLevelSelect> ().FadeOutSmallPanel ();
 		mSmallLevelPanel.GetComponent<GH_PanelLevelSelect> ().ScaleDownSmallPanel ();
 	}
 }
