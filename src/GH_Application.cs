@@ -132,8 +132,6 @@ public class GH_Application
     /// <returns></returns>
     public static string TimeFormat(int second)
     {
-        string timeFormat = string.Empty;
-
         int intHour = 0;
         int intMinute = 0;
         int intSecond = 0;
@@ -168,8 +166,7 @@ public class GH_Application
             strSecond = intSecond.ToString();
         }
 
-        timeFormat = strMinute + strSecond;
-        return timeFormat;
+        return strMinute + strSecond;
     }
 
     /// <summary>
@@ -179,8 +176,6 @@ public class GH_Application
     /// <returns></returns>
     public static string TimeFormat1(int second)
     {
-        string timeFormat = string.Empty;
-
         int intHour = 0;
         int intMinute = 0;
         int intSecond = 0;
@@ -223,8 +218,7 @@ public class GH_Application
             strSecond = intSecond.ToString();
         }
 
-        timeFormat = strHour + strMinute + strSecond;
-        return timeFormat;
+        return strHour + strMinute + strSecond;
     }
 
     public static string TextFilter(string str)

@@ -34,8 +34,7 @@ public class GH_LoginScreen : MonoBehaviour
 		GH_EventLog.Post(GH_Application.mOpenID, emEventLogType.OpenWin);
 		
 		// 网络状态
-		NetworkReachability current = Application.internetReachability;
-		if (current == NetworkReachability.NotReachable) {
+		if (Application.internetReachability == NetworkReachability.NotReachable) {
 			mTipText.gameObject.SetActive(true);
 		}
 		

@@ -162,8 +162,7 @@ public class GH_PanelScore : MonoBehaviour {
 	/// </summary>
 	public void ClearValue()
 	{
-		int cout = mScoreItems.Count;
-		for(int i = 0, max = cout; i < max; ++i )
+		for(int i = 0, max = mScoreItems.Count; i < max; ++i )
 		{
 			mScoreItemFree.Add(mScoreItems[i]);
 	

@@ -430,8 +430,7 @@ public class GH_ServerPlayer
 	//获取当前的时间戳
 	public int UnixTime()
 	{
-		int ts = (int)System.Math.Round((System.DateTime.Now - mStartTime).TotalSeconds, System.MidpointRounding.AwayFromZero);
-		return ts;
+		return (int)System.Math.Round((System.DateTime.Now - mStartTime).TotalSeconds, System.MidpointRounding.AwayFromZero);
 	}
 	
 	//下次生命值恢复的剩余时间

@@ -45,8 +45,7 @@ public class GH_Tips : MonoBehaviour {
 
     public float GetTipsLength(string str)
     {
-        float len = str.Length * mText.Size + 30.0f;
-        return len;
+        return str.Length * mText.Size + 30.0f;
     }
 
     public void ShowTips(Vector3 pos, string str, float timeLife)
