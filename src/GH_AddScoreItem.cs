@@ -101,10 +101,10 @@ public class GH_AddScoreItem : MonoBehaviour
 		mItem.SetActive(false);
 		GH_LocalPlayer player = GH_LocalPlayer.Instance();
 		Dictionary<int, int> itemCounts = player.mMapItemCount;
-		// Owning item 8011 replaces the price display with the item count.
-		if (itemCounts.ContainsKey(8011) && itemCounts[8011] > 0)
+		// Owning the double badge replaces the price display with the item count.
+		if (itemCounts.ContainsKey((int)EnumItemType.shuangbei) && itemCounts[(int)EnumItemType.shuangbei] > 0)
 		{
-			itemNum.Text = "x" + itemCounts[8011].ToString();
+			itemNum.Text = "x" + itemCounts[(int)EnumItemType.shuangbei].ToString();
 			mEnoughToken.SetActive(false);
 			mNotEnoughToken.SetActive(false);
 			mRMBRoot.SetActive(false);

@@ -55,21 +55,21 @@ public class GameShopItem1 : GH_GridItem
         {
             switch (buyId)
             {
-                case 8000:
+                case (int)GH_GameDefine.emItemSpecialID.delete:
                     if (GH_LocalPlayer.mDeleteFruit >= limit)
                     {
                         isBuy = false;
                         xianliang.SetSprite("shop_限量灰");
                     }
                     break;
-                case 8010:
+                case (int)GH_GameDefine.emItemSpecialID.goon:
                     if (GH_LocalPlayer.mLevelGoOn >= limit)
                     {
                         isBuy = false;
                         xianliang.SetSprite("shop_限量灰");
                     }
                     break;
-                case 8013:
+                case (int)GH_GameDefine.emItemSpecialID.bag:
                     if (GH_LocalPlayer.mSmallLifeBag >= limit)
                     {
                         isBuy = false;

@@ -1224,9 +1224,9 @@ public class Net_Response
             GH_LocalPlayer.Instance().SetProperty(emPP.pp_totalstar, _totalClearStar);
             GH_LocalPlayer.Instance().SetProperty(emPP.pp_life, _tiLi);
 
-            if (GH_LocalPlayer.Instance().mMapItemCount.ContainsKey(8011))
+            if (GH_LocalPlayer.Instance().mMapItemCount.ContainsKey((int)EnumItemType.shuangbei))
             {
-                GH_LocalPlayer.Instance().mMapItemCount[8011] = _shuangbeiCount;
+                GH_LocalPlayer.Instance().mMapItemCount[(int)EnumItemType.shuangbei] = _shuangbeiCount;
             }
             GH_LocalLevelData localLevel = null;
             GH_LocalPlayer.Instance().mLocalLevel.GetLocalLevelData(levelID, ref localLevel);
