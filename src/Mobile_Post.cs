@@ -73,11 +73,11 @@ public class Mobile_Post
 
         bool asc = false;
         ZenleDor.ByteStreamWriter bw = new ZenleDor.ByteStreamWriter();
-        // Layout is byte 3, version, command byte, then payload. The command byte (11 here) comes
+        // Layout is byte 3, version, command byte, then payload. The command byte (SIGN here) comes
         // back as the first byte of the reply and selects its handler in Mobile_Response.func.
-        bw.writeByte(3);
+        bw.writeByte((byte)cmd_gh.GH_PROTOCAL_MESSAGE);
         Mobile_Post.WriteVersion(bw);
-        bw.writeByte(11);
+        bw.writeByte((byte)cmd_gh.ENTITIES_GH_REQUEST_SIGN);
         bw.writeInt(type, asc);
 
         byte[] byteStream = bw.getBuffer();
@@ -94,9 +94,9 @@ public class Mobile_Post
 
         bool asc = false;
         ZenleDor.ByteStreamWriter bw = new ZenleDor.ByteStreamWriter();
-        bw.writeByte(3);
+        bw.writeByte((byte)cmd_gh.GH_PROTOCAL_MESSAGE);
         Mobile_Post.WriteVersion(bw);
-        bw.writeByte(10);
+        bw.writeByte((byte)cmd_gh.ENTITIES_GH_REQUEST_LOGIN_REWARD);
         bw.writeInt(type, asc);
 
         byte[] byteStream = bw.getBuffer();
@@ -118,8 +118,8 @@ public class Mobile_Post
         ZenleDor.ByteStreamWriter bw = new ZenleDor.ByteStreamWriter();
         // Login packets start with bytes 2, 1 instead of 3. They are sent as protocol 1 so
         // HttpClient stores the session cookie from the reply.
-        bw.writeByte((byte)2);
-        bw.writeByte((byte)1);
+        bw.writeByte((byte)cmd_gh.GH_PROTOCAL_LOGIN);
+        bw.writeByte((byte)cmd_login.GH_LOGIN);
 
         WriteVersion(bw);
 
@@ -136,7 +136,7 @@ public class Mobile_Post
         bw.writeUTF(GH_Application.mPFKey, false);
 
         byte[] byteStream = bw.getBuffer();
-        Mobile_Post.Post(byteStream, (byte)1);
+        Mobile_Post.Post(byteStream, (byte)go_gh.GO_GH_FLAG_PASSPORT);
 
         return true;
     }
@@ -152,7 +152,7 @@ public class Mobile_Post
         // Levels 1 to mMaxLevelID-1 are uploaded, and each one needs an entry in mMapLocalLevel.
         int levelCount = player.mMaxLevelID - 1;
         ZenleDor.ByteStreamWriter bw = new ZenleDor.ByteStreamWriter();
-        bw.writeByte((byte)3);
+        bw.writeByte((byte)cmd_gh.GH_PROTOCAL_MESSAGE);
         Mobile_Post.WriteVersion(bw);
         bw.writeByte((byte)31);
 
@@ -185,9 +185,9 @@ public class Mobile_Post
         GH_GameObject_Ref.instance.mMaskLayer.SetActive(true);
         bool asc = false;
         ZenleDor.ByteStreamWriter bw = new ZenleDor.ByteStreamWriter();
-        bw.writeByte(3);
+        bw.writeByte((byte)cmd_gh.GH_PROTOCAL_MESSAGE);
         Mobile_Post.WriteVersion(bw);
-        bw.writeByte(16);
+        bw.writeByte((byte)cmd_gh.ENTITIES_GH_REQUEST_LUCKYWHEEL);
         bw.writeInt(type, asc);
 
         byte[] byteStream = bw.getBuffer();

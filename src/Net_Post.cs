@@ -73,9 +73,7 @@ public class Net_Post
         bool swap = false;
 
         ByteStreamWriter bw = new ByteStreamWriter();
-        // A literal header byte is used here, where most other messages write the named message
-        // protocol.
-        bw.writeByte(3);
+        bw.writeByte((byte)cmd_gh.GH_PROTOCAL_MESSAGE);
         // write version
         WriteVersion(bw);
         bw.writeByte((byte)cmd_gh.ENTITIES_GH_REQUEST_LUCKYWHEEL);
@@ -101,7 +99,7 @@ public class Net_Post
         bool swap = false;
 
         ByteStreamWriter bw = new ByteStreamWriter();
-        bw.writeByte(3);
+        bw.writeByte((byte)cmd_gh.GH_PROTOCAL_MESSAGE);
         // 添加版本号
         WriteVersion(bw);
         bw.writeByte((byte)cmd_gh.ENTITIES_GH_REQUEST_NEWBIE_COMPLETE);

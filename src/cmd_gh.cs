@@ -1,13 +1,13 @@
 // Header and command bytes of the requests that Net_Post builds for the game server.
 public enum cmd_gh
 {
-	// Header bytes (byte 0). Mobile_Post writes the same packets with the literals 2 and 3.
+	// Header bytes (byte 0). Mobile_Post writes the same two headers.
 	GH_PROTOCAL_LOGIN = 2,
 	GH_PROTOCAL_MESSAGE = 3,
 
 	// Command bytes. Each equals the GS2C_PROTOCOL id of its reply, and the EnumServerProtocol id
 	// under which the simulated server handles it. Mobile_Post sends LOGIN_REWARD, SIGN and
-	// LUCKYWHEEL as 10, 11 and 16, and Mobile_Response reads the shop status reply at 30.
+	// LUCKYWHEEL too, and Mobile_Response reads the shop status reply at 30.
 	ENTITIES_GH_REQUEST_BEGIN = 3,
 	ENTITIES_GH_REQUEST_END = 4,
 	ENTITIES_GH_REQUEST_ITEM_BUY = 5,
