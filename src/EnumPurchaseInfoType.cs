@@ -5,7 +5,6 @@ public enum EnumPurchaseInfoType
 	CMD_PURCHASE_BUY_INFO_STEP = 1,
 	CMD_PURCHASE_BUY_INFO_TIME = 2,
 	CMD_PURCHASE_BUY_INFO_CROSS_CLEAR = 3,
-	// GH_PanelBuyLife1 buys lives with the literal 4.
 	CMD_PURCHASE_BUY_INFO_LIFE = 4,
 	// The coin price list (four rows).
 	CMD_PURCHASE_BUY_INFO_MOVE = 5,

@@ -308,7 +308,7 @@ public class GH_PanelBuyLife1 : MonoBehaviour
 	{
 		// Sends the purchase with the chosen life count; the result of the purchase is not handled
 		// here.
-		Net_Post.OnPurchase(4,1,lifeCount);
+		Net_Post.OnPurchase((int)EnumPurchaseInfoType.CMD_PURCHASE_BUY_INFO_LIFE,1,lifeCount);
 	}
 	//--------------------------------------------------------------
 	public void OnMaxButtonClick()
