@@ -6,13 +6,13 @@ public class GH_LevelCountdown : MonoBehaviour
 	public static GH_LevelCountdown instance = null;
 	protected tk2dTextMesh	mText;
 	protected int	mLevelParam;
-	/// <summary>
-	/// Stays paused until something clears mPause; Reset leaves mPause as it is.
-	/// </summary>
 	protected float mTime = 100;
 	protected float mTimeTotal = 100;
 	protected float mTimeLast = 0;
 	protected int	mTimeINT = 0;		//时间的int值
+	/// <summary>
+	/// Stays paused until something clears mPause; Reset leaves mPause as it is.
+	/// </summary>
 	public	bool    mPause = true;
 
 	void Awake()
@@ -36,7 +36,7 @@ public class GH_LevelCountdown : MonoBehaviour
 		if(mTimeINT != (int)mTime)
 		{
 			mTimeINT = (int)mTime;
-			mText.Text = (string.Empty + (mTimeINT / 60) + ":" + (mTimeINT % 60));
+			mText.Text = (mTimeINT / 60) + ":" + (mTimeINT % 60);
 		}
 
 		mTimeLast+= Time.deltaTime;

@@ -44,7 +44,7 @@ public class GH_PanelGameEnd : MonoBehaviour {
 		// The rank panel is initialised on show and hidden on hide, if the manager can supply it.
 		if (GH_UIManager.Get("_PanelRank", ref rankUi, flag)) {
 			GH_PanelLevelRank rank = rankUi.GetComponent<GH_PanelLevelRank>();
-			if (flag == true) {
+			if (flag) {
 				rank.Init();
 			}else{
 				GH_UIManager.Hide("_PanelRank");

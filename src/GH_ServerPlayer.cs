@@ -494,8 +494,7 @@ public class GH_ServerPlayer
 	{
 		int status = 0;
 		status = GH_PlayerPrefs.GetInt("lock_" + levelID, status);
-		if(status == 1) return true;
-		else return false;
+		return status == 1;
 	}
 	
 	public bool SetLevelUnLock(int levelID)

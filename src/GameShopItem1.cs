@@ -46,7 +46,7 @@ public class GameShopItem1 : GH_GridItem
         num.Text = "x" + data.num.ToString();
         // isXian must be numeric; a value above 0 means a purchase limit of that many.
         int limit = int.Parse(data.isXian);
-        bool hasLimit = limit > 0 ? true : false;
+        bool hasLimit = limit > 0;
         xianliang.gameObject.SetActive(hasLimit);
         // A reused cell starts buyable with the plain mark; a reached limit below greys it.
         isBuy = true;

@@ -32,7 +32,7 @@ public class Mobile_Post
     /// </summary>
     public static bool Post(byte[] byteStream, byte protocol = 0)
     {
-        if ((UnityEngine.Application.platform == UnityEngine.RuntimePlatform.WindowsEditor))
+        if (UnityEngine.Application.platform == UnityEngine.RuntimePlatform.WindowsEditor)
         {
             return true;
         }

@@ -370,7 +370,7 @@ public class Net_Post
         WriteVersion(bw);
 
         // 如果勾选了平台验证
-        if (GH_Application.mEnablePlatform == true)
+        if (GH_Application.mEnablePlatform)
         {
             bw.writeUTF(GH_Application.mOpenID, false);
         }
