@@ -16,10 +16,10 @@ public class GH_BulletLauncher {
 		GameObject obj = null;
 		allocater.GetFree(ref obj);
 		
-		GH_BulletObject monster = obj.GetComponent<GH_BulletObject>();
-		monster.mTargetTile = targetTile;
+		GH_BulletObject bullet = obj.GetComponent<GH_BulletObject>();
+		bullet.mTargetTile = targetTile;
 		obj.SetActive(true);
 		// The bullet flies at depth -15 regardless of the z of the given points.
-		monster.DoLaunch(speed, start, end, -15.0f);
+		bullet.DoLaunch(speed, start, end, -15.0f);
 	}	
 }

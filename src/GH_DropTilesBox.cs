@@ -105,21 +105,21 @@ public class GH_DropTilesBox {
             mTileColumns[i] = dropTiles;
         }
         //==bulid tile nearby
-        GH_DropTile[] topTiles = null;
-        GH_DropTile[] bottomTiles = null;
+        GH_DropTile[] leftTiles = null;
+        GH_DropTile[] rightTiles = null;
 
         GH_DropSceneTileObject dstileObj = null;
         for (int i = 0; i < BOX_WIDTH; i++) {
             dropTiles = mTileColumns[i];
             if (i > 0) {
-                topTiles = mTileColumns[i - 1];
+                leftTiles = mTileColumns[i - 1];
             } else {
-                topTiles = null;
+                leftTiles = null;
             }
             if (i < BOX_WIDTH - 1) {
-                bottomTiles = mTileColumns[i + 1];
+                rightTiles = mTileColumns[i + 1];
             } else {
-                bottomTiles = null;
+                rightTiles = null;
             }
             // Row 0 is the bottom of the column. Neighbours that would fall outside the grid are
             // set to null so that walks along mNearby stop at the edges.
@@ -135,18 +135,18 @@ public class GH_DropTilesBox {
                 mListDropSceneTiles.Add(dstileObj);
 
                 //左
-                if (topTiles != null) {
+                if (leftTiles != null) {
                     //左上
                     if (j > 0) {
-                        dropTiles[j].mNearby[6] = topTiles[j - 1];
+                        dropTiles[j].mNearby[6] = leftTiles[j - 1];
                     } else {
                         dropTiles[j].mNearby[6] = null;
                     }
                     //左中
-                    dropTiles[j].mNearby[7] = topTiles[j];
+                    dropTiles[j].mNearby[7] = leftTiles[j];
                     //左下
                     if (j < BOX_HEIGHT - 1) {
-                        dropTiles[j].mNearby[0] = topTiles[j + 1];
+                        dropTiles[j].mNearby[0] = leftTiles[j + 1];
                     } else {
                         dropTiles[j].mNearby[0] = null;
                     }
@@ -156,18 +156,18 @@ public class GH_DropTilesBox {
                     dropTiles[j].mNearby[0] = null;
                 }
                 //右
-                if (bottomTiles != null) {
+                if (rightTiles != null) {
                     //右上
                     if (j > 0) {
-                        dropTiles[j].mNearby[4] = bottomTiles[j - 1];
+                        dropTiles[j].mNearby[4] = rightTiles[j - 1];
                     } else {
                         dropTiles[j].mNearby[4] = null;
                     }
                     //右中
-                    dropTiles[j].mNearby[3] = bottomTiles[j];
+                    dropTiles[j].mNearby[3] = rightTiles[j];
                     //右下
                     if (j < BOX_HEIGHT - 1) {
-                        dropTiles[j].mNearby[2] = bottomTiles[j + 1];
+                        dropTiles[j].mNearby[2] = rightTiles[j + 1];
                     } else {
                         dropTiles[j].mNearby[2] = null;
                     }
@@ -318,23 +318,23 @@ public class GH_DropTilesBox {
                                     break;
                             }
                         } else if (objType >= 1000) {
-                            int blockCount = objType % 10;
-                            int iOfLayer = objType % 1000 / 100;
-                            switch (blockCount) {
+                            int tileKind = objType % 10;
+                            int layerCount = objType % 1000 / 100;
+                            switch (tileKind) {
                                 case 0:
-                                    InitDrop(mTileColumns[column][BOX_HEIGHT - row - 1], emDropObjecType.dot_tile_0, iOfLayer, false, true);
+                                    InitDrop(mTileColumns[column][BOX_HEIGHT - row - 1], emDropObjecType.dot_tile_0, layerCount, false, true);
                                     break;
                                 case 1:
-                                    InitDrop(mTileColumns[column][BOX_HEIGHT - row - 1], emDropObjecType.dot_tile_1, iOfLayer, false, true);
+                                    InitDrop(mTileColumns[column][BOX_HEIGHT - row - 1], emDropObjecType.dot_tile_1, layerCount, false, true);
                                     break;
                                 case 2:
-                                    InitDrop(mTileColumns[column][BOX_HEIGHT - row - 1], emDropObjecType.dot_tile_2, iOfLayer, false, true);
+                                    InitDrop(mTileColumns[column][BOX_HEIGHT - row - 1], emDropObjecType.dot_tile_2, layerCount, false, true);
                                     break;
                                 case 3:
-                                    InitDrop(mTileColumns[column][BOX_HEIGHT - row - 1], emDropObjecType.dot_tile_3, iOfLayer, false, true);
+                                    InitDrop(mTileColumns[column][BOX_HEIGHT - row - 1], emDropObjecType.dot_tile_3, layerCount, false, true);
                                     break;
                                 case 9:
-                                    InitDrop(mTileColumns[column][BOX_HEIGHT - row - 1], IntelligentRandomStartType(), iOfLayer, false, true);
+                                    InitDrop(mTileColumns[column][BOX_HEIGHT - row - 1], IntelligentRandomStartType(), layerCount, false, true);
                                     break;
                             }
                             // Creatures are only placed on cells whose object code was in the tile
@@ -853,7 +853,7 @@ public class GH_DropTilesBox {
             mNextBottomInfo[i] = null;
         }
         GH_GameDropLevelInfo currentLevel = GH_GameStageDropDriver.instance.currentLevel;
-        GH_GameStageDropDriver instance = GH_GameStageDropDriver.instance;
+        GH_GameStageDropDriver driver = GH_GameStageDropDriver.instance;
 
         int bomblevel = 0;
         int rand = 0;
@@ -889,7 +889,7 @@ public class GH_DropTilesBox {
                 }
             }
             // Type odds take into account which of the four tile goals are already finished.
-            mNextBottomInfo[i].mDropObjectType = IntelligentRandomRowNewType(instance.IsObjTargetFinished(emDropObjecType.dot_tile_0), instance.IsObjTargetFinished(emDropObjecType.dot_tile_1), instance.IsObjTargetFinished(emDropObjecType.dot_tile_2), instance.IsObjTargetFinished(emDropObjecType.dot_tile_3));
+            mNextBottomInfo[i].mDropObjectType = IntelligentRandomRowNewType(driver.IsObjTargetFinished(emDropObjecType.dot_tile_0), driver.IsObjTargetFinished(emDropObjecType.dot_tile_1), driver.IsObjTargetFinished(emDropObjecType.dot_tile_2), driver.IsObjTargetFinished(emDropObjecType.dot_tile_3));
             mNextBottomInfo[i].mLayerCount = bomblevel;
             bomblevel = 0;
         }
@@ -1006,52 +1006,52 @@ public class GH_DropTilesBox {
     /// InitDrop ignores.
     /// </summary>
     public emDropObjecType IntelligentRandomStartType() {
-        int anInt = mCurrentChance.RandomStart();
-        emDropObjecType anObjType = emDropObjecType.dot_default;
-        if (anInt == 0) {
-            anObjType = emDropObjecType.dot_tile_0;
-        } else if (anInt == 1) {
-            anObjType = emDropObjecType.dot_tile_1;
-        } else if (anInt == 2) {
-            anObjType = emDropObjecType.dot_tile_2;
-        } else if (anInt == 3) {
-            anObjType = emDropObjecType.dot_tile_3;
+        int fruitIndex = mCurrentChance.RandomStart();
+        emDropObjecType objType = emDropObjecType.dot_default;
+        if (fruitIndex == 0) {
+            objType = emDropObjecType.dot_tile_0;
+        } else if (fruitIndex == 1) {
+            objType = emDropObjecType.dot_tile_1;
+        } else if (fruitIndex == 2) {
+            objType = emDropObjecType.dot_tile_2;
+        } else if (fruitIndex == 3) {
+            objType = emDropObjecType.dot_tile_3;
         }
-        return anObjType;
+        return objType;
     }
     public emDropObjecType IntelligentRandomDropType(bool target1, bool target2, bool target3, bool target4) {
-        int anInt = mCurrentChance.RandomDrop(target1, target2, target3, target4);
-        emDropObjecType anObjType = emDropObjecType.dot_default;
-        if (anInt == 0) {
-            anObjType = emDropObjecType.dot_tile_0;
-        } else if (anInt == 1) {
-            anObjType = emDropObjecType.dot_tile_1;
-        } else if (anInt == 2) {
-            anObjType = emDropObjecType.dot_tile_2;
-        } else if (anInt == 3) {
-            anObjType = emDropObjecType.dot_tile_3;
+        int fruitIndex = mCurrentChance.RandomDrop(target1, target2, target3, target4);
+        emDropObjecType objType = emDropObjecType.dot_default;
+        if (fruitIndex == 0) {
+            objType = emDropObjecType.dot_tile_0;
+        } else if (fruitIndex == 1) {
+            objType = emDropObjecType.dot_tile_1;
+        } else if (fruitIndex == 2) {
+            objType = emDropObjecType.dot_tile_2;
+        } else if (fruitIndex == 3) {
+            objType = emDropObjecType.dot_tile_3;
         }
-        return anObjType;
+        return objType;
     }
     public emDropObjecType IntelligentRandomRowNewType(bool target1, bool target2, bool target3, bool target4) {
-        int anInt = mCurrentChance.RandomRowNew(target1, target2, target3, target4);
-        emDropObjecType anObjType = emDropObjecType.dot_default;
-        if (anInt == 0) {
-            anObjType = emDropObjecType.dot_tile_0;
-        } else if (anInt == 1) {
-            anObjType = emDropObjecType.dot_tile_1;
-        } else if (anInt == 2) {
-            anObjType = emDropObjecType.dot_tile_2;
-        } else if (anInt == 3) {
-            anObjType = emDropObjecType.dot_tile_3;
+        int fruitIndex = mCurrentChance.RandomRowNew(target1, target2, target3, target4);
+        emDropObjecType objType = emDropObjecType.dot_default;
+        if (fruitIndex == 0) {
+            objType = emDropObjecType.dot_tile_0;
+        } else if (fruitIndex == 1) {
+            objType = emDropObjecType.dot_tile_1;
+        } else if (fruitIndex == 2) {
+            objType = emDropObjecType.dot_tile_2;
+        } else if (fruitIndex == 3) {
+            objType = emDropObjecType.dot_tile_3;
         }
-        return anObjType;
+        return objType;
     }
     public emDropObjecType RandomType() {
-        int[] anInts = GH_GameStageDropDriver.instance.currentLevel.mDropObjectEnable;
+        int[] enabledTypes = GH_GameStageDropDriver.instance.currentLevel.mDropObjectEnable;
         // The int cast with an exclusive upper bound picks uniformly from the level's enabled
         // types, and assumes the list of enabled types is non-empty.
-        return (emDropObjecType)anInts[UnityEngine.Random.Range(0, anInts.Length)];
+        return (emDropObjecType)enabledTypes[UnityEngine.Random.Range(0, enabledTypes.Length)];
     }
     //---------------------------
     public static GH_DropTilesBox Instance() {
