@@ -24,7 +24,7 @@ public class BackPackTips : MonoBehaviour
 	{
 		gameObject.SetActive(true);
 		mItemid = itemid;
-		GetIconName(itemid);
+		SetItemInfo(itemid);
 		clickItem.gameObject.SetActive(showBtn);
 		if (!showBtn)
 		{
@@ -75,7 +75,7 @@ public class BackPackTips : MonoBehaviour
 		gameObject.SetActive(false);
 	}
 
-	public void GetIconName(int id)
+	public void SetItemInfo(int id)
 	{
 		GH_ObjDefine define = null;
 		GH_ObjDefineManager.instance.Get(id, ref define);

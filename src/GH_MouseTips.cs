@@ -11,7 +11,7 @@ public class GH_MouseTips : MonoBehaviour {
     public EasyFontTextMesh mText;
     public tk2dSlicedSprite mBG;
 
-    protected int mIndex = 0;
+    protected int mShowCount = 0;
 
     protected bool mEnableHide = false;
     protected float mHideDelta = 0.0f;
@@ -60,16 +60,16 @@ public class GH_MouseTips : MonoBehaviour {
         mBG.dimensions = new Vector2(width, height);
         mEnableHide = false;
 
-        mIndex++;
+        mShowCount++;
     }
 
     public void Hide(float timeDelta)
     {
-        mIndex--;
+        mShowCount--;
 
-        if(mIndex <= 0)
+        if(mShowCount <= 0)
         {
-            mIndex = 0;
+            mShowCount = 0;
 
             // A delay of zero or less hides the tip at once. A positive delay hides it after that
             // many seconds.

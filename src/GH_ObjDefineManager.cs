@@ -72,16 +72,16 @@ public class GH_ObjDefineManager
 	}
 
 	/// <summary>
-	/// On a miss it logs a warning, returns false and leaves name unchanged.
+	/// On a miss it logs a warning, returns false and leaves define unchanged.
 	/// </summary>
-	public bool Get(int key, ref GH_ObjDefine name)
+	public bool Get(int key, ref GH_ObjDefine define)
 	{
 		if (!mMapObjDefine.ContainsKey(key))
 		{
 			Debug.LogWarning("GH_ObjDefineManager::Get(" + key + ") failed!");
 			return false;
 		}
-		name = mMapObjDefine[key];
+		define = mMapObjDefine[key];
 		return true;
 	}
 }

@@ -6,7 +6,7 @@ using UnityEngine;
 public class GH_PanelSkillInfo : MonoBehaviour {
 	public tk2dTextMesh mText = null;
 	public static GH_PanelSkillInfo _instance = null;
-	protected int mTemp = 0;
+	protected int mTipsCount = 0;
 	/// <summary>
 	/// While the instruction is up, tips neither replace nor hide it.
 	/// </summary>
@@ -66,7 +66,7 @@ public class GH_PanelSkillInfo : MonoBehaviour {
 	{
 		// The counter tracks nested tip requests so the text hides only when every request has
 		// ended.
-		mTemp ++;
+		mTipsCount ++;
 		if(mSkillInfoVisible)
 		{
 			return;
@@ -101,12 +101,12 @@ public class GH_PanelSkillInfo : MonoBehaviour {
 	
 	public void HideTips()
 	{
-		mTemp --;
+		mTipsCount --;
 		if(mSkillInfoVisible)
 		{
 			return;
 		}
-		if(mTemp <= 0)
+		if(mTipsCount <= 0)
 		{
 			mText.gameObject.SetActive(false);
 		}

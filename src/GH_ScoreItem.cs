@@ -11,7 +11,7 @@ public class GH_ScoreItem : MonoBehaviour {
 	protected int mNowVal = 0;
 	protected int mTargetVal = 0;
 	protected bool mScale = false;
-	protected bool mFlag = false;
+	protected bool mGrowing = false;
 	protected float mCurrentScale = 1.0f;
 	protected Vector3 mLocalScale = Vector3.zero;
 	protected int mId = -1;
@@ -28,13 +28,13 @@ public class GH_ScoreItem : MonoBehaviour {
 		// scale, about a quarter second total.
 		if(mScale)
 		{
-			if(mFlag)
+			if(mGrowing)
 			{
 				mCurrentScale += Time.deltaTime * 4.0f;			
 				if(mCurrentScale >= 1.5f)
 				{
 					mCurrentScale = 1.5f;
-					mFlag = false;
+					mGrowing = false;
 				}
 			}
 			else
@@ -183,7 +183,7 @@ public class GH_ScoreItem : MonoBehaviour {
 	protected void DoScale()
 	{
 		mScale = true;
-		mFlag = true;
+		mGrowing = true;
 	}
 	
 	void OnClick()
