@@ -171,8 +171,7 @@ public class GH_GameDropLevelConfig
 
     protected emDropTargetType GetTargetType(string str)
     {
-       int num = int.Parse(str);
-       return (emDropTargetType)num;
+       return (emDropTargetType)int.Parse(str);
     }
     /// <summary>
     /// Returns null for a duplicate id. In that case, no local player data is created either.

@@ -143,9 +143,7 @@ public class GH_ScoreItem : MonoBehaviour {
 	
 	private string GetScoreText()
 	{ 
-		string val = string.Empty;
-		val = mNowVal + "/" + mTargetVal;		
-		return val;
+		return mNowVal + "/" + mTargetVal;
 	}
 	
 	public Vector3 pos

@@ -130,9 +130,7 @@ public class GameBackpack : MonoBehaviour
         GH_ObjDefine objDefine = null;
 
         // When the definition lookup fails, an empty sprite name is returned.
-        bool src = GH_ObjDefineManager.instance.Get(itemID, ref objDefine);
-
-        if (!src)
+        if (!GH_ObjDefineManager.instance.Get(itemID, ref objDefine))
         {
             return string.Empty;
         }

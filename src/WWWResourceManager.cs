@@ -33,8 +33,7 @@ public class WWWResourceManager: MonoBehaviour {
 		// returned and strUrl is ignored.
 		if(IsResourceLoaded(strName)) //资源已经加载返回已经存在的资源
 		{
-			ResourceLoader loader =GetResourceLoder(strName);
-			return loader;
+			return GetResourceLoder(strName);
 		}
 
 		GameObject obj = new GameObject("_res_"+strName);
