@@ -174,15 +174,15 @@ public class GH_DropTilesBox {
                 }
                 //上
                 if (j > 0) {
-                    dropTiles[j].mNearby[5] = dropTiles[j - 1];
+                    dropTiles[j].mNearby[(int)TileNearby.tn_bottom] = dropTiles[j - 1];
                 } else {
-                    dropTiles[j].mNearby[5] = null;
+                    dropTiles[j].mNearby[(int)TileNearby.tn_bottom] = null;
                 }
                 //下
                 if (j < BOX_HEIGHT - 1) {
-                    dropTiles[j].mNearby[1] = dropTiles[j + 1];
+                    dropTiles[j].mNearby[(int)TileNearby.tn_top] = dropTiles[j + 1];
                 } else {
-                    dropTiles[j].mNearby[1] = null;
+                    dropTiles[j].mNearby[(int)TileNearby.tn_top] = null;
                 }
             }
         }
@@ -207,7 +207,7 @@ public class GH_DropTilesBox {
 
         GH_DropSceneTileObject dt = null;
         //重置top mark
-        for (int i = 0; i < 10; i++) {
+        for (int i = 0; i < BOX_WIDTH; i++) {
             GH_GameObject_Ref.instance.mDropTopDoor[i].SetActive(false);
             GH_GameObject_Ref.instance.mDropBottomDoor[i].SetActive(false);
             GH_GameObject_Ref.instance.mDropBottomMark[i].SetActive(false);
@@ -381,7 +381,7 @@ public class GH_DropTilesBox {
         UnityEngine.Vector3 marigin = new UnityEngine.Vector3(0, 25, 0);
         UnityEngine.Vector3 marginDoor = new UnityEngine.Vector3(0, -25, 0);
         UnityEngine.Vector3 marginMark = new UnityEngine.Vector3(0, -2, 0);
-        for (int i = 0; i < 10; i++) {
+        for (int i = 0; i < BOX_WIDTH; i++) {
             GH_GameObject_Ref.instance.mDropTopDoor[i].transform.localPosition = GetColumnTopNullPoint(i) + marigin;
             GH_GameObject_Ref.instance.mDropTopMark[i].transform.localPosition = GetColumnTopNullPoint(i) + marginMark;
             GH_GameObject_Ref.instance.mDropBottomMark[i].transform.localPosition = GetColumnBottomNullPoint(i) + (-marginMark);
@@ -940,7 +940,7 @@ public class GH_DropTilesBox {
         return emSkillType.st_default;
     }
     /// <summary>
-    /// Scans each column from the top down through mNearby[5] (j - 1) until the edge of the grid.
+    /// Scans each column from the top down through tn_bottom (j - 1) until the edge of the grid.
     /// It collects objects of the given type that carry no creature and are not already selected by
     /// a star. Objects from the given skill serial are skipped unless ignoreSkillSerialNumber is
     /// set, and protected objects are skipped unless ignoreProtectLayer is set.
@@ -955,7 +955,7 @@ public class GH_DropTilesBox {
                     break;
                 }
                 if (tile.TileType != emTileType.tt_normal) {
-                    tile = tile.mNearby[5];
+                    tile = tile.mNearby[(int)TileNearby.tn_bottom];
                     continue;
                 } else {
                     if (!tile.IsEmpty() && tile.dropObject.dropobjType == type && tile.moveable == null && !tile.dropObject.mStarSelectFlag) {
@@ -967,7 +967,7 @@ public class GH_DropTilesBox {
                             }
                         }
                     }
-                    tile = tile.mNearby[5];
+                    tile = tile.mNearby[(int)TileNearby.tn_bottom];
                     continue;
                 }
             }

@@ -86,7 +86,7 @@ public class GH_GameDropLevelConfig
             {
                 if(int.Parse(words[20 + pos + j]) > 0)
                 {
-                    tmpList.Add(1000 + j);
+                    tmpList.Add((int)emDropObjecType.dot_tile_0 + j);
                     gdlc.mObjectEnable[j] = true;
                 }
                 else

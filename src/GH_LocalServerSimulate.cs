@@ -3,7 +3,7 @@ using UnityEngine;
 public class GH_LocalServerSimulate
 {
     private const int ProtocolIdIndex = 1;
-    private const int ProtocolCount = 101;
+    private const int ProtocolCount = (int)EnumServerProtocol.ID_MAX;
 
     //接受到发送的协议后根据协议内容构造相应的进入response处理的封包
     public static bool InterceptMessage(byte[] bytes)

@@ -45,7 +45,7 @@ public class GH_PanelPopup : MonoBehaviour
         mTempType = type;
         mTempShow = show;
 
-        if (type == 0 || type == emPopupType.pt_full)
+        if (type == emPopupType.pt_faild || type == emPopupType.pt_full)
         {
             Invoke("DoShow", 1.5f);
         }
@@ -97,15 +97,15 @@ public class GH_PanelPopup : MonoBehaviour
         int shopDefine = -1;
         int count = 1;
         // Types 1, 2 and 3 all map to shop define 11; any other type buys nothing.
-        switch ((int)mType)
+        switch (mType)
         {
-            case 1:
+            case emPopupType.pt_step:
                 shopDefine = 11;
                 break;
-            case 3:
+            case emPopupType.pt_overtile:
                 shopDefine = 11;
                 break;
-            case 2:
+            case emPopupType.pt_time:
                 shopDefine = 11;
                 break;
             default:
@@ -123,14 +123,14 @@ public class GH_PanelPopup : MonoBehaviour
             GH_LocalPlayer localP = GH_LocalPlayer.Instance();
             // Item 8010 is used if the player holds any; otherwise payment for define 11 is
             // requested.
-            if (localP.mMapItemCount.ContainsKey(8010))
+            if (localP.mMapItemCount.ContainsKey((int)GH_GameDefine.emItemSpecialID.goon))
             {
-                itemCount = localP.mMapItemCount[8010];
+                itemCount = localP.mMapItemCount[(int)GH_GameDefine.emItemSpecialID.goon];
                 hasItem = itemCount > 0;
             }
             if (hasItem)
             {
-                Net_Post.OnItemUse(8010);
+                Net_Post.OnItemUse((int)GH_GameDefine.emItemSpecialID.goon);
             }
             else
             {
@@ -168,10 +168,10 @@ public class GH_PanelPopup : MonoBehaviour
 
         int itemCount = 0;
         GH_LocalPlayer localP = GH_LocalPlayer.Instance();
-        if (mTempType != 0 && mTempType != emPopupType.pt_full && localP.mMapItemCount.ContainsKey(8010))
+        if (mTempType != emPopupType.pt_faild && mTempType != emPopupType.pt_full && localP.mMapItemCount.ContainsKey((int)GH_GameDefine.emItemSpecialID.goon))
         {
 
-            itemCount = localP.mMapItemCount[8010];
+            itemCount = localP.mMapItemCount[(int)GH_GameDefine.emItemSpecialID.goon];
             bool hasItem = itemCount > 0;
             // bItem becomes true whenever the map holds key 8010, even with a count of 0; the
             // count text is then just left blank.

@@ -82,27 +82,27 @@ public class GH_PanelUnlockLevel : MonoBehaviour {
     }
 
     /// <summary>
-    /// The first argument is 2 on every button. The second is 1 for taps (both tap buttons), 2 for
-    /// stars and 3 for coins.
+    /// The first argument is lho_opLifeUnlock on every button. The second is li_unlockOp for taps
+    /// (both tap buttons), li_platformUnlock for stars and li_jinDouUnlock for coins.
     /// </summary>
     void OnZaSuo()
     {
-        Net_Post.OnApplyLevelLockInfo(2, 1);
+        Net_Post.OnApplyLevelLockInfo((int)emLockLevelOp.lho_opLifeUnlock, (int)emLockLevelInfo.li_unlockOp);
     }
 
     void OnJieSuoBaoli()
     {
-        Net_Post.OnApplyLevelLockInfo(2, 1);
+        Net_Post.OnApplyLevelLockInfo((int)emLockLevelOp.lho_opLifeUnlock, (int)emLockLevelInfo.li_unlockOp);
     }
 
     void OnJieSuoXingXing()
     {
-        Net_Post.OnApplyLevelLockInfo(2, 2);
+        Net_Post.OnApplyLevelLockInfo((int)emLockLevelOp.lho_opLifeUnlock, (int)emLockLevelInfo.li_platformUnlock);
     }
     
     void OnJieSuoJinDou()
     {
-        Net_Post.OnApplyLevelLockInfo(2, 3);
+        Net_Post.OnApplyLevelLockInfo((int)emLockLevelOp.lho_opLifeUnlock, (int)emLockLevelInfo.li_jinDouUnlock);
     }
 
     void OnClickClose()

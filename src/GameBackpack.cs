@@ -58,7 +58,7 @@ public class GameBackpack : MonoBehaviour
         foreach (int itemID in itemCountMap.Keys)
         {
             // Item 8011 is never listed in the grid.
-            if (itemID == 8011) //排除徽章
+            if (itemID == (int)EnumItemType.shuangbei) //排除徽章
             {
                 continue;
             }
