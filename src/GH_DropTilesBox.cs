@@ -215,10 +215,7 @@ public class GH_DropTilesBox {
         }
         GH_TopTileMark dtm = null;
 
-        bool first = true;
-
         for (int row = 0, rowMax = initTile.Count; row < rowMax; row++) {
-            first = true;
             // The column count comes from the first data row, so every data row is assumed to be
             // at least that wide.
             for (int column = 0, columnMax = initTile[0].Length; column < columnMax; column++) {
@@ -440,7 +437,6 @@ public class GH_DropTilesBox {
     /// reports danger.
     /// </summary>
     public bool IsDangerous() {
-        int iE = 0;
         GH_DropTile[] droptiles = null;
         for (int i = 0; i < BOX_WIDTH; i++) {
             droptiles = mTileColumns[i];
@@ -678,7 +674,6 @@ public class GH_DropTilesBox {
     public bool IsEmptyExist() {
         GH_DropTile[] dropTiles = null;
         bool hasDrop = false;
-        GH_DropTile tile = null;
         mListDropTiles.Clear();
         for (int i = 0; i < BOX_WIDTH; i++) {
             dropTiles = mTileColumns[i];
@@ -747,13 +742,11 @@ public class GH_DropTilesBox {
 
         GH_DropTile tile = null;
         bool hasTop = false;
-        bool hasSorry = false;
         bool willAddDrop = false;
         for (int i = 0; i < BOX_WIDTH; i++) {
             dropTiles = mTileColumns[i];
             tile = null;
             hasTop = false;
-            hasSorry = false;
             willAddDrop = false;
             if (mTopMarkFlag[i] == 2) {
                 continue;
@@ -928,7 +921,6 @@ public class GH_DropTilesBox {
     /// bomb-star, 6 or more gives a star, and fewer than 4 gives no skill.
     /// </summary>
     public emSkillType GetGenSkill(System.Collections.Generic.List<GH_DropTile> lstDropTiles) {
-        int type = 0;
         int length = lstDropTiles.Count;
         if (length == 4) {
             return emSkillType.st_bomb;

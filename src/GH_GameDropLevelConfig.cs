@@ -25,7 +25,6 @@ public class GH_GameDropLevelConfig
         string[] words = null;
         int[] tid = null;
         int[] ticount = null;
-        emDropTargetType[] ttype = null;
         GH_GameDropLevelInfo gdl = null;
         // The first four lines are header rows. Data starts at line index 4.
         for (int i = 4, imax = lines.Length; i < imax; ++i)
