@@ -201,7 +201,7 @@ public class GH_DropTilesBox {
         for (int i = 0, iMax = mTopMarkFlag.Length; i < iMax; i++) {
             mTopMarkFlag[i] = 0;
         }
-        System.Collections.Generic.List<string[]> initTile = GH_GameStageDropDriver.instance.mTileInitData; ;
+        System.Collections.Generic.List<string[]> initTile = GH_GameStageDropDriver.instance.mTileInitData;
         System.Collections.Generic.List<string[]> initObj = GH_GameStageDropDriver.instance.mObjectInitData;
         System.Collections.Generic.List<string[]> initSpecialObj = GH_GameStageDropDriver.instance.mSpecialObjectInitData;
 

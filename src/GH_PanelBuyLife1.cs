@@ -420,7 +420,7 @@ public class GH_PanelBuyLife1 : MonoBehaviour
         }
         else
         {
-            // The message assumes a three-life entry requirement, matching line 1099.
+            // The message assumes a three-life entry requirement.
             mCurrentLifeText1.Text = "还需" + (3 - mLife) + "点生命才能进入关卡";
         }
 

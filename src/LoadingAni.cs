@@ -30,7 +30,7 @@ public class LoadingAni : MonoBehaviour {
 		for(int i =0; i< listAni.Length;i++){
 			// Only the next unlit sprite can light, so sprites light in order and each one only
 			// once.
-			if( smallShineCount == (i) && currentValue>= (ratio[smallShineCount])){
+			if( smallShineCount == i && currentValue >= ratio[smallShineCount]){
 				listAni[smallShineCount].color = new Color(1f,1f,1f,1f);
 				tweener = listAni[smallShineCount].GetComponents<GH_Tweener>();
 				if(tweener!= null){
