@@ -105,21 +105,21 @@ public class GH_DropTilesBox {
             mTileColumns[i] = dropTiles;
         }
         //==bulid tile nearby
-        GH_DropTile[] topTiles = null;
-        GH_DropTile[] bottomTiles = null;
+        GH_DropTile[] leftTiles = null;
+        GH_DropTile[] rightTiles = null;
 
         GH_DropSceneTileObject dstileObj = null;
         for (int i = 0; i < BOX_WIDTH; i++) {
             dropTiles = mTileColumns[i];
             if (i > 0) {
-                topTiles = mTileColumns[i - 1];
+                leftTiles = mTileColumns[i - 1];
             } else {
-                topTiles = null;
+                leftTiles = null;
             }
             if (i < BOX_WIDTH - 1) {
-                bottomTiles = mTileColumns[i + 1];
+                rightTiles = mTileColumns[i + 1];
             } else {
-                bottomTiles = null;
+                rightTiles = null;
             }
             // Row 0 is the bottom of the column. Neighbours that would fall outside the grid are
             // set to null so that walks along mNearby stop at the edges.
@@ -135,18 +135,18 @@ public class GH_DropTilesBox {
                 mListDropSceneTiles.Add(dstileObj);
 
                 //左
-                if (topTiles != null) {
+                if (leftTiles != null) {
                     //左上
                     if (j > 0) {
-                        dropTiles[j].mNearby[6] = topTiles[j - 1];
+                        dropTiles[j].mNearby[6] = leftTiles[j - 1];
                     } else {
                         dropTiles[j].mNearby[6] = null;
                     }
                     //左中
-                    dropTiles[j].mNearby[7] = topTiles[j];
+                    dropTiles[j].mNearby[7] = leftTiles[j];
                     //左下
                     if (j < BOX_HEIGHT - 1) {
-                        dropTiles[j].mNearby[0] = topTiles[j + 1];
+                        dropTiles[j].mNearby[0] = leftTiles[j + 1];
                     } else {
                         dropTiles[j].mNearby[0] = null;
                     }
@@ -156,33 +156,33 @@ public class GH_DropTilesBox {
                     dropTiles[j].mNearby[0] = null;
                 }
                 //右
-                if (bottomTiles != null) {
+                if (rightTiles != null) {
                     //右上
                     if (j > 0) {
-                        dropTiles[j].mNearby[4] = bottomTiles[j - 1];
+                        dropTiles[j].mNearby[4] = rightTiles[j - 1];
                     } else {
                         dropTiles[j].mNearby[4] = null;
                     }
                     //右中
-                    dropTiles[j].mNearby[3] = bottomTiles[j];
+                    dropTiles[j].mNearby[3] = rightTiles[j];
                     //右下
                     if (j < BOX_HEIGHT - 1) {
-                        dropTiles[j].mNearby[2] = bottomTiles[j + 1];
+                        dropTiles[j].mNearby[2] = rightTiles[j + 1];
                     } else {
                         dropTiles[j].mNearby[2] = null;
                     }
                 }
                 //上
                 if (j > 0) {
-                    dropTiles[j].mNearby[5] = dropTiles[j - 1];
+                    dropTiles[j].mNearby[(int)TileNearby.tn_bottom] = dropTiles[j - 1];
                 } else {
-                    dropTiles[j].mNearby[5] = null;
+                    dropTiles[j].mNearby[(int)TileNearby.tn_bottom] = null;
                 }
                 //下
                 if (j < BOX_HEIGHT - 1) {
-                    dropTiles[j].mNearby[1] = dropTiles[j + 1];
+                    dropTiles[j].mNearby[(int)TileNearby.tn_top] = dropTiles[j + 1];
                 } else {
-                    dropTiles[j].mNearby[1] = null;
+                    dropTiles[j].mNearby[(int)TileNearby.tn_top] = null;
                 }
             }
         }
@@ -201,13 +201,13 @@ public class GH_DropTilesBox {
         for (int i = 0, iMax = mTopMarkFlag.Length; i < iMax; i++) {
             mTopMarkFlag[i] = 0;
         }
-        System.Collections.Generic.List<string[]> initTile = GH_GameStageDropDriver.instance.mTileInitData; ;
+        System.Collections.Generic.List<string[]> initTile = GH_GameStageDropDriver.instance.mTileInitData;
         System.Collections.Generic.List<string[]> initObj = GH_GameStageDropDriver.instance.mObjectInitData;
         System.Collections.Generic.List<string[]> initSpecialObj = GH_GameStageDropDriver.instance.mSpecialObjectInitData;
 
         GH_DropSceneTileObject dt = null;
         //重置top mark
-        for (int i = 0; i < 10; i++) {
+        for (int i = 0; i < BOX_WIDTH; i++) {
             GH_GameObject_Ref.instance.mDropTopDoor[i].SetActive(false);
             GH_GameObject_Ref.instance.mDropBottomDoor[i].SetActive(false);
             GH_GameObject_Ref.instance.mDropBottomMark[i].SetActive(false);
@@ -215,10 +215,7 @@ public class GH_DropTilesBox {
         }
         GH_TopTileMark dtm = null;
 
-        bool first = true;
-
         for (int row = 0, rowMax = initTile.Count; row < rowMax; row++) {
-            first = true;
             // The column count comes from the first data row, so every data row is assumed to be
             // at least that wide.
             for (int column = 0, columnMax = initTile[0].Length; column < columnMax; column++) {
@@ -318,23 +315,23 @@ public class GH_DropTilesBox {
                                     break;
                             }
                         } else if (objType >= 1000) {
-                            int blockCount = objType % 10;
-                            int iOfLayer = objType % 1000 / 100;
-                            switch (blockCount) {
+                            int tileKind = objType % 10;
+                            int layerCount = objType % 1000 / 100;
+                            switch (tileKind) {
                                 case 0:
-                                    InitDrop(mTileColumns[column][BOX_HEIGHT - row - 1], emDropObjecType.dot_tile_0, iOfLayer, false, true);
+                                    InitDrop(mTileColumns[column][BOX_HEIGHT - row - 1], emDropObjecType.dot_tile_0, layerCount, false, true);
                                     break;
                                 case 1:
-                                    InitDrop(mTileColumns[column][BOX_HEIGHT - row - 1], emDropObjecType.dot_tile_1, iOfLayer, false, true);
+                                    InitDrop(mTileColumns[column][BOX_HEIGHT - row - 1], emDropObjecType.dot_tile_1, layerCount, false, true);
                                     break;
                                 case 2:
-                                    InitDrop(mTileColumns[column][BOX_HEIGHT - row - 1], emDropObjecType.dot_tile_2, iOfLayer, false, true);
+                                    InitDrop(mTileColumns[column][BOX_HEIGHT - row - 1], emDropObjecType.dot_tile_2, layerCount, false, true);
                                     break;
                                 case 3:
-                                    InitDrop(mTileColumns[column][BOX_HEIGHT - row - 1], emDropObjecType.dot_tile_3, iOfLayer, false, true);
+                                    InitDrop(mTileColumns[column][BOX_HEIGHT - row - 1], emDropObjecType.dot_tile_3, layerCount, false, true);
                                     break;
                                 case 9:
-                                    InitDrop(mTileColumns[column][BOX_HEIGHT - row - 1], IntelligentRandomStartType(), iOfLayer, false, true);
+                                    InitDrop(mTileColumns[column][BOX_HEIGHT - row - 1], IntelligentRandomStartType(), layerCount, false, true);
                                     break;
                             }
                             // Creatures are only placed on cells whose object code was in the tile
@@ -381,7 +378,7 @@ public class GH_DropTilesBox {
         UnityEngine.Vector3 marigin = new UnityEngine.Vector3(0, 25, 0);
         UnityEngine.Vector3 marginDoor = new UnityEngine.Vector3(0, -25, 0);
         UnityEngine.Vector3 marginMark = new UnityEngine.Vector3(0, -2, 0);
-        for (int i = 0; i < 10; i++) {
+        for (int i = 0; i < BOX_WIDTH; i++) {
             GH_GameObject_Ref.instance.mDropTopDoor[i].transform.localPosition = GetColumnTopNullPoint(i) + marigin;
             GH_GameObject_Ref.instance.mDropTopMark[i].transform.localPosition = GetColumnTopNullPoint(i) + marginMark;
             GH_GameObject_Ref.instance.mDropBottomMark[i].transform.localPosition = GetColumnBottomNullPoint(i) + (-marginMark);
@@ -440,7 +437,6 @@ public class GH_DropTilesBox {
     /// reports danger.
     /// </summary>
     public bool IsDangerous() {
-        int iE = 0;
         GH_DropTile[] droptiles = null;
         for (int i = 0; i < BOX_WIDTH; i++) {
             droptiles = mTileColumns[i];
@@ -678,7 +674,6 @@ public class GH_DropTilesBox {
     public bool IsEmptyExist() {
         GH_DropTile[] dropTiles = null;
         bool hasDrop = false;
-        GH_DropTile tile = null;
         mListDropTiles.Clear();
         for (int i = 0; i < BOX_WIDTH; i++) {
             dropTiles = mTileColumns[i];
@@ -747,13 +742,11 @@ public class GH_DropTilesBox {
 
         GH_DropTile tile = null;
         bool hasTop = false;
-        bool hasSorry = false;
         bool willAddDrop = false;
         for (int i = 0; i < BOX_WIDTH; i++) {
             dropTiles = mTileColumns[i];
             tile = null;
             hasTop = false;
-            hasSorry = false;
             willAddDrop = false;
             if (mTopMarkFlag[i] == 2) {
                 continue;
@@ -853,7 +846,7 @@ public class GH_DropTilesBox {
             mNextBottomInfo[i] = null;
         }
         GH_GameDropLevelInfo currentLevel = GH_GameStageDropDriver.instance.currentLevel;
-        GH_GameStageDropDriver instance = GH_GameStageDropDriver.instance;
+        GH_GameStageDropDriver driver = GH_GameStageDropDriver.instance;
 
         int bomblevel = 0;
         int rand = 0;
@@ -889,7 +882,7 @@ public class GH_DropTilesBox {
                 }
             }
             // Type odds take into account which of the four tile goals are already finished.
-            mNextBottomInfo[i].mDropObjectType = IntelligentRandomRowNewType(instance.IsObjTargetFinished(emDropObjecType.dot_tile_0), instance.IsObjTargetFinished(emDropObjecType.dot_tile_1), instance.IsObjTargetFinished(emDropObjecType.dot_tile_2), instance.IsObjTargetFinished(emDropObjecType.dot_tile_3));
+            mNextBottomInfo[i].mDropObjectType = IntelligentRandomRowNewType(driver.IsObjTargetFinished(emDropObjecType.dot_tile_0), driver.IsObjTargetFinished(emDropObjecType.dot_tile_1), driver.IsObjTargetFinished(emDropObjecType.dot_tile_2), driver.IsObjTargetFinished(emDropObjecType.dot_tile_3));
             mNextBottomInfo[i].mLayerCount = bomblevel;
             bomblevel = 0;
         }
@@ -928,7 +921,6 @@ public class GH_DropTilesBox {
     /// bomb-star, 6 or more gives a star, and fewer than 4 gives no skill.
     /// </summary>
     public emSkillType GetGenSkill(System.Collections.Generic.List<GH_DropTile> lstDropTiles) {
-        int type = 0;
         int length = lstDropTiles.Count;
         if (length == 4) {
             return emSkillType.st_bomb;
@@ -940,7 +932,7 @@ public class GH_DropTilesBox {
         return emSkillType.st_default;
     }
     /// <summary>
-    /// Scans each column from the top down through mNearby[5] (j - 1) until the edge of the grid.
+    /// Scans each column from the top down through tn_bottom (j - 1) until the edge of the grid.
     /// It collects objects of the given type that carry no creature and are not already selected by
     /// a star. Objects from the given skill serial are skipped unless ignoreSkillSerialNumber is
     /// set, and protected objects are skipped unless ignoreProtectLayer is set.
@@ -955,7 +947,7 @@ public class GH_DropTilesBox {
                     break;
                 }
                 if (tile.TileType != emTileType.tt_normal) {
-                    tile = tile.mNearby[5];
+                    tile = tile.mNearby[(int)TileNearby.tn_bottom];
                     continue;
                 } else {
                     if (!tile.IsEmpty() && tile.dropObject.dropobjType == type && tile.moveable == null && !tile.dropObject.mStarSelectFlag) {
@@ -967,7 +959,7 @@ public class GH_DropTilesBox {
                             }
                         }
                     }
-                    tile = tile.mNearby[5];
+                    tile = tile.mNearby[(int)TileNearby.tn_bottom];
                     continue;
                 }
             }
@@ -1006,52 +998,52 @@ public class GH_DropTilesBox {
     /// InitDrop ignores.
     /// </summary>
     public emDropObjecType IntelligentRandomStartType() {
-        int anInt = mCurrentChance.RandomStart();
-        emDropObjecType anObjType = emDropObjecType.dot_default;
-        if (anInt == 0) {
-            anObjType = emDropObjecType.dot_tile_0;
-        } else if (anInt == 1) {
-            anObjType = emDropObjecType.dot_tile_1;
-        } else if (anInt == 2) {
-            anObjType = emDropObjecType.dot_tile_2;
-        } else if (anInt == 3) {
-            anObjType = emDropObjecType.dot_tile_3;
+        int fruitIndex = mCurrentChance.RandomStart();
+        emDropObjecType objType = emDropObjecType.dot_default;
+        if (fruitIndex == 0) {
+            objType = emDropObjecType.dot_tile_0;
+        } else if (fruitIndex == 1) {
+            objType = emDropObjecType.dot_tile_1;
+        } else if (fruitIndex == 2) {
+            objType = emDropObjecType.dot_tile_2;
+        } else if (fruitIndex == 3) {
+            objType = emDropObjecType.dot_tile_3;
         }
-        return anObjType;
+        return objType;
     }
     public emDropObjecType IntelligentRandomDropType(bool target1, bool target2, bool target3, bool target4) {
-        int anInt = mCurrentChance.RandomDrop(target1, target2, target3, target4);
-        emDropObjecType anObjType = emDropObjecType.dot_default;
-        if (anInt == 0) {
-            anObjType = emDropObjecType.dot_tile_0;
-        } else if (anInt == 1) {
-            anObjType = emDropObjecType.dot_tile_1;
-        } else if (anInt == 2) {
-            anObjType = emDropObjecType.dot_tile_2;
-        } else if (anInt == 3) {
-            anObjType = emDropObjecType.dot_tile_3;
+        int fruitIndex = mCurrentChance.RandomDrop(target1, target2, target3, target4);
+        emDropObjecType objType = emDropObjecType.dot_default;
+        if (fruitIndex == 0) {
+            objType = emDropObjecType.dot_tile_0;
+        } else if (fruitIndex == 1) {
+            objType = emDropObjecType.dot_tile_1;
+        } else if (fruitIndex == 2) {
+            objType = emDropObjecType.dot_tile_2;
+        } else if (fruitIndex == 3) {
+            objType = emDropObjecType.dot_tile_3;
         }
-        return anObjType;
+        return objType;
     }
     public emDropObjecType IntelligentRandomRowNewType(bool target1, bool target2, bool target3, bool target4) {
-        int anInt = mCurrentChance.RandomRowNew(target1, target2, target3, target4);
-        emDropObjecType anObjType = emDropObjecType.dot_default;
-        if (anInt == 0) {
-            anObjType = emDropObjecType.dot_tile_0;
-        } else if (anInt == 1) {
-            anObjType = emDropObjecType.dot_tile_1;
-        } else if (anInt == 2) {
-            anObjType = emDropObjecType.dot_tile_2;
-        } else if (anInt == 3) {
-            anObjType = emDropObjecType.dot_tile_3;
+        int fruitIndex = mCurrentChance.RandomRowNew(target1, target2, target3, target4);
+        emDropObjecType objType = emDropObjecType.dot_default;
+        if (fruitIndex == 0) {
+            objType = emDropObjecType.dot_tile_0;
+        } else if (fruitIndex == 1) {
+            objType = emDropObjecType.dot_tile_1;
+        } else if (fruitIndex == 2) {
+            objType = emDropObjecType.dot_tile_2;
+        } else if (fruitIndex == 3) {
+            objType = emDropObjecType.dot_tile_3;
         }
-        return anObjType;
+        return objType;
     }
     public emDropObjecType RandomType() {
-        int[] anInts = GH_GameStageDropDriver.instance.currentLevel.mDropObjectEnable;
+        int[] enabledTypes = GH_GameStageDropDriver.instance.currentLevel.mDropObjectEnable;
         // The int cast with an exclusive upper bound picks uniformly from the level's enabled
         // types, and assumes the list of enabled types is non-empty.
-        return (emDropObjecType)anInts[UnityEngine.Random.Range(0, anInts.Length)];
+        return (emDropObjecType)enabledTypes[UnityEngine.Random.Range(0, enabledTypes.Length)];
     }
     //---------------------------
     public static GH_DropTilesBox Instance() {

@@ -25,7 +25,6 @@ public class GH_GameDropLevelConfig
         string[] words = null;
         int[] tid = null;
         int[] ticount = null;
-        emDropTargetType[] ttype = null;
         GH_GameDropLevelInfo gdl = null;
         // The first four lines are header rows. Data starts at line index 4.
         for (int i = 4, imax = lines.Length; i < imax; ++i)
@@ -86,7 +85,7 @@ public class GH_GameDropLevelConfig
             {
                 if(int.Parse(words[20 + pos + j]) > 0)
                 {
-                    tmpList.Add(1000 + j);
+                    tmpList.Add((int)emDropObjecType.dot_tile_0 + j);
                     gdlc.mObjectEnable[j] = true;
                 }
                 else
@@ -171,8 +170,7 @@ public class GH_GameDropLevelConfig
 
     protected emDropTargetType GetTargetType(string str)
     {
-       int num = int.Parse(str);
-       return (emDropTargetType)num;
+       return (emDropTargetType)int.Parse(str);
     }
     /// <summary>
     /// Returns null for a duplicate id. In that case, no local player data is created either.

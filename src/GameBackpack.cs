@@ -58,7 +58,7 @@ public class GameBackpack : MonoBehaviour
         foreach (int itemID in itemCountMap.Keys)
         {
             // Item 8011 is never listed in the grid.
-            if (itemID == 8011) //排除徽章
+            if (itemID == (int)EnumItemType.shuangbei) //排除徽章
             {
                 continue;
             }
@@ -130,9 +130,7 @@ public class GameBackpack : MonoBehaviour
         GH_ObjDefine objDefine = null;
 
         // When the definition lookup fails, an empty sprite name is returned.
-        bool src = GH_ObjDefineManager.instance.Get(itemID, ref objDefine);
-
-        if (!src)
+        if (!GH_ObjDefineManager.instance.Get(itemID, ref objDefine))
         {
             return string.Empty;
         }
