@@ -73,7 +73,7 @@ public class Mobile_Post
 
         bool asc = false;
         ZenleDor.ByteStreamWriter bw = new ZenleDor.ByteStreamWriter();
-        // Layout is byte 3, version, command byte, then payload. The command byte (SIGN here) comes
+        // Layout is the message header, version, command byte, then payload. The command byte comes
         // back as the first byte of the reply and selects its handler in Mobile_Response.func.
         bw.writeByte((byte)cmd_gh.GH_PROTOCAL_MESSAGE);
         Mobile_Post.WriteVersion(bw);
